@@ -1,0 +1,13 @@
+namespace Welririx.Billing
+{
+    using Welririx.Core;
+
+    /// <summary>A batch of payments keyed in together and posted together.</summary>
+    public interface IPaymentBatch
+    {
+        int BatchKey { get; set; }
+        string BatchNumber { get; set; }
+        string BatchStatus { get; set; }
+        Result LoadByKey();
+    }
+}

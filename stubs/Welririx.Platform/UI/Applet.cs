@@ -1,0 +1,344 @@
+// Stand-in for the platform's applet bases (Welririx.UI.Web), written for this project: an applet lives in the
+// ASP.NET session, shows its views one above the other in the browser window, and closes back to its opener.
+namespace Welririx.UI.Web
+{
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Reflection;
+    using System.Web;
+    using Welririx.Core;
+    using Welririx.Core.Security;
+    using Welririx.UI.Web.Controls;
+
+    /// <summary>Components of an applet by id.</summary>
+    public class ComponentList
+    {
+        private readonly Dictionary<string, object> m_items = new Dictionary<string, object>();
+
+        public void Add(object component, string id) { m_items[id] = component; }
+        public object GetByID(string id) { object o; return id != null && m_items.TryGetValue(id, out o) ? o : null; }
+        public void Remove(string id) { m_items.Remove(id); }
+        public bool Contains(string id) { return m_items.ContainsKey(id); }
+    }
+
+    /// <summary>The posted values of the view's controls (by decorated name) and the control that raised the event.</summary>
+    public class ViewContext
+    {
+        private readonly Hashtable m_values = new Hashtable();
+        public IDictionary ControlValues { get { return m_values; } }
+        public string SourceID { get; set; }
+    }
+
+    /// <summary>One page of an applet shown in the window.</summary>
+    public class View
+    {
+        public Applet Applet;
+        public string Url;
+        public string Title;
+        public bool Modal;
+        public bool Loaded;
+    }
+
+    /// <summary>The applets and views of one browser session.</summary>
+    public class AppletSession
+    {
+        private int m_nextId;
+        internal readonly Dictionary<string, Applet> Applets = new Dictionary<string, Applet>();
+        public readonly List<View> Views = new List<View>();
+        public User User;
+        /// <summary>What the last top-level applet handed back when it closed, for the desktop to show.</summary>
+        public string LastClosed;
+
+        public static AppletSession Current
+        {
+            get
+            {
+                var session = HttpContext.Current.Session;
+                AppletSession s = session["Welririx.AppletSession"] as AppletSession;
+                if (s == null)
+                {
+                    s = new AppletSession { User = User.FromConfig() };
+                    session["Welririx.AppletSession"] = s;
+                }
+                return s;
+            }
+        }
+
+        public Applet Find(string id)
+        {
+            Applet a;
+            return id != null && Applets.TryGetValue(id, out a) ? a : null;
+        }
+
+        /// <summary>The view on top, or null when only the desktop is left.</summary>
+        public View Top { get { return Views.Count > 0 ? Views[Views.Count - 1] : null; } }
+
+        /// <summary>Creates an applet by the full name of its class, sets its defaults and calls the InitView that fits the arguments.</summary>
+        public Result Start(string moniker, Applet parent, EventDelegate onClose, object[] args, out Applet applet)
+        {
+            applet = null;
+            Type t = ServerApplication.FindType(moniker);
+            if (t == null || !typeof(Applet).IsAssignableFrom(t))
+            {
+                // Screens of other modules are not part of this module: the stand-in shows what was asked.
+                t = typeof(OtherModuleApplet);
+            }
+            applet = (Applet)Activator.CreateInstance(t);
+            applet.Session = this;
+            applet.Moniker = moniker;
+            applet.InstanceID = (++m_nextId).ToString();
+            applet.Parent = parent;
+            applet.ParentDelegate = onClose;
+            Applets[applet.InstanceID] = applet;
+            Result r = applet.RunSetDefaultValues();
+            if (!r.IsSuccess) return r;
+            if (applet is OtherModuleApplet) return r + ((OtherModuleApplet)applet).Open(args ?? new object[0]);
+            return r + applet.InvokeInitView(args ?? new object[0]);
+        }
+
+        internal void Remove(Applet applet)
+        {
+            Views.RemoveAll(v => v.Applet == applet);
+            Applets.Remove(applet.InstanceID);
+        }
+
+        public string UrlOf(View v)
+        {
+            return v.Url + (v.Url.Contains("?") ? "&" : "?") + "aid=" + v.Applet.InstanceID;
+        }
+    }
+
+    public abstract class Applet
+    {
+        private readonly ComponentList m_compList = new ComponentList();
+        private readonly ViewContext m_vcontext = new ViewContext();
+        private readonly Dictionary<string, object> m_state = new Dictionary<string, object>();
+        internal readonly List<Command> Commands = new List<Command>();
+        internal readonly Dictionary<string, Dictionary<string, object>> Attributes = new Dictionary<string, Dictionary<string, object>>();
+        internal readonly Dictionary<string, string> SwappedViews = new Dictionary<string, string>();
+        internal CmdShowMessageBox MessageBox;
+        internal AppletSession Session;
+
+        public string InstanceID { get; internal set; }
+        public string Moniker { get; internal set; }
+        public Applet Parent { get; internal set; }
+        public EventDelegate ParentDelegate { get; set; }
+        public ComponentList CompList { get { return m_compList; } }
+        public ViewContext VContext { get { return m_vcontext; } }
+        public User CurrentUser { get { return Session.User; } }
+
+        /// <summary>The page that shows the applet now (or last showed it).</summary>
+        public Welririx.UI.Web.Controls.Page Page { get; internal set; }
+
+        protected virtual string PageUrl { get { return NullDefault.StringDefault; } }
+
+        /// <summary>Virtual folder of the module's pages ("" at the site root).</summary>
+        protected string PagePath
+        {
+            get { return (HttpRuntime.AppDomainAppVirtualPath ?? "/").TrimEnd('/'); }
+        }
+
+        protected virtual Result SetDefaultValues() { return Result.Success; }
+        protected virtual void CleanUpStateSettings() { m_state.Clear(); }
+        public virtual Result InitView() { return Result.Success; }
+        public virtual Result InitView(object p_Key) { return Result.Success; }
+
+        /// <summary>Shows the page in the applet's own place in the window.</summary>
+        public Result InitView(bool p_bModal, string p_sPageUrl)
+        {
+            return p_bModal ? OpenModalWindow(p_sPageUrl, 0, 0, NullDefault.StringDefault) : SetViewPage(p_sPageUrl);
+        }
+
+        protected virtual Result InitialLoad() { return Result.Success; }
+        protected virtual Result InitialLoad(string p_sContainerID) { return Result.Success; }
+        public virtual Result DefaultClearRule() { return Result.Success; }
+
+        internal Result RunSetDefaultValues() { return SetDefaultValues(); }
+        internal Result RunInitialLoad() { return InitialLoad(); }
+        internal Result RunInitialLoad(string containerId) { return InitialLoad(containerId); }
+        internal void RunCleanUp() { CleanUpStateSettings(); }
+
+        /// <summary>Calls the public InitView whose parameters fit the arguments by count and runtime type.</summary>
+        internal Result InvokeInitView(object[] args)
+        {
+            MethodInfo best = null;
+            int bestScore = -1;
+            foreach (MethodInfo m in GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(m => m.Name == "InitView"))
+            {
+                ParameterInfo[] ps = m.GetParameters();
+                if (ps.Length != args.Length) continue;
+                int score = 0;
+                bool fits = true;
+                for (int i = 0; i < ps.Length && fits; i++)
+                {
+                    if (args[i] == null) fits = !ps[i].ParameterType.IsValueType;
+                    else if (ps[i].ParameterType == args[i].GetType()) score += 2;
+                    else if (ps[i].ParameterType.IsInstanceOfType(args[i])) score += 1;
+                    else fits = false;
+                }
+                if (fits && score > bestScore) { best = m; bestScore = score; }
+            }
+            if (best == null) return new Result(this, 1, ResultSeverity.Error, GetType().Name + " has no InitView for " + args.Length + " argument(s).");
+            return (Result)best.Invoke(this, args);
+        }
+
+        // ---------------------------------------------------------------- components and state
+        public object NewComponent(string moniker, object user) { return ServerApplication.NewComponent(moniker, user); }
+        public object NewComponent(string moniker) { return ServerApplication.NewComponent(moniker, CurrentUser); }
+        public T NewComponent<T>() where T : class { return ServerApplication.NewComponent(typeof(T).FullName, CurrentUser) as T; }
+
+        public Result SaveStateValue(string key, object value) { m_state[key] = value; return Result.Success; }
+        public object GetStateValue(string key) { object o; return m_state.TryGetValue(key, out o) ? o : null; }
+        public T GetStateValue<T>(string key) { object o = GetStateValue(key); return o is T ? (T)o : default(T); }
+        public Result ClearStateValue(string key) { m_state.Remove(key); return Result.Success; }
+
+        // ---------------------------------------------------------------- views
+        private View OwnTop { get { return Session.Views.LastOrDefault(v => v.Applet == this); } }
+
+        /// <summary>Shows the page in place of the applet's current page, or as its first page.</summary>
+        public Result SetViewPage(string url)
+        {
+            View own = OwnTop;
+            if (own != null) { own.Url = url; own.Loaded = false; }
+            else Session.Views.Add(new View { Applet = this, Url = url });
+            return Result.Success;
+        }
+
+        public Result OpenWindow(string url, int width, int height)
+        {
+            Session.Views.Add(new View { Applet = this, Url = url });
+            return Result.Success;
+        }
+
+        public Result OpenModalWindow(string url, int width, int height, string title)
+        {
+            Session.Views.Add(new View { Applet = this, Url = url, Title = title, Modal = true });
+            return Result.Success;
+        }
+
+        /// <summary>Closes the applet's top page; with no page left the applet ends and its opener hears the values.</summary>
+        public Result CloseView(params object[] returnValues)
+        {
+            View own = OwnTop;
+            if (own != null) Session.Views.Remove(own);
+            if (OwnTop != null) return Result.Success;
+            CleanUpStateSettings();
+            Session.Remove(this);
+            object[] values = returnValues ?? new object[0];
+            if (ParentDelegate != null) return ParentDelegate(values);
+            if (Parent == null)
+                Session.LastClosed = Moniker + " closed" + (values.Length > 0 ? " with " + string.Join(", ", values.Select(Converter.CastToString)) : " with no values") + ".";
+            return Result.Success;
+        }
+
+        public Result CloseModalView(params object[] returnValues) { return CloseView(returnValues); }
+
+        /// <summary>Opens a child applet; its InitView gets the arguments, and onClose gets what it hands back.</summary>
+        public Result CallChildApplet(string moniker, EventDelegate onClose, params object[] args)
+        {
+            Applet child;
+            return Session.Start(moniker, this, onClose, args, out child);
+        }
+
+        /// <summary>Calls a public method of another live applet by name.</summary>
+        public Result CallEventProc(Applet target, string procName, object sender, params object[] args)
+        {
+            if (target == null) return new Result(this, 1, ResultSeverity.Error, "No applet for " + procName);
+            return Page.InvokeHandler(target, procName, new object[] { args ?? new object[0] });
+        }
+
+        // ---------------------------------------------------------------- controls of the current page
+        public bool ValidatePageControls() { return Page == null || Page.ValidateControls(); }
+
+        public string GetDecoratedName(string id) { return Page != null ? Page.DecoratedName(id) : id; }
+
+        public System.Web.UI.Control FindControl(string id) { return Page != null ? Page.FindDeep(id) : null; }
+
+        public object GetControlValue(string decoratedName) { return VContext.ControlValues[decoratedName]; }
+
+        public Result SetControlValue(string decoratedName, object value)
+        {
+            VContext.ControlValues[decoratedName] = value;
+            if (Page != null) Page.PushValue(decoratedName, value);
+            return Result.Success;
+        }
+
+        private string KeyContaining(string part)
+        {
+            return VContext.ControlValues.Keys.Cast<string>().Where(k => k.Contains(part)).OrderBy(k => k.Length).FirstOrDefault();
+        }
+
+        public object GetControlValueContaining(string part)
+        {
+            string key = KeyContaining(part);
+            return key == null ? null : VContext.ControlValues[key];
+        }
+
+        public Result SetControlValueContaining(string part, object value)
+        {
+            string key = KeyContaining(part);
+            return key == null ? new Result(this, 1, ResultSeverity.Warning, "No control " + part) : SetControlValue(key, value);
+        }
+
+        /// <summary>Sets an attribute (Visible, Enabled, ReadOnly, Text, ...) of a control until it is set again.</summary>
+        public Result SetControlAttribute(string decoratedName, string attribute, object value)
+        {
+            Dictionary<string, object> attrs;
+            if (!Attributes.TryGetValue(decoratedName, out attrs)) Attributes[decoratedName] = attrs = new Dictionary<string, object>();
+            attrs[attribute] = value;
+            return Result.Success;
+        }
+
+        /// <summary>Loads a user control into a container of the page (and again on every later request).</summary>
+        public Result SwapView(string containerId, string url)
+        {
+            SwappedViews[containerId] = url;
+            if (Page != null) Page.Swap(containerId, url);
+            return Result.Success;
+        }
+
+        // ---------------------------------------------------------------- message boxes
+        public Result OpenMessageBox(string text)
+        {
+            return OpenMessageBox(text, CmdShowMessageBox.MessageBoxType.Information, null, CmdShowMessageBox.MessageBoxButton.OK);
+        }
+
+        public Result OpenMessageBox(string text, CmdShowMessageBox.MessageBoxType type)
+        {
+            return OpenMessageBox(text, type, null, CmdShowMessageBox.MessageBoxButton.OK);
+        }
+
+        public Result OpenMessageBox(string text, CmdShowMessageBox.MessageBoxType type, EventDelegate callback, CmdShowMessageBox.MessageBoxButton buttons)
+        {
+            MessageBox = new CmdShowMessageBox(text, type, buttons) { Callback = callback };
+            return Result.Success;
+        }
+    }
+
+    /// <summary>An applet with pages of its own.</summary>
+    public abstract class VisualApplet : Applet
+    {
+    }
+
+    /// <summary>An applet opened by another one, usually in a modal window.</summary>
+    public abstract class ChildVisualApplet : VisualApplet
+    {
+    }
+
+    /// <summary>
+    /// Stand-in for the screens of the larger program's other modules (account, bill, batch viewers ...): it shows the
+    /// moniker and the arguments it was opened with, and closes with no values.
+    /// </summary>
+    public class OtherModuleApplet : ChildVisualApplet
+    {
+        public object[] Arguments { get; private set; }
+
+        internal Result Open(object[] args)
+        {
+            Arguments = args;
+            return OpenModalWindow(PagePath + "/OtherModule.aspx", 400, 200, Moniker);
+        }
+    }
+}

@@ -1,0 +1,368 @@
+// Stand-in for the platform's server controls (Welririx.UI.Web.Controls), written for this project: plain HTML,
+// each control bound by CommonID ("Payment.Resolution.Code": CompList id, then a property path) or holding its
+// value in the applet's VContext.ControlValues under its decorated name (its ClientID).
+namespace Welririx.UI.Web.Controls
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Globalization;
+    using System.Linq;
+    using System.Web;
+    using System.Web.UI;
+    using System.Web.UI.WebControls;
+    using Welririx.Core;
+
+    /// <summary>Base of the input controls.</summary>
+    public abstract class FieldControl : WebControl
+    {
+        protected FieldControl() : base(HtmlTextWriterTag.Span) { }
+
+        /// <summary>The component property the control shows and edits: CompList id, then the property path.</summary>
+        public string CommonID { get; set; }
+        /// <summary>The CompList id, when it is not the first part of CommonID.</summary>
+        public string Bind { get; set; }
+        public string LabelText { get; set; }
+        public bool LabelAboveEditArea { get; set; }
+        public bool Required { get; set; }
+        public bool ReadOnly { get; set; }
+        /// <summary>Applet method run when the value changes.</summary>
+        public string OnChange { get; set; }
+        public string ValidationMessage { get; set; }
+        /// <summary>The value shown, set by the page before it renders.</summary>
+        public object Value { get; set; }
+
+        public string DecoratedName { get { return ClientID; } }
+        public bool IsBound { get { return !string.IsNullOrEmpty(CommonID); } }
+
+        /// <summary>The value the browser posted for the control, or null when the form had none.</summary>
+        public virtual object ReadPosted(HttpRequest request)
+        {
+            return request.Form[DecoratedName];
+        }
+
+        public virtual string Display(object value)
+        {
+            return Converter.CastToString(value);
+        }
+
+        protected void RenderLabel(HtmlTextWriter w)
+        {
+            if (string.IsNullOrEmpty(LabelText)) return;
+            w.Write("<label for=\"" + DecoratedName + "\">" + HttpUtility.HtmlEncode(LabelText) + "</label>");
+            w.Write(LabelAboveEditArea ? "<br/>" : " ");
+        }
+
+        protected string ChangeScript
+        {
+            get { return string.IsNullOrEmpty(OnChange) ? "" : " onchange=\"wx.raise('" + OnChange + "','" + ID + "')\""; }
+        }
+
+        protected void RenderValidation(HtmlTextWriter w)
+        {
+            if (!string.IsNullOrEmpty(ValidationMessage))
+                w.Write(" <span class=\"wx-validation\" id=\"" + DecoratedName + "_msg\">! " + HttpUtility.HtmlEncode(ValidationMessage) + "</span>");
+        }
+
+        protected override void AddAttributesToRender(HtmlTextWriter writer)
+        {
+            writer.AddAttribute(HtmlTextWriterAttribute.Class, "wx-field");
+        }
+    }
+
+    public class EditBox : FieldControl
+    {
+        public enum TextFormats { Text, Money, Number, Date, DateTime }
+
+        public string Text { get { return Converter.CastToString(Value); } set { Value = value; } }
+        public bool MultiLine { get; set; }
+        public TextFormats TextFormat { get; set; }
+        /// <summary>Applet method run by the "..." button beside the box (a lookup popup).</summary>
+        public string OnPopup { get; set; }
+        public int MaxLength { get; set; }
+
+        public override string Display(object value)
+        {
+            if (value is decimal || value is double)
+            {
+                decimal d = Converter.CastToDecimal(value);
+                return TextFormat == TextFormats.Money || value is decimal ? d.ToString("0.00", CultureInfo.InvariantCulture) : d.ToString(CultureInfo.InvariantCulture);
+            }
+            if (value is DateTime)
+            {
+                DateTime d = (DateTime)value;
+                if (d == NullDefault.DateTimeDefault) return NullDefault.StringDefault;
+                return TextFormat == TextFormats.Date || d.TimeOfDay == TimeSpan.Zero
+                    ? d.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture) : d.ToString("MM/dd/yyyy hh:mm tt", CultureInfo.InvariantCulture);
+            }
+            return base.Display(value);
+        }
+
+        protected override void RenderContents(HtmlTextWriter w)
+        {
+            RenderLabel(w);
+            string common = " name=\"" + DecoratedName + "\" id=\"" + DecoratedName + "\"" + (ReadOnly ? " readonly=\"readonly\"" : "")
+                + (Enabled ? "" : " disabled=\"disabled\"") + ChangeScript;
+            string text = HttpUtility.HtmlEncode(Display(Value));
+            if (MultiLine) w.Write("<textarea rows=\"3\"" + common + ">" + text + "</textarea>");
+            else w.Write("<input type=\"text\"" + common + " value=\"" + text + "\"" + (MaxLength > 0 ? " maxlength=\"" + MaxLength + "\"" : "") + "/>");
+            if (!string.IsNullOrEmpty(OnPopup) && Enabled)
+                w.Write("<button type=\"button\" class=\"wx-popup\" id=\"" + DecoratedName + "_popup\" onclick=\"wx.raise('" + OnPopup + "','" + ID + "')\">...</button>");
+            RenderValidation(w);
+        }
+    }
+
+    public class Label : FieldControl
+    {
+        public string Text { get { return Converter.CastToString(Value); } set { Value = value; } }
+
+        public override object ReadPosted(HttpRequest request) { return null; }
+
+        protected override void RenderContents(HtmlTextWriter w)
+        {
+            RenderLabel(w);
+            w.Write("<span id=\"" + DecoratedName + "\">" + HttpUtility.HtmlEncode(Display(Value)) + "</span>");
+        }
+    }
+
+    public class CheckBox : FieldControl
+    {
+        public bool Checked { get { return Converter.CastToBool(Value); } set { Value = value; } }
+        public string Text { get; set; }
+
+        public override object ReadPosted(HttpRequest request)
+        {
+            return Converter.StringToBoolean(request.Form[DecoratedName]);
+        }
+
+        protected override void RenderContents(HtmlTextWriter w)
+        {
+            w.Write("<input type=\"checkbox\" name=\"" + DecoratedName + "\" id=\"" + DecoratedName + "\" value=\"true\""
+                + (Converter.CastToBool(Value) ? " checked=\"checked\"" : "") + (Enabled && !ReadOnly ? "" : " disabled=\"disabled\"") + ChangeScript + "/>");
+            w.Write(" <label for=\"" + DecoratedName + "\">" + HttpUtility.HtmlEncode(Text ?? LabelText) + "</label>");
+            RenderValidation(w);
+        }
+    }
+
+    public class DropDownItem
+    {
+        public DropDownItem(string text, string value, string description)
+        {
+            Text = text;
+            Value = value;
+            Description = description;
+        }
+
+        public string Text { get; set; }
+        public string Value { get; set; }
+        public string Description { get; set; }
+    }
+
+    public class DropDownBox : FieldControl
+    {
+        private readonly List<DropDownItem> m_items = new List<DropDownItem>();
+
+        public List<DropDownItem> Items { get { return m_items; } }
+        public string SelectedValue { get { return Converter.CastToString(Value); } set { Value = value; } }
+
+        protected override void RenderContents(HtmlTextWriter w)
+        {
+            RenderLabel(w);
+            w.Write("<select name=\"" + DecoratedName + "\" id=\"" + DecoratedName + "\"" + (Enabled && !ReadOnly ? "" : " disabled=\"disabled\"") + ChangeScript + ">");
+            string selected = Display(Value);
+            foreach (DropDownItem item in m_items)
+                w.Write("<option value=\"" + HttpUtility.HtmlAttributeEncode(item.Value) + "\"" + (item.Value == selected ? " selected=\"selected\"" : "") + ">"
+                    + HttpUtility.HtmlEncode(item.Text) + "</option>");
+            w.Write("</select>");
+            RenderValidation(w);
+        }
+    }
+
+    /// <summary>A button that runs an applet method (OnClick), or the page's own Close, Clear or Print.</summary>
+    public class Button : WebControl
+    {
+        public Button() : base(HtmlTextWriterTag.Button) { }
+
+        public string Text { get; set; }
+        public string OnClick { get; set; }
+        public bool ValidatesPageControls { get; set; }
+
+        protected override void AddAttributesToRender(HtmlTextWriter w)
+        {
+            w.AddAttribute(HtmlTextWriterAttribute.Type, "button");
+            w.AddAttribute(HtmlTextWriterAttribute.Id, ClientID);
+            if (!Enabled) w.AddAttribute(HtmlTextWriterAttribute.Disabled, "disabled");
+            if (OnClick == "Print") w.AddAttribute(HtmlTextWriterAttribute.Onclick, "window.print()");
+            else if (!string.IsNullOrEmpty(OnClick)) w.AddAttribute(HtmlTextWriterAttribute.Onclick, "wx.raise('" + OnClick + "','" + ID + "')");
+            if (string.IsNullOrEmpty(Text)) w.AddStyleAttribute("visibility", "hidden");
+        }
+
+        protected override void RenderContents(HtmlTextWriter w)
+        {
+            w.Write(HttpUtility.HtmlEncode(Text ?? ""));
+        }
+    }
+
+    /// <summary>A titled frame around other controls.</summary>
+    [ParseChildren(false), PersistChildren(true)]
+    public class GroupArea : WebControl
+    {
+        private PositionedControlCollection m_positioned;
+
+        public GroupArea() : base(HtmlTextWriterTag.Fieldset) { }
+
+        public string Title { get; set; }
+        public bool FollowsRightEdge { get; set; }
+        public bool FollowsBottomEdge { get; set; }
+
+        /// <summary>Children placed by column and row.</summary>
+        public PositionedControlCollection PositionedControls { get { return m_positioned ?? (m_positioned = new PositionedControlCollection(this)); } }
+
+        protected override void RenderContents(HtmlTextWriter w)
+        {
+            if (!string.IsNullOrEmpty(Title)) w.Write("<legend>" + HttpUtility.HtmlEncode(Title) + "</legend>");
+            base.RenderContents(w);
+        }
+    }
+
+    public class PositionedControlCollection
+    {
+        private readonly Control m_owner;
+        private int m_rows;
+
+        public PositionedControlCollection(Control owner) { m_owner = owner; }
+
+        public int RowCount { get { return m_rows; } }
+
+        public void AddAtPosition(Control control, int column, int row)
+        {
+            m_owner.Controls.Add(control);
+            m_rows = Math.Max(m_rows, row + 1);
+        }
+    }
+
+    /// <summary>A row of buttons.</summary>
+    [ParseChildren(false), PersistChildren(true)]
+    public class NavigationBar : WebControl
+    {
+        public NavigationBar() : base(HtmlTextWriterTag.Div) { }
+
+        protected override void AddAttributesToRender(HtmlTextWriter w)
+        {
+            w.AddAttribute(HtmlTextWriterAttribute.Class, "wx-nav");
+        }
+
+        protected override void AddParsedSubObject(object obj)
+        {
+            // Only the buttons count; the white space between them in the markup is dropped.
+            if (obj is Control && !(obj is LiteralControl)) base.AddParsedSubObject(obj);
+        }
+    }
+
+    /// <summary>A place in the page into which the applet swaps a user control (.ascx).</summary>
+    [ParseChildren(false), PersistChildren(true)]
+    public class UserControlContainer : WebControl
+    {
+        public UserControlContainer() : base(HtmlTextWriterTag.Div) { }
+
+        /// <summary>The user control shown now.</summary>
+        public string Url { get; internal set; }
+    }
+
+    /// <summary>A line of text whose {0}, {1}, ... are filled by its child labels.</summary>
+    [ParseChildren(false), PersistChildren(true)]
+    public class TextTemplate : WebControl
+    {
+        public TextTemplate() : base(HtmlTextWriterTag.Div) { }
+
+        public string Format { get; set; }
+        public bool ShowBullet { get; set; }
+
+        protected override void RenderContents(HtmlTextWriter w)
+        {
+            var parts = Controls.Cast<Control>().Select(c =>
+            {
+                var sw = new System.IO.StringWriter();
+                c.RenderControl(new HtmlTextWriter(sw));
+                return (object)sw.ToString();
+            }).ToArray();
+            if (ShowBullet) w.Write("&bull; ");
+            try { w.Write(string.Format(Format ?? "", parts)); }
+            catch (FormatException) { w.Write(string.Join(" ", parts)); }
+        }
+    }
+
+    public class RadioButton : FieldControl
+    {
+        public string Text { get; set; }
+        public string GroupName { get; set; }
+        public bool Checked { get { return Converter.CastToBool(Value); } set { Value = value; } }
+
+        public override object ReadPosted(HttpRequest request)
+        {
+            return request.Form[GroupName ?? DecoratedName] == ID;
+        }
+
+        protected override void RenderContents(HtmlTextWriter w)
+        {
+            w.Write("<input type=\"radio\" name=\"" + (GroupName ?? DecoratedName) + "\" id=\"" + DecoratedName + "\" value=\"" + ID + "\""
+                + (Checked ? " checked=\"checked\"" : "") + ChangeScript + "/> <label for=\"" + DecoratedName + "\">" + HttpUtility.HtmlEncode(Text) + "</label>");
+        }
+    }
+
+    /// <summary>A set of radio buttons that posts the value of the chosen one.</summary>
+    public class RadioButtonArray : FieldControl
+    {
+        private readonly List<DropDownItem> m_items = new List<DropDownItem>();
+        public List<DropDownItem> Items { get { return m_items; } }
+
+        protected override void RenderContents(HtmlTextWriter w)
+        {
+            RenderLabel(w);
+            string selected = Display(Value);
+            foreach (DropDownItem item in m_items)
+                w.Write("<label><input type=\"radio\" name=\"" + DecoratedName + "\" value=\"" + HttpUtility.HtmlAttributeEncode(item.Value) + "\""
+                    + (item.Value == selected ? " checked=\"checked\"" : "") + ChangeScript + "/> " + HttpUtility.HtmlEncode(item.Text) + "</label> ");
+        }
+    }
+
+    /// <summary>A from/to pair of boxes for a search on one CommonID.</summary>
+    public class SearchRange : FieldControl
+    {
+        public EditBox.TextFormats TextFormat { get; set; }
+
+        public override object ReadPosted(HttpRequest request)
+        {
+            string from = request.Form[DecoratedName + "_from"], to = request.Form[DecoratedName + "_to"];
+            return from == null && to == null ? null : new[] { from ?? "", to ?? "" };
+        }
+
+        protected override void RenderContents(HtmlTextWriter w)
+        {
+            string[] v = Value as string[] ?? new[] { "", "" };
+            RenderLabel(w);
+            w.Write("<input type=\"text\" name=\"" + DecoratedName + "_from\" id=\"" + DecoratedName + "_from\" value=\"" + HttpUtility.HtmlAttributeEncode(v[0]) + "\"/> to ");
+            w.Write("<input type=\"text\" name=\"" + DecoratedName + "_to\" id=\"" + DecoratedName + "_to\" value=\"" + HttpUtility.HtmlAttributeEncode(v[1]) + "\"/>");
+        }
+    }
+
+    /// <summary>A column of a Grid.</summary>
+    public class GridColumn : WebControl
+    {
+        public string Header { get; set; }
+        public string CommonID { get; set; }
+        public bool HideAlways { get; set; }
+        public EditBox.TextFormats TextFormat { get; set; }
+    }
+
+    /// <summary>A table of rows bound to a CompList entry or given as a DataTable.</summary>
+    public class Grid : FieldControl
+    {
+        public string Title { get; set; }
+        public string KeyColumn { get; set; }
+        public bool CanAdd { get; set; }
+        public bool CanEdit { get; set; }
+        public bool CanDelete { get; set; }
+        public bool FollowsRightEdge { get; set; }
+        public bool FollowsBottomEdge { get; set; }
+    }
+}

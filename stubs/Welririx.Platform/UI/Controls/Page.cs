@@ -1,0 +1,276 @@
+// Stand-in for the platform's page base (Welririx.UI.Web.Controls.Page), written for this project. It finds its
+// applet, runs InitialLoad the first time, puts posted values into the applet and its components, runs the handler
+// that the browser names, and renders the controls from the components again.
+namespace Welririx.UI.Web.Controls
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Reflection;
+    using System.Text;
+    using System.Web;
+    using System.Web.UI;
+    using Welririx.Core;
+    using Welririx.UI.Web;
+
+    public class Page : System.Web.UI.Page
+    {
+        private Applet m_applet;
+        private View m_view;
+        private string m_viewUrl;
+        private bool m_redirected;
+        private readonly List<string> m_messages = new List<string>();
+
+        public Applet Applet { get { return m_applet; } }
+
+        /// <summary>Queues a command for the applet's page.</summary>
+        public Result AddCommand(Command command)
+        {
+            m_applet.Commands.Add(command);
+            return Result.Success;
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            AppletSession session = AppletSession.Current;
+            m_applet = session.Find(Request.QueryString["aid"]);
+            View top = session.Top;
+            if (m_applet == null || top == null || top.Applet != m_applet
+                || !string.Equals(top.Url.Split('?')[0], Request.Path, StringComparison.OrdinalIgnoreCase))
+            {
+                Redirect(session);
+                return;
+            }
+            m_view = top;
+            m_viewUrl = top.Url;
+            m_applet.Page = this;
+            foreach (var swap in m_applet.SwappedViews) Swap(swap.Key, swap.Value);
+
+            if (!m_view.Loaded)
+            {
+                m_view.Loaded = true;
+                foreach (FieldControl c in Fields) m_applet.VContext.ControlValues[c.DecoratedName] = c.IsBound ? BindingPath.Get(m_applet, c) : c.Value;
+                Report(m_applet.RunInitialLoad());
+            }
+            if (Request.HttpMethod == "POST")
+            {
+                foreach (FieldControl c in Fields)
+                {
+                    object posted = c.ReadPosted(Request);
+                    if (posted == null) continue;
+                    m_applet.VContext.ControlValues[c.DecoratedName] = posted;
+                    if (c.IsBound && !c.ReadOnly && c.Enabled && !(c is SearchRange))
+                        BindingPath.Set(m_applet, c, posted);
+                }
+                m_applet.VContext.SourceID = Request.Form["__wxSource"];
+                RunHandler(Request.Form["__wxHandler"], Request.Form["__wxArg"]);
+            }
+            if (session.Top != m_view || m_view.Url != m_viewUrl) Redirect(session);
+        }
+
+        private void Redirect(AppletSession session)
+        {
+            m_redirected = true;
+            View top = session.Top;
+            Response.Redirect(top == null ? "~/Desktop.aspx" : session.UrlOf(top), false);
+            Context.ApplicationInstance.CompleteRequest();
+        }
+
+        private void RunHandler(string name, string arg)
+        {
+            if (string.IsNullOrEmpty(name)) return;
+            switch (name)
+            {
+                case "Close":
+                    Report(m_view.Modal ? m_applet.CloseModalView() : m_applet.CloseView());
+                    return;
+                case "Clear":
+                    Report(m_applet.DefaultClearRule());
+                    return;
+                case "MessageBox":
+                    CmdShowMessageBox box = m_applet.MessageBox;
+                    m_applet.MessageBox = null;
+                    if (box != null && box.Callback != null) Report(box.Callback(arg));
+                    return;
+            }
+            Report(InvokeHandler(m_applet, name, string.IsNullOrEmpty(arg) ? new object[0] : new object[] { arg }));
+        }
+
+        /// <summary>Calls a public method of the applet by name, with the arguments as its parameters ask.</summary>
+        public Result InvokeHandler(Applet target, string name, object[] args)
+        {
+            MethodInfo m = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .Where(x => x.Name == name).OrderBy(x => x.GetParameters().Length == args.Length ? 0 : 1).FirstOrDefault();
+            if (m == null) return new Result(this, 1, ResultSeverity.Error, target.GetType().Name + " has no handler " + name + ".");
+            ParameterInfo[] ps = m.GetParameters();
+            object[] call = new object[ps.Length];
+            if (ps.Length == 1 && ps[0].ParameterType == typeof(object[])) call[0] = args.Length == 1 && args[0] is object[] ? args[0] : args;
+            else for (int i = 0; i < ps.Length; i++) call[i] = Converter.ChangeType(i < args.Length ? args[i] : null, ps[i].ParameterType);
+            object r = m.Invoke(target, call);
+            return r as Result ?? Result.Success;
+        }
+
+        private void Report(Result r)
+        {
+            if (r != null && !r.IsSuccess) m_messages.AddRange(r.Errors.Select(x => x.Description));
+        }
+
+        /// <summary>Every input control of the page, those in swapped-in user controls included.</summary>
+        internal IEnumerable<FieldControl> Fields { get { return All(this).OfType<FieldControl>(); } }
+
+        private static IEnumerable<Control> All(Control root)
+        {
+            foreach (Control c in root.Controls)
+            {
+                yield return c;
+                foreach (Control d in All(c)) yield return d;
+            }
+        }
+
+        public Control FindDeep(string id)
+        {
+            return All(this).FirstOrDefault(c => c.ID == id || c.ClientID == id);
+        }
+
+        public string DecoratedName(string id)
+        {
+            Control c = FindDeep(id);
+            return c != null ? c.ClientID : id;
+        }
+
+        internal void PushValue(string decoratedName, object value)
+        {
+            FieldControl c = Fields.FirstOrDefault(f => f.DecoratedName == decoratedName);
+            if (c != null && c.IsBound) BindingPath.Set(m_applet, c, value);
+        }
+
+        internal void Swap(string containerId, string url)
+        {
+            UserControlContainer ucc = FindDeep(containerId) as UserControlContainer;
+            if (ucc == null || ucc.Url == url) return;
+            ucc.Controls.Clear();
+            ucc.Controls.Add(LoadControl(url));
+            ucc.Url = url;
+        }
+
+        /// <summary>Checks the required controls; each empty one gets a message.</summary>
+        public bool ValidateControls()
+        {
+            bool ok = true;
+            foreach (FieldControl c in Fields.Where(f => f.Required && f.Visible && f.Enabled))
+            {
+                object v = m_applet.VContext.ControlValues[c.DecoratedName];
+                if (c.IsBound && v == null) v = BindingPath.Get(m_applet, c);
+                if (Converter.CastToString(v).Trim().Length == 0)
+                {
+                    c.ValidationMessage = (string.IsNullOrEmpty(c.LabelText) ? "A value" : c.LabelText.TrimEnd(':', ' ')) + " is required.";
+                    ok = false;
+                }
+            }
+            return ok;
+        }
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            if (m_redirected) return;
+            foreach (FieldControl c in Fields)
+            {
+                object v;
+                if (c.IsBound) v = BindingPath.Get(m_applet, c);
+                else if (m_applet.VContext.ControlValues.Contains(c.DecoratedName)) v = m_applet.VContext.ControlValues[c.DecoratedName];
+                else continue;
+                c.Value = v;
+                m_applet.VContext.ControlValues[c.DecoratedName] = v;
+            }
+            foreach (var a in m_applet.Attributes)
+            {
+                Control c = FindDeep(a.Key);
+                if (c == null) continue;
+                foreach (var attr in a.Value)
+                {
+                    PropertyInfo p = c.GetType().GetProperty(attr.Key);
+                    if (p != null && p.CanWrite) p.SetValue(c, Converter.ChangeType(attr.Value, p.PropertyType), null);
+                }
+            }
+            string focus = null;
+            foreach (Command cmd in m_applet.Commands)
+            {
+                if (cmd is CmdSetValidationMsg)
+                {
+                    var v = (CmdSetValidationMsg)cmd;
+                    FieldControl c = FindDeep(v.ControlID) as FieldControl;
+                    if (c != null) c.ValidationMessage = v.Message;
+                    else m_messages.Add(v.Message);
+                }
+                else if (cmd is CmdSetFocus) focus = DecoratedName(((CmdSetFocus)cmd).ControlID);
+                else if (cmd is CmdShowPageMessage) m_messages.Add(((CmdShowPageMessage)cmd).Message);
+            }
+            m_applet.Commands.Clear();
+            if (Form != null) Form.Controls.AddAt(0, new LiteralControl(Chrome(focus)));
+        }
+
+        /// <summary>The title, the page messages, the message box, the hidden event fields and the script.</summary>
+        private string Chrome(string focus)
+        {
+            var sb = new StringBuilder();
+            sb.Append("<style>.wx-validation,.wx-error{color:#b00}.wx-field{display:inline-block;margin:2px 8px 2px 0}fieldset{margin:6px 0}"
+                + ".wx-nav{margin:8px 0}.wx-nav button{margin-right:6px}#wx-msgbox{position:fixed;top:30%;left:30%;background:#fff;border:2px solid #333;padding:12px;z-index:10}</style>");
+            sb.Append("<script>var wx={raise:function(h,s,a){var f=document.forms[0];f.__wxHandler.value=h;f.__wxSource.value=s||'';f.__wxArg.value=a||'';f.submit();}};</script>");
+            sb.Append("<input type=\"hidden\" name=\"__wxHandler\" value=\"\"/><input type=\"hidden\" name=\"__wxSource\" value=\"\"/><input type=\"hidden\" name=\"__wxArg\" value=\"\"/>");
+            if (!string.IsNullOrEmpty(m_view.Title)) sb.Append("<h2 class=\"wx-title\">" + HttpUtility.HtmlEncode(m_view.Title) + "</h2>");
+            foreach (string m in m_messages) sb.Append("<div class=\"wx-error\">" + HttpUtility.HtmlEncode(m) + "</div>");
+            CmdShowMessageBox box = m_applet.MessageBox;
+            if (box != null)
+            {
+                sb.Append("<div id=\"wx-msgbox\" class=\"wx-msgbox-" + box.Type + "\"><p>" + HttpUtility.HtmlEncode(box.Text) + "</p>");
+                foreach (string b in box.ButtonNames)
+                    sb.Append("<button type=\"button\" id=\"wx-msgbox-" + b + "\" onclick=\"wx.raise('MessageBox','','" + b + "')\">" + b + "</button> ");
+                sb.Append("</div>");
+            }
+            if (focus != null) sb.Append("<script>window.onload=function(){var e=document.getElementById('" + focus + "');if(e)e.focus();};</script>");
+            return sb.ToString();
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            if (!m_redirected) base.Render(writer);
+        }
+    }
+
+    /// <summary>Reads and writes the component property that a control's CommonID names.</summary>
+    internal static class BindingPath
+    {
+        private static object Owner(Applet applet, FieldControl c, out PropertyInfo property)
+        {
+            property = null;
+            string[] parts = c.CommonID.Split('.');
+            object o = applet.CompList.GetByID(string.IsNullOrEmpty(c.Bind) ? parts[0] : c.Bind);
+            for (int i = 1; i < parts.Length && o != null; i++)
+            {
+                PropertyInfo p = o.GetType().GetProperty(parts[i]);
+                if (p == null) return null;
+                if (i == parts.Length - 1) { property = p; return o; }
+                o = p.GetValue(o, null);
+            }
+            return null;
+        }
+
+        public static object Get(Applet applet, FieldControl c)
+        {
+            PropertyInfo p;
+            object owner = Owner(applet, c, out p);
+            return owner == null ? null : p.GetValue(owner, null);
+        }
+
+        public static void Set(Applet applet, FieldControl c, object value)
+        {
+            PropertyInfo p;
+            object owner = Owner(applet, c, out p);
+            if (owner == null || !p.CanWrite) return;
+            try { p.SetValue(owner, Converter.ChangeType(value, p.PropertyType), null); }
+            catch (Exception) { c.ValidationMessage = "This value is not valid here."; }
+        }
+    }
+}
