@@ -4,6 +4,7 @@ namespace Welririx.UI.Web.Controls
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using Welririx.Core;
 
     /// <summary>A handler that a control, a message box or a closing child calls with its values.</summary>
@@ -73,7 +74,10 @@ namespace Welririx.UI.Web.Controls
         }
     }
 
-    /// <summary>What a grid (or a lookup popup) hands back: the selected rows and the key of the first.</summary>
+    /// <summary>
+    /// The state of a grid: its rows (Data) and the rows selected. A lookup popup hands one back to its opener. A row's
+    /// cells are found by data column name, and by the id and the CommonID of the grid's columns.
+    /// </summary>
     public class GridState
     {
         public class GridCell
@@ -85,14 +89,80 @@ namespace Welririx.UI.Web.Controls
         {
             private readonly Dictionary<string, GridCell> m_cells = new Dictionary<string, GridCell>(StringComparer.OrdinalIgnoreCase);
 
-            /// <summary>A cell by the CommonID of its column; an empty cell when the row has none.</summary>
             public Dictionary<string, GridCell> Cells { get { return m_cells; } }
             public object Key { get; set; }
+            /// <summary>The row's place in Data.</summary>
+            public int Index { get; set; }
         }
 
         private readonly List<GridRow> m_selected = new List<GridRow>();
+        private readonly List<int> m_selectedIndexes = new List<int>();
+        private readonly Dictionary<string, string> m_aliases = new Dictionary<string, string>();
+        private System.Data.DataView m_data = new System.Data.DataView(new System.Data.DataTable());
+        private string m_keyColumn;
 
         public List<GridRow> SelectedRows { get { return m_selected; } }
         public object SelectedKey { get { return m_selected.Count > 0 ? m_selected[0].Key : null; } }
+
+        /// <summary>The rows of the grid.</summary>
+        public System.Data.DataView Data { get { return m_data; } }
+
+        /// <summary>Learns the grid's column ids and CommonIDs, so that cells can be found by either.</summary>
+        internal void Attach(Grid grid)
+        {
+            m_keyColumn = grid.KeyColumn;
+            foreach (GridColumn c in grid.Columns)
+            {
+                if (c.ID != null && c.CommonID != null) { m_aliases[c.ID] = c.CommonID; m_aliases[c.CommonID] = c.ID; }
+            }
+        }
+
+        /// <summary>Sets the rows (or adds them to the rows there are, when append); the selection is cleared.</summary>
+        public Result AddData(System.Data.DataTable data, bool append)
+        {
+            if (append && m_data.Table.Columns.Count > 0) m_data.Table.Merge(data);
+            else m_data = new System.Data.DataView(data);
+            Select(new int[0]);
+            return Result.Success;
+        }
+
+        public Result AddData(System.Data.DataTable data) { return AddData(data, false); }
+
+        /// <summary>Takes the rows again from Data (after its table changed).</summary>
+        public Result Refresh(bool keepSelection)
+        {
+            Select(keepSelection ? m_selectedIndexes.ToArray() : new int[0]);
+            return Result.Success;
+        }
+
+        public bool IsSelected(int index) { return m_selectedIndexes.Contains(index); }
+
+        /// <summary>Selects the rows at these places in Data.</summary>
+        public void Select(IEnumerable<int> indexes)
+        {
+            var keep = indexes.Where(i => i >= 0 && i < m_data.Count).Distinct().ToList();
+            m_selectedIndexes.Clear();
+            m_selectedIndexes.AddRange(keep);
+            m_selected.Clear();
+            foreach (int i in keep) m_selected.Add(Row(i));
+        }
+
+        /// <summary>The row at that place in Data, with its cells.</summary>
+        public GridRow Row(int index)
+        {
+            System.Data.DataRowView view = m_data[index];
+            var row = new GridRow { Index = index };
+            foreach (System.Data.DataColumn col in m_data.Table.Columns)
+            {
+                var cell = new GridCell { Value = view[col.ColumnName] is DBNull ? null : view[col.ColumnName] };
+                row.Cells[col.ColumnName] = cell;
+                string alias;
+                if (m_aliases.TryGetValue(col.ColumnName, out alias) && !row.Cells.ContainsKey(alias)) row.Cells[alias] = cell;
+            }
+            string key = m_keyColumn;
+            if (key != null && !row.Cells.ContainsKey(key)) m_aliases.TryGetValue(key, out key);
+            row.Key = key != null && row.Cells.ContainsKey(key) ? row.Cells[key].Value : (row.Cells.Count > 0 ? row.Cells.Values.First().Value : null);
+            return row;
+        }
     }
 }

@@ -345,16 +345,54 @@ namespace Welririx.UI.Web.Controls
         }
     }
 
-    /// <summary>A column of a Grid.</summary>
+    /// <summary>A column of a Grid: a cell of each row, found in the data by the column's id or its CommonID.</summary>
     public class GridColumn : WebControl
     {
         public string Header { get; set; }
         public string CommonID { get; set; }
         public bool HideAlways { get; set; }
         public EditBox.TextFormats TextFormat { get; set; }
+        public int Decimals { get; set; }
+        /// <summary>Applet method that a click on the cell runs, with the cell of ZoomValueColumn (or its own) as argument.</summary>
+        public string ZoomHandler { get; set; }
+        public string ZoomValueColumn { get; set; }
+        public string ZoomApplet { get; set; }
+        public string Description { get; set; }
+
+        /// <summary>The data column that holds this column's cells.</summary>
+        public string DataColumn(System.Data.DataTable table)
+        {
+            if (table == null) return null;
+            if (ID != null && table.Columns.Contains(ID)) return ID;
+            if (CommonID != null && table.Columns.Contains(CommonID)) return CommonID;
+            return null;
+        }
+
+        public string Display(object value)
+        {
+            if (value is DBNull || value == null) return "";
+            if (TextFormat == EditBox.TextFormats.Money) return Converter.CastToDecimal(value).ToString("0.00", CultureInfo.InvariantCulture);
+            return new EditBox { TextFormat = TextFormat }.Display(value);
+        }
     }
 
-    /// <summary>A table of rows bound to a CompList entry or given as a DataTable.</summary>
+    /// <summary>The columns of a Grid by id.</summary>
+    public class GridColumnCollection : IEnumerable<GridColumn>
+    {
+        private readonly Control m_grid;
+        internal GridColumnCollection(Control grid) { m_grid = grid; }
+
+        public GridColumn this[string id] { get { return this.FirstOrDefault(c => c.ID == id); } }
+
+        public IEnumerator<GridColumn> GetEnumerator() { return m_grid.Controls.OfType<GridColumn>().GetEnumerator(); }
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    /// <summary>
+    /// A table of rows. Its value is a GridState: the rows (AddData) and the rows the user selected (a radio button,
+    /// or check boxes when MultiSelect). The state stays in the applet between requests.
+    /// </summary>
+    [ParseChildren(false), PersistChildren(true)]
     public class Grid : FieldControl
     {
         public string Title { get; set; }
@@ -362,7 +400,81 @@ namespace Welririx.UI.Web.Controls
         public bool CanAdd { get; set; }
         public bool CanEdit { get; set; }
         public bool CanDelete { get; set; }
+        public bool MultiSelect { get; set; }
         public bool FollowsRightEdge { get; set; }
         public bool FollowsBottomEdge { get; set; }
+        /// <summary>Applet method that a double click on a row runs.</summary>
+        public string OnSelect { get; set; }
+
+        public GridColumnCollection Columns { get { return new GridColumnCollection(this); } }
+
+        /// <summary>The grid's state, kept among the applet's control values.</summary>
+        public GridState State
+        {
+            get
+            {
+                GridState state = Value as GridState;
+                Page page = base.Page as Page;
+                if (state == null && page != null && page.Applet != null) state = page.Applet.VContext.ControlValues[DecoratedName] as GridState;
+                if (state == null) state = new GridState();
+                state.Attach(this);
+                Value = state;
+                if (page != null && page.Applet != null) page.Applet.VContext.ControlValues[DecoratedName] = state;
+                return state;
+            }
+        }
+
+        public Result AddData(System.Data.DataTable data, bool append)
+        {
+            return State.AddData(data, append);
+        }
+
+        public Result AddData(System.Data.DataTable data)
+        {
+            return AddData(data, false);
+        }
+
+        public override object ReadPosted(HttpRequest request)
+        {
+            string[] picked = request.Form.GetValues(DecoratedName) ?? new string[0];
+            GridState state = State;
+            state.Select(picked.Select(Converter.CastToInt));
+            return state;
+        }
+
+        protected override void RenderContents(HtmlTextWriter w)
+        {
+            GridState state = State;
+            var columns = Columns.Where(c => !c.HideAlways && c.Visible).ToList();
+            if (!string.IsNullOrEmpty(Title)) w.Write("<div class=\"wx-grid-title\">" + HttpUtility.HtmlEncode(Title) + "</div>");
+            w.Write("<table class=\"wx-grid\" id=\"" + DecoratedName + "\" border=\"1\" cellspacing=\"0\"><tr><th></th>");
+            foreach (GridColumn c in columns) w.Write("<th>" + HttpUtility.HtmlEncode(c.Header) + "</th>");
+            w.Write("</tr>");
+            System.Data.DataTable table = state.Data.Table;
+            for (int i = 0; i < state.Data.Count; i++)
+            {
+                System.Data.DataRowView row = state.Data[i];
+                bool selected = state.IsSelected(i);
+                w.Write("<tr" + (string.IsNullOrEmpty(OnSelect) ? "" : " ondblclick=\"wx.raise('" + OnSelect + "','" + ID + "','" + i + "')\"") + "><td>");
+                w.Write("<input type=\"" + (MultiSelect ? "checkbox" : "radio") + "\" name=\"" + DecoratedName + "\" id=\"" + DecoratedName + "_" + i + "\" value=\"" + i + "\""
+                    + (selected ? " checked=\"checked\"" : "") + "/></td>");
+                foreach (GridColumn c in columns)
+                {
+                    string col = c.DataColumn(table);
+                    string text = HttpUtility.HtmlEncode(col == null ? "" : c.Display(row[col]));
+                    if (!string.IsNullOrEmpty(c.ZoomHandler) && text.Length > 0)
+                    {
+                        GridColumn valueColumn = Columns[c.ZoomValueColumn] ?? c;
+                        string vcol = valueColumn.DataColumn(table);
+                        string arg = vcol == null ? "" : Converter.CastToString(row[vcol]);
+                        text = "<a href=\"#\" class=\"wx-zoom\" onclick=\"wx.raise('" + c.ZoomHandler + "','" + ID + "','" + HttpUtility.JavaScriptStringEncode(arg) + "');return false;\">" + text + "</a>";
+                    }
+                    w.Write("<td>" + text + "</td>");
+                }
+                w.Write("</tr>");
+            }
+            w.Write("</table>");
+            RenderValidation(w);
+        }
     }
 }
