@@ -39,6 +39,8 @@ namespace Welririx.UI.Web
         public string Title;
         public bool Modal;
         public bool Loaded;
+        /// <summary>The view state of the page's controls, kept between requests.</summary>
+        public object SavedState;
     }
 
     /// <summary>The applets and views of one browser session.</summary>
@@ -146,7 +148,7 @@ namespace Welririx.UI.Web
         public virtual Result InitView(object p_Key) { return Result.Success; }
 
         /// <summary>Shows the page in the applet's own place in the window.</summary>
-        public Result InitView(bool p_bModal, string p_sPageUrl)
+        public virtual Result InitView(bool p_bModal, string p_sPageUrl)
         {
             return p_bModal ? OpenModalWindow(p_sPageUrl, 0, 0, NullDefault.StringDefault) : SetViewPage(p_sPageUrl);
         }
@@ -160,28 +162,36 @@ namespace Welririx.UI.Web
         internal Result RunInitialLoad(string containerId) { return InitialLoad(containerId); }
         internal void RunCleanUp() { CleanUpStateSettings(); }
 
-        /// <summary>Calls the public InitView whose parameters fit the arguments by count and runtime type.</summary>
+        /// <summary>
+        /// Calls the public InitView whose parameters fit the arguments by count and runtime type; the applet's own
+        /// overloads come before the platform's, and a number or text converts to the other when nothing fits as is.
+        /// </summary>
         internal Result InvokeInitView(object[] args)
         {
+            var candidates = GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .Where(m => m.Name == "InitView" && m.GetParameters().Length == args.Length).ToList();
+            if (candidates.Any(m => m.DeclaringType.Assembly != typeof(Applet).Assembly))
+                candidates = candidates.Where(m => m.DeclaringType.Assembly != typeof(Applet).Assembly).ToList();
             MethodInfo best = null;
             int bestScore = -1;
-            foreach (MethodInfo m in GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).Where(m => m.Name == "InitView"))
+            foreach (MethodInfo m in candidates)
             {
                 ParameterInfo[] ps = m.GetParameters();
-                if (ps.Length != args.Length) continue;
                 int score = 0;
                 bool fits = true;
                 for (int i = 0; i < ps.Length && fits; i++)
                 {
-                    if (args[i] == null) fits = !ps[i].ParameterType.IsValueType;
-                    else if (ps[i].ParameterType == args[i].GetType()) score += 2;
-                    else if (ps[i].ParameterType.IsInstanceOfType(args[i])) score += 1;
-                    else fits = false;
+                    Type p = ps[i].ParameterType;
+                    if (args[i] == null) fits = !p.IsValueType;
+                    else if (p == args[i].GetType()) score += 2;
+                    else if (p.IsInstanceOfType(args[i])) score += 1;
+                    else fits = p == typeof(string) || p.IsPrimitive;
                 }
                 if (fits && score > bestScore) { best = m; bestScore = score; }
             }
             if (best == null) return new Result(this, 1, ResultSeverity.Error, GetType().Name + " has no InitView for " + args.Length + " argument(s).");
-            return (Result)best.Invoke(this, args);
+            ParameterInfo[] parameters = best.GetParameters();
+            return (Result)best.Invoke(this, args.Select((a, i) => Converter.ChangeType(a, parameters[i].ParameterType)).ToArray());
         }
 
         // ---------------------------------------------------------------- components and state
@@ -201,7 +211,7 @@ namespace Welririx.UI.Web
         public Result SetViewPage(string url)
         {
             View own = OwnTop;
-            if (own != null) { own.Url = url; own.Loaded = false; }
+            if (own != null) { own.Url = url; own.Loaded = false; own.SavedState = null; }
             else Session.Views.Add(new View { Applet = this, Url = url });
             return Result.Success;
         }

@@ -244,6 +244,22 @@ namespace Welririx.Core.Business
             }
         }
 
+        /// <summary>The mapping of the component whose table or class has that name.</summary>
+        public static ComponentMap Named(string name)
+        {
+            Type t = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)
+                .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException) { return new Type[0]; } })
+                .Where(c => c.IsClass && !c.IsAbstract && typeof(BusinessComponent).IsAssignableFrom(c))
+                .FirstOrDefault(c => c.Name == name || Of(c).Table == name);
+            return t == null ? null : Of(t);
+        }
+
+        /// <summary>The component class of a property type (an interface maps to its class).</summary>
+        public static Type ClassOf(Type type)
+        {
+            return type.IsInterface ? ServerApplication.ImplementationOf(type) : type;
+        }
+
         public PropertyInfo Property(string name)
         {
             return m_type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance);

@@ -156,8 +156,9 @@ namespace Welririx.UI.Web.Controls
             {
                 var cell = new GridCell { Value = view[col.ColumnName] is DBNull ? null : view[col.ColumnName] };
                 row.Cells[col.ColumnName] = cell;
+                if (!row.Cells.ContainsKey(col.Caption)) row.Cells[col.Caption] = cell;
                 string alias;
-                if (m_aliases.TryGetValue(col.ColumnName, out alias) && !row.Cells.ContainsKey(alias)) row.Cells[alias] = cell;
+                if ((m_aliases.TryGetValue(col.ColumnName, out alias) || m_aliases.TryGetValue(col.Caption, out alias)) && !row.Cells.ContainsKey(alias)) row.Cells[alias] = cell;
             }
             string key = m_keyColumn;
             if (key != null && !row.Cells.ContainsKey(key)) m_aliases.TryGetValue(key, out key);

@@ -19,12 +19,14 @@ namespace Welririx.UI.Web.Controls
 
         /// <summary>The component property the control shows and edits: CompList id, then the property path.</summary>
         public string CommonID { get; set; }
+        /// <summary>The CommonID that a search page filters on with the control's value.</summary>
+        public string SearchID { get; set; }
         /// <summary>The CompList id, when it is not the first part of CommonID.</summary>
         public string Bind { get; set; }
-        public string LabelText { get; set; }
+        public string LabelText { get { return ViewState["LabelText"] as string; } set { ViewState["LabelText"] = value; } }
         public bool LabelAboveEditArea { get; set; }
-        public bool Required { get; set; }
-        public bool ReadOnly { get; set; }
+        public bool Required { get { return ViewState["Required"] is bool ? (bool)ViewState["Required"] : false; } set { ViewState["Required"] = value; } }
+        public bool ReadOnly { get { return ViewState["ReadOnly"] is bool ? (bool)ViewState["ReadOnly"] : false; } set { ViewState["ReadOnly"] = value; } }
         /// <summary>Applet method run when the value changes.</summary>
         public string OnChange { get; set; }
         public string ValidationMessage { get; set; }
@@ -74,10 +76,10 @@ namespace Welririx.UI.Web.Controls
         public enum TextFormats { Text, Money, Number, Date, DateTime }
 
         public string Text { get { return Converter.CastToString(Value); } set { Value = value; } }
-        public bool MultiLine { get; set; }
+        public bool MultiLine { get { return ViewState["MultiLine"] is bool ? (bool)ViewState["MultiLine"] : false; } set { ViewState["MultiLine"] = value; } }
         public TextFormats TextFormat { get; set; }
         /// <summary>Applet method run by the "..." button beside the box (a lookup popup).</summary>
-        public string OnPopup { get; set; }
+        public string OnPopup { get { return ViewState["OnPopup"] as string; } set { ViewState["OnPopup"] = value; } }
         public int MaxLength { get; set; }
 
         public override string Display(object value)
@@ -159,9 +161,18 @@ namespace Welririx.UI.Web.Controls
 
     public class DropDownBox : FieldControl
     {
-        private readonly List<DropDownItem> m_items = new List<DropDownItem>();
+        /// <summary>The items; kept in view state, so items the applet adds stay for the view's later requests.</summary>
+        public List<DropDownItem> Items
+        {
+            get
+            {
+                var items = ViewState["Items"] as List<DropDownItem>;
+                if (items == null) ViewState["Items"] = items = new List<DropDownItem>();
+                ViewState.SetItemDirty("Items", true);
+                return items;
+            }
+        }
 
-        public List<DropDownItem> Items { get { return m_items; } }
         public string SelectedValue { get { return Converter.CastToString(Value); } set { Value = value; } }
 
         protected override void RenderContents(HtmlTextWriter w)
@@ -169,7 +180,7 @@ namespace Welririx.UI.Web.Controls
             RenderLabel(w);
             w.Write("<select name=\"" + DecoratedName + "\" id=\"" + DecoratedName + "\"" + (Enabled && !ReadOnly ? "" : " disabled=\"disabled\"") + ChangeScript + ">");
             string selected = Display(Value);
-            foreach (DropDownItem item in m_items)
+            foreach (DropDownItem item in Items)
                 w.Write("<option value=\"" + HttpUtility.HtmlAttributeEncode(item.Value) + "\"" + (item.Value == selected ? " selected=\"selected\"" : "") + ">"
                     + HttpUtility.HtmlEncode(item.Text) + "</option>");
             w.Write("</select>");
@@ -182,9 +193,9 @@ namespace Welririx.UI.Web.Controls
     {
         public Button() : base(HtmlTextWriterTag.Button) { }
 
-        public string Text { get; set; }
-        public string OnClick { get; set; }
-        public bool ValidatesPageControls { get; set; }
+        public string Text { get { return ViewState["Text"] as string; } set { ViewState["Text"] = value; } }
+        public string OnClick { get { return ViewState["OnClick"] as string; } set { ViewState["OnClick"] = value; } }
+        public bool ValidatesPageControls { get { return ViewState["ValidatesPageControls"] is bool ? (bool)ViewState["ValidatesPageControls"] : false; } set { ViewState["ValidatesPageControls"] = value; } }
 
         protected override void AddAttributesToRender(HtmlTextWriter w)
         {
@@ -210,7 +221,7 @@ namespace Welririx.UI.Web.Controls
 
         public GroupArea() : base(HtmlTextWriterTag.Fieldset) { }
 
-        public string Title { get; set; }
+        public string Title { get { return ViewState["Title"] as string; } set { ViewState["Title"] = value; } }
         public bool FollowsRightEdge { get; set; }
         public bool FollowsBottomEdge { get; set; }
 
@@ -348,9 +359,9 @@ namespace Welririx.UI.Web.Controls
     /// <summary>A column of a Grid: a cell of each row, found in the data by the column's id or its CommonID.</summary>
     public class GridColumn : WebControl
     {
-        public string Header { get; set; }
+        public string Header { get { return ViewState["Header"] as string; } set { ViewState["Header"] = value; } }
         public string CommonID { get; set; }
-        public bool HideAlways { get; set; }
+        public bool HideAlways { get { return ViewState["HideAlways"] is bool ? (bool)ViewState["HideAlways"] : false; } set { ViewState["HideAlways"] = value; } }
         public EditBox.TextFormats TextFormat { get; set; }
         public int Decimals { get; set; }
         /// <summary>Applet method that a click on the cell runs, with the cell of ZoomValueColumn (or its own) as argument.</summary>
@@ -365,7 +376,8 @@ namespace Welririx.UI.Web.Controls
             if (table == null) return null;
             if (ID != null && table.Columns.Contains(ID)) return ID;
             if (CommonID != null && table.Columns.Contains(CommonID)) return CommonID;
-            return null;
+            var byCaption = table.Columns.Cast<System.Data.DataColumn>().FirstOrDefault(c => c.Caption == CommonID);
+            return byCaption == null ? null : byCaption.ColumnName;
         }
 
         public string Display(object value)
@@ -395,7 +407,7 @@ namespace Welririx.UI.Web.Controls
     [ParseChildren(false), PersistChildren(true)]
     public class Grid : FieldControl
     {
-        public string Title { get; set; }
+        public string Title { get { return ViewState["Title"] as string; } set { ViewState["Title"] = value; } }
         public string KeyColumn { get; set; }
         public bool CanAdd { get; set; }
         public bool CanEdit { get; set; }

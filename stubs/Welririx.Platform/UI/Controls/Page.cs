@@ -19,6 +19,7 @@ namespace Welririx.UI.Web.Controls
         private View m_view;
         private string m_viewUrl;
         private bool m_redirected;
+        private readonly LiteralControl m_chrome = new LiteralControl();
         private readonly List<string> m_messages = new List<string>();
 
         public Applet Applet { get { return m_applet; } }
@@ -30,23 +31,74 @@ namespace Welririx.UI.Web.Controls
             return Result.Success;
         }
 
-        protected override void OnLoad(EventArgs e)
+        /// <summary>Finds the applet and its view on top of the window; false when the page is not the top view.</summary>
+        private bool FindView()
         {
-            base.OnLoad(e);
+            if (m_view != null) return true;
             AppletSession session = AppletSession.Current;
             m_applet = session.Find(Request.QueryString["aid"]);
             View top = session.Top;
             if (m_applet == null || top == null || top.Applet != m_applet
-                || !string.Equals(top.Url.Split('?')[0], Request.Path, StringComparison.OrdinalIgnoreCase))
-            {
-                Redirect(session);
-                return;
-            }
+                || !string.Equals(top.Url.Split('?')[0], Request.Path, StringComparison.OrdinalIgnoreCase)) return false;
             m_view = top;
             m_viewUrl = top.Url;
             m_applet.Page = this;
-            foreach (var swap in m_applet.SwappedViews) Swap(swap.Key, swap.Value);
+            return true;
+        }
 
+        protected override void OnInit(EventArgs e)
+        {
+            base.OnInit(e);
+            if (!FindView())
+            {
+                Redirect(AppletSession.Current);
+                return;
+            }
+            if (Form != null) Form.Controls.AddAt(0, m_chrome);
+            foreach (var swap in m_applet.SwappedViews.ToList()) Swap(swap.Key, swap.Value);
+            RestoreControls();
+        }
+
+        private static readonly PropertyInfo s_viewState = typeof(Control).GetProperty("ViewState", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        /// <summary>
+        /// A view's controls keep what the applet did to them (their property bags and visibility) on the server, by
+        /// ClientID, and get it back on every later request of the view.
+        /// </summary>
+        private void RestoreControls()
+        {
+            var saved = m_view.SavedState as Dictionary<string, Pair>;
+            if (saved == null) return;
+            foreach (Control c in All(this).Where(x => x.ID != null).ToList())
+            {
+                Pair state;
+                if (!saved.TryGetValue(c.ClientID, out state)) continue;
+                var bag = (StateBag)s_viewState.GetValue(c, null);
+                foreach (var item in (Dictionary<string, object>)state.First) bag[item.Key] = item.Value;
+                if (state.Second != null) c.Visible = (bool)state.Second;
+            }
+        }
+
+        private void KeepControls()
+        {
+            var saved = m_view.SavedState as Dictionary<string, Pair> ?? new Dictionary<string, Pair>();
+            foreach (Control c in All(this).Where(x => x.ID != null && !(x is LiteralControl)))
+            {
+                var bag = (StateBag)s_viewState.GetValue(c, null);
+                var items = new Dictionary<string, object>();
+                foreach (string key in bag.Keys) items[key] = bag[key];
+                Pair old;
+                object visible = c.Parent == null || c.Parent.Visible ? (object)c.Visible : saved.TryGetValue(c.ClientID, out old) ? old.Second : null;
+                saved[c.ClientID] = new Pair(items, visible);
+            }
+            m_view.SavedState = saved;
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (m_redirected) return;
+            AppletSession session = AppletSession.Current;
             if (!m_view.Loaded)
             {
                 m_view.Loaded = true;
@@ -94,6 +146,8 @@ namespace Welririx.UI.Web.Controls
                     if (box != null && box.Callback != null) Report(box.Callback(arg));
                     return;
             }
+            Button source = FindDeep(m_applet.VContext.SourceID ?? "") as Button;
+            if (source != null && source.ValidatesPageControls && !ValidateControls()) return;
             Report(InvokeHandler(m_applet, name, string.IsNullOrEmpty(arg) ? new object[0] : new object[] { arg }));
         }
 
@@ -150,7 +204,9 @@ namespace Welririx.UI.Web.Controls
             UserControlContainer ucc = FindDeep(containerId) as UserControlContainer;
             if (ucc == null || ucc.Url == url) return;
             ucc.Controls.Clear();
-            ucc.Controls.Add(LoadControl(url));
+            Control view = LoadControl(url);
+            view.ID = containerId + "_view";
+            ucc.Controls.Add(view);
             ucc.Url = url;
         }
 
@@ -208,7 +264,8 @@ namespace Welririx.UI.Web.Controls
                 else if (cmd is CmdShowPageMessage) m_messages.Add(((CmdShowPageMessage)cmd).Message);
             }
             m_applet.Commands.Clear();
-            if (Form != null) Form.Controls.AddAt(0, new LiteralControl(Chrome(focus)));
+            m_chrome.Text = Chrome(focus);
+            if (m_view.Url == m_viewUrl && AppletSession.Current.Top == m_view) KeepControls();
         }
 
         /// <summary>The title, the page messages, the message box, the hidden event fields and the script.</summary>
