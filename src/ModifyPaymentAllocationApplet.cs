@@ -187,8 +187,8 @@ namespace Welririx.Billing
 		#region "InitialLoad()"
 
 		/// <summary>
-		/// Runs once when the page first loads. The render flag it saves lets OnClickDisplayBills
-		/// skip one redraw.
+		/// Runs once when the page first loads. It saves the render flag false, so that the first
+		/// choice of bills in OnClickDisplayBills redraws the tree as well.
 		/// </summary>
 		protected override Result InitialLoad()
 		{
@@ -197,7 +197,7 @@ namespace Welririx.Billing
 			if (result.IsSuccess)
 			{
 				result += RenderTree();
-				SaveStateValue(m_SVRENDERTREE, true);
+				SaveStateValue(m_SVRENDERTREE, false);
 			}
 			return result;
 		}

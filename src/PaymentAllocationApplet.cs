@@ -7,7 +7,7 @@ using Welririx.Core.Framework;
 using Welririx.Core.ListBuilder;
 using Welririx.Core.ProcessForm;
 using Welririx.Core.Search;
-using Welririx.Core.ServerApplication;
+using static Welririx.Core.ServerApplication;
 using Welririx.Core.SqlQuery;
 using Welririx.Core.StateManagement;
 using Welririx.Core.Validation;

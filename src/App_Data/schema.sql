@@ -42,5 +42,93 @@ CREATE TABLE Payment (
     UnmatchedResolution TEXT NOT NULL DEFAULT '',
     ResolutionCode TEXT REFERENCES ResolutionCode(Code),
     ResolvedByID TEXT REFERENCES Employee(EmployeeID),
-    ResolvedDateTime TEXT
+    ResolvedDateTime TEXT,
+    DonationAmount NUMERIC NOT NULL DEFAULT 0,
+    IsDonationIncluded INTEGER NOT NULL DEFAULT 0
+);
+
+-- Payment to specific bills: bills and their line items, charges, the transactions that make the amounts, pending
+-- states of line items, and the parts of a payment meant for specific debits.
+CREATE TABLE LineItemSetup (
+    Code TEXT PRIMARY KEY,
+    Description TEXT NOT NULL DEFAULT '',
+    TypeIndicator INTEGER NOT NULL,           -- LineItemSetupTypeIndicator
+    OneOffTypeIndicator INTEGER NOT NULL DEFAULT 0,
+    ServiceBasedTypeIndicator INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE AccountService (
+    AccountServiceKey INTEGER PRIMARY KEY,
+    AccountKey INTEGER NOT NULL REFERENCES Account(AccountKey),
+    AssetType INTEGER NOT NULL                -- ServiceDefinitionAssetType
+);
+
+CREATE TABLE Bill (
+    BillKey INTEGER PRIMARY KEY,
+    AccountKey INTEGER NOT NULL REFERENCES Account(AccountKey),
+    BillAmount NUMERIC NOT NULL DEFAULT 0,
+    DueDate TEXT NOT NULL,
+    IsPaid INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE LineItem (
+    LineItemKey INTEGER PRIMARY KEY,
+    BillKey INTEGER NOT NULL REFERENCES Bill(BillKey),
+    SetupCode TEXT NOT NULL REFERENCES LineItemSetup(Code),
+    AccountServiceKey INTEGER REFERENCES AccountService(AccountServiceKey),
+    IsPaid INTEGER NOT NULL DEFAULT 0
+);
+
+-- One-off charges, adjustments, deposit charges and adjustments, and application fees: the kind is the setup's type.
+CREATE TABLE Charge (
+    ChargeKey INTEGER PRIMARY KEY,
+    AccountKey INTEGER NOT NULL REFERENCES Account(AccountKey),
+    SetupCode TEXT NOT NULL REFERENCES LineItemSetup(Code),
+    Description TEXT NOT NULL DEFAULT '',
+    Amount NUMERIC NOT NULL DEFAULT 0,
+    IsFullyPaid INTEGER NOT NULL DEFAULT 0,
+    FeeStatus TEXT NOT NULL DEFAULT 'Unpaid'
+);
+
+-- TransactionType: CHG (a charge; unbilled while LineItemKey is empty), DISC (a discount), PAY (a payment).
+CREATE TABLE AccountTransaction (
+    AccountTransactionKey INTEGER PRIMARY KEY,
+    AccountKey INTEGER NOT NULL REFERENCES Account(AccountKey),
+    TransactionNumber TEXT NOT NULL DEFAULT '',
+    TransactionType TEXT NOT NULL DEFAULT 'CHG',
+    Amount NUMERIC NOT NULL DEFAULT 0,
+    TransactionDateTime TEXT,
+    LineItemKey INTEGER REFERENCES LineItem(LineItemKey),
+    PaymentKey INTEGER REFERENCES Payment(PaymentKey),
+    ChargeKey INTEGER REFERENCES Charge(ChargeKey)
+);
+
+CREATE TABLE LineItemPendingState (
+    LineItemPendingStatesKey INTEGER PRIMARY KEY,
+    LineItemKey INTEGER NOT NULL REFERENCES LineItem(LineItemKey),
+    StateDateTime TEXT NOT NULL,
+    DisputeKey INTEGER NOT NULL DEFAULT 0,
+    Bankruptcy INTEGER NOT NULL DEFAULT 0,
+    CollectionsKey INTEGER NOT NULL DEFAULT 0,
+    AddressLien INTEGER NOT NULL DEFAULT 0,
+    ParcelLien INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE PaySpecificBill (
+    PaySpecificBillKey INTEGER PRIMARY KEY,
+    PaymentKey INTEGER NOT NULL REFERENCES Payment(PaymentKey),
+    BillKey INTEGER REFERENCES Bill(BillKey),
+    LineItemKey INTEGER REFERENCES LineItem(LineItemKey),
+    AdjustmentKey INTEGER REFERENCES Charge(ChargeKey),
+    OneoffChargeKey INTEGER REFERENCES Charge(ChargeKey),
+    DepositChargeKey INTEGER REFERENCES Charge(ChargeKey),
+    DepositAdjustmentKey INTEGER REFERENCES Charge(ChargeKey),
+    ApplicationFeeKey INTEGER REFERENCES Charge(ChargeKey),
+    OriginalPayAllocationAmount NUMERIC NOT NULL DEFAULT 0,
+    PayOrder INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE FeatureSwitch (
+    SwitchType TEXT PRIMARY KEY,              -- BillingFeatureSwitches
+    IsActivated INTEGER NOT NULL DEFAULT 0
 );

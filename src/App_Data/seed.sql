@@ -26,3 +26,68 @@ INSERT INTO Payment (PaymentKey, BatchKey, AccountKey, AccountNumber, Amount, St
     (2, 1, 2, '100002', 80.50, 'APPL', 'T0002', 'CHECK', '2026-11-02 09:20:00', ''),
     (3, 1, NULL, '999999', 42.75, 'UNMATC', 'T0003', 'CASH', '2026-11-02 09:30:00', ''),
     (4, 2, NULL, '888888', 60.00, 'UNMATC', 'T0004', 'CHECK', '2026-11-03 10:00:00', '');
+
+-- Payment to specific bills: account 100200 has a paid bill and three open ones (water and sewer service, a late-fee
+-- surcharge, a meter test already paid), charges not yet billed, a senior discount not yet applied, a disputed
+-- line item and one whose bankruptcy hold was lifted, and payment 200, part of which is meant for the newest bill.
+INSERT INTO Account (AccountKey, Number, Status) VALUES (200, '100200', 'ACTIVE');
+
+INSERT INTO LineItemSetup (Code, Description, TypeIndicator, OneOffTypeIndicator, ServiceBasedTypeIndicator) VALUES
+    ('WATER', 'Water', 1, 0, 1),
+    ('SEWER', 'Sewer', 1, 0, 2),
+    ('LATEFEE', 'Late fee', 2, 2, 0),
+    ('METER', 'Meter service', 2, 1, 0),
+    ('ADJ', 'Debit adjustment', 3, 0, 0);
+
+INSERT INTO AccountService (AccountServiceKey, AccountKey, AssetType) VALUES (200, 200, 1), (201, 200, 2);
+
+INSERT INTO Bill (BillKey, AccountKey, BillAmount, DueDate, IsPaid) VALUES
+    (200, 200, 60.00, '2026-08-15', 1),
+    (201, 200, 45.00, '2026-09-15', 0),
+    (202, 200, 80.00, '2026-10-15', 0),
+    (203, 200, 65.00, '2026-11-15', 0);
+
+INSERT INTO LineItem (LineItemKey, BillKey, SetupCode, AccountServiceKey, IsPaid) VALUES
+    (200, 200, 'WATER', 200, 1),
+    (201, 201, 'WATER', 200, 0),
+    (202, 201, 'LATEFEE', NULL, 0),
+    (203, 202, 'WATER', 200, 0),
+    (204, 202, 'SEWER', 201, 0),
+    (205, 202, 'METER', NULL, 0),
+    (206, 203, 'WATER', 200, 0),
+    (207, 203, 'SEWER', 201, 0);
+
+INSERT INTO Charge (ChargeKey, AccountKey, SetupCode, Description, Amount, IsFullyPaid) VALUES
+    (200, 200, 'LATEFEE', 'Late fee', 5.00, 0),
+    (201, 200, 'METER', 'Meter test', 10.00, 1),
+    (202, 200, 'METER', 'Meter re-read', 12.00, 0),
+    (203, 200, 'ADJ', 'Meter seal replaced', 7.50, 0),
+    (204, 200, 'ADJ', 'Reconnection', 2.50, 0),
+    (205, 200, 'WATER', 'Senior discount', -5.00, 0);
+
+INSERT INTO AccountTransaction (AccountTransactionKey, AccountKey, TransactionNumber, TransactionType, Amount, TransactionDateTime, LineItemKey, ChargeKey) VALUES
+    (200, 200, 'AT200', 'CHG', 60.00, '2026-07-31 00:00:00', 200, NULL),
+    (201, 200, 'AT201', 'CHG', 40.00, '2026-08-31 00:00:00', 201, NULL),
+    (202, 200, 'AT202', 'CHG', 5.00, '2026-08-31 00:00:00', 202, 200),
+    (203, 200, 'AT203', 'CHG', 45.00, '2026-09-30 00:00:00', 203, NULL),
+    (204, 200, 'AT204', 'CHG', 25.00, '2026-09-30 00:00:00', 204, NULL),
+    (205, 200, 'AT205', 'CHG', 10.00, '2026-09-30 00:00:00', 205, 201),
+    (206, 200, 'AT206', 'CHG', 42.00, '2026-10-31 00:00:00', 206, NULL),
+    (207, 200, 'AT207', 'CHG', 23.00, '2026-10-31 00:00:00', 207, NULL),
+    (208, 200, 'AT208', 'CHG', 12.00, '2026-11-05 00:00:00', NULL, 202),
+    (209, 200, 'AT209', 'CHG', 7.50, '2026-11-06 00:00:00', NULL, 203),
+    (210, 200, 'AT210', 'CHG', 2.50, '2026-11-07 00:00:00', NULL, 204),
+    (211, 200, 'AT211', 'DISC', -5.00, '2026-11-08 00:00:00', NULL, 205);
+
+INSERT INTO LineItemPendingState (LineItemPendingStatesKey, LineItemKey, StateDateTime, DisputeKey, Bankruptcy) VALUES
+    (200, 203, '2026-10-20 00:00:00', 200, 0),
+    (201, 207, '2026-11-01 00:00:00', 0, 200),
+    (202, 207, '2026-11-10 00:00:00', 0, 0);
+
+INSERT INTO Payment (PaymentKey, BatchKey, AccountKey, AccountNumber, Amount, Status, TraceNumber, Method, ReceivedDateTime, UnmatchedResolution) VALUES
+    (200, 1, 200, '100200', 100.00, 'APPL', 'T0200', 'CHECK', '2026-11-20 10:00:00', '');
+
+INSERT INTO PaySpecificBill (PaySpecificBillKey, PaymentKey, BillKey, LineItemKey, OriginalPayAllocationAmount, PayOrder) VALUES
+    (200, 200, 203, 206, 30.00, 1);
+
+INSERT INTO FeatureSwitch (SwitchType, IsActivated) VALUES ('ShowDonation', 1);

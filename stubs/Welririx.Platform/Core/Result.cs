@@ -22,6 +22,13 @@ namespace Welririx.Core
             Description = description;
         }
 
+        /// <summary>An outcome caused by an exception; its message follows the description.</summary>
+        public Result(object sender, long code, ResultSeverity severity, string description, Exception exception)
+            : this(sender, code, severity, exception == null ? description : description + " (" + exception.Message + ")")
+        {
+            Exception = exception;
+        }
+
         private Result() { Severity = ResultSeverity.Information; }
 
         /// <summary>A fresh success every time: callers add to it with +=.</summary>
@@ -34,6 +41,7 @@ namespace Welririx.Core
         public long Code { get; private set; }
         public ResultSeverity Severity { get; private set; }
         public string Description { get; private set; }
+        public Exception Exception { get; private set; }
 
         public bool IsSuccess { get { return Severity < ResultSeverity.Error; } }
         public bool IsNoDataFound { get { return m_noData; } }

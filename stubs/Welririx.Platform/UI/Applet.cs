@@ -29,6 +29,9 @@ namespace Welririx.UI.Web
         private readonly Hashtable m_values = new Hashtable();
         public IDictionary ControlValues { get { return m_values; } }
         public string SourceID { get; set; }
+        /// <summary>The applet's instance id and the page that shows it now (or last showed it).</summary>
+        public string InstanceId { get; internal set; }
+        public Welririx.UI.Web.Controls.Page Page { get; internal set; }
     }
 
     /// <summary>One page of an applet shown in the window.</summary>
@@ -90,7 +93,7 @@ namespace Welririx.UI.Web
             applet.Moniker = moniker;
             applet.InstanceID = (++m_nextId).ToString();
             applet.Parent = parent;
-            applet.ParentDelegate = onClose;
+            if (parent != null || onClose != null) applet.ParentDelegate = new AppletDelegate(onClose, parent);
             Applets[applet.InstanceID] = applet;
             Result r = applet.RunSetDefaultValues();
             if (!r.IsSuccess) return r;
@@ -121,16 +124,16 @@ namespace Welririx.UI.Web
         internal CmdShowMessageBox MessageBox;
         internal AppletSession Session;
 
-        public string InstanceID { get; internal set; }
+        public string InstanceID { get { return VContext.InstanceId; } internal set { VContext.InstanceId = value; } }
         public string Moniker { get; internal set; }
         public Applet Parent { get; internal set; }
-        public EventDelegate ParentDelegate { get; set; }
+        public AppletDelegate ParentDelegate { get; set; }
         public ComponentList CompList { get { return m_compList; } }
         public ViewContext VContext { get { return m_vcontext; } }
         public User CurrentUser { get { return Session.User; } }
 
         /// <summary>The page that shows the applet now (or last showed it).</summary>
-        public Welririx.UI.Web.Controls.Page Page { get; internal set; }
+        public Welririx.UI.Web.Controls.Page Page { get { return VContext.Page; } internal set { VContext.Page = value; } }
 
         protected virtual string PageUrl { get { return NullDefault.StringDefault; } }
 
@@ -227,7 +230,7 @@ namespace Welririx.UI.Web
             CleanUpStateSettings();
             Session.Remove(this);
             object[] values = returnValues ?? new object[0];
-            if (ParentDelegate != null) return ParentDelegate(values);
+            if (ParentDelegate != null && ParentDelegate.Handler != null) return ParentDelegate.Handler(values);
             if (Parent == null)
                 Session.LastClosed = Moniker + " closed" + (values.Length > 0 ? " with " + string.Join(", ", values.Select(Converter.CastToString)) : " with no values") + ".";
             return Result.Success;
@@ -320,6 +323,13 @@ namespace Welririx.UI.Web
     /// <summary>An applet with pages of its own.</summary>
     public abstract class VisualApplet : Applet
     {
+        /// <summary>Calls a public method, by name, of the live applet that the context names.</summary>
+        public static Result CallEventProc(VisualContext p_Context, string procName, object sender, params object[] args)
+        {
+            Applet target = AppletSession.Current.Find(p_Context.AppletID);
+            if (target == null) return new Result(sender, 1, ResultSeverity.Error, "No applet for " + procName);
+            return (p_Context.Page ?? target.Page).InvokeHandler(target, procName, new object[] { args ?? new object[0] });
+        }
     }
 
     /// <summary>An applet opened by another one, usually in a modal window.</summary>

@@ -39,7 +39,7 @@ namespace Welririx.Core.Business
         public string Target { get; private set; }
     }
 
-    public abstract class BusinessComponent
+    public abstract class BusinessComponent : IComponent
     {
         [ThreadStatic] private static int t_depth;
 

@@ -114,13 +114,17 @@ namespace Welririx.UI.Web.Controls
     public class Label : FieldControl
     {
         public string Text { get { return Converter.CastToString(Value); } set { Value = value; } }
+        /// <summary>Applet method that a click on the label runs (the label shows as a link).</summary>
+        public string InfoViewer { get; set; }
 
         public override object ReadPosted(HttpRequest request) { return null; }
 
         protected override void RenderContents(HtmlTextWriter w)
         {
             RenderLabel(w);
-            w.Write("<span id=\"" + DecoratedName + "\">" + HttpUtility.HtmlEncode(Display(Value)) + "</span>");
+            string text = HttpUtility.HtmlEncode(Display(Value));
+            if (string.IsNullOrEmpty(InfoViewer)) w.Write("<span id=\"" + DecoratedName + "\">" + text + "</span>");
+            else w.Write("<a href=\"#\" id=\"" + DecoratedName + "\" onclick=\"wx.raise('" + InfoViewer + "','" + ID + "');return false;\">" + text + "</a>");
         }
     }
 

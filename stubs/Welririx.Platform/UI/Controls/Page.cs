@@ -20,6 +20,7 @@ namespace Welririx.UI.Web.Controls
         private string m_viewUrl;
         private bool m_redirected;
         private readonly List<string> m_messages = new List<string>();
+        private readonly Dictionary<FieldControl, object> m_shown = new Dictionary<FieldControl, object>();
 
         public Applet Applet { get { return m_applet; } }
 
@@ -46,6 +47,7 @@ namespace Welririx.UI.Web.Controls
             m_viewUrl = top.Url;
             m_applet.Page = this;
             foreach (var swap in m_applet.SwappedViews) Swap(swap.Key, swap.Value);
+            foreach (FieldControl c in Fields) m_shown[c] = c.Value;
 
             if (!m_view.Loaded)
             {
@@ -168,6 +170,15 @@ namespace Welririx.UI.Web.Controls
                     ok = false;
                 }
             }
+            // A money or number box must hold a number.
+            foreach (EditBox c in Fields.OfType<EditBox>().Where(f => f.Visible && f.Enabled && !f.ReadOnly && (f.TextFormat == EditBox.TextFormats.Money || f.TextFormat == EditBox.TextFormats.Number)))
+            {
+                decimal d;
+                string v = Converter.CastToString(m_applet.VContext.ControlValues[c.DecoratedName]).Trim().TrimStart('$');
+                if (v.Length == 0 || decimal.TryParse(v, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out d)) continue;
+                c.ValidationMessage = (string.IsNullOrEmpty(c.LabelText) ? "The value" : c.LabelText.TrimEnd(':', ' ')) + " must be a number.";
+                ok = false;
+            }
             return ok;
         }
 
@@ -178,7 +189,9 @@ namespace Welririx.UI.Web.Controls
             foreach (FieldControl c in Fields)
             {
                 object v;
+                object shown;
                 if (c.IsBound) v = BindingPath.Get(m_applet, c);
+                else if (m_shown.TryGetValue(c, out shown) && !Equals(shown, c.Value)) v = c.Value; // set by the applet through FindControl
                 else if (m_applet.VContext.ControlValues.Contains(c.DecoratedName)) v = m_applet.VContext.ControlValues[c.DecoratedName];
                 else continue;
                 c.Value = v;
@@ -206,6 +219,7 @@ namespace Welririx.UI.Web.Controls
                 }
                 else if (cmd is CmdSetFocus) focus = DecoratedName(((CmdSetFocus)cmd).ControlID);
                 else if (cmd is CmdShowPageMessage) m_messages.Add(((CmdShowPageMessage)cmd).Message);
+                else if (cmd is TreeCommand) ((TreeCommand)cmd).Apply(this);
             }
             m_applet.Commands.Clear();
             if (Form != null) Form.Controls.AddAt(0, new LiteralControl(Chrome(focus)));

@@ -1,0 +1,55 @@
+// Stand-in for the platform's component interfaces and component collections (Welririx.Core.Business), written for
+// this project: a collection loads the components of one kind whose rows a condition selects.
+namespace Welririx.Core.Business
+{
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Data;
+    using Welririx.Core.Data;
+
+    /// <summary>A business component as the platform handles it.</summary>
+    public interface IComponent
+    {
+        Result Add();
+        Result Update();
+        Result Delete();
+    }
+
+    /// <summary>Components of one kind, in the order they were loaded.</summary>
+    public interface IComponentCollection : IEnumerable
+    {
+        int Count { get; }
+    }
+
+    public class ComponentCollection<T> : IComponentCollection where T : BusinessComponent, new()
+    {
+        private readonly List<T> m_items = new List<T>();
+
+        /// <summary>The signed-in user the components are made for.</summary>
+        public object CurrentUser { get; set; }
+        public int Count { get { return m_items.Count; } }
+        public IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
+
+        /// <summary>Loads the components whose rows the condition (and order) selects; its values are @p0, @p1, ...</summary>
+        public Result LoadWhere(string condition, params object[] args)
+        {
+            m_items.Clear();
+            foreach (DataRow row in Database.Query("SELECT * FROM " + ComponentMap.Of(typeof(T)).Table + " WHERE " + condition, args).Rows)
+            {
+                T item = new T { CurrentUser = CurrentUser };
+                item.Fill(row, 0);
+                m_items.Add(item);
+            }
+            return m_items.Count == 0 ? Result.NoDataFound : Result.Success;
+        }
+
+        /// <summary>Deletes every loaded component.</summary>
+        public virtual Result Delete()
+        {
+            Result result = Result.Success;
+            foreach (T item in m_items) result += item.Delete();
+            m_items.Clear();
+            return result;
+        }
+    }
+}
