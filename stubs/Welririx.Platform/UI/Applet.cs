@@ -259,7 +259,7 @@ namespace Welririx.UI.Web
 
         public System.Web.UI.Control FindControl(string id) { return Page != null ? Page.FindDeep(id) : null; }
 
-        public object GetControlValue(string decoratedName) { return VContext.ControlValues[decoratedName]; }
+        public object GetControlValue(string decoratedName) { return Page != null ? Page.CurrentValue(decoratedName) : VContext.ControlValues[decoratedName]; }
 
         public Result SetControlValue(string decoratedName, object value)
         {

@@ -141,6 +141,13 @@ namespace Welririx.UI.Web.Controls
             return c != null ? c.ClientID : id;
         }
 
+        /// <summary>A control's value: the one the applet set through FindControl in this request, or the applet's.</summary>
+        internal object CurrentValue(string decoratedName)
+        {
+            FieldControl c = m_shown.Keys.FirstOrDefault(f => f.DecoratedName == decoratedName);
+            return c != null && !c.IsBound && !Equals(m_shown[c], c.Value) ? c.Value : m_applet.VContext.ControlValues[decoratedName];
+        }
+
         internal void PushValue(string decoratedName, object value)
         {
             FieldControl c = Fields.FirstOrDefault(f => f.DecoratedName == decoratedName);
