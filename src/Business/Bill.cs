@@ -18,13 +18,7 @@ namespace Welririx.Billing
 
         public IComponentCollection LineItems
         {
-            get
-            {
-                if (m_lineItems != null) return m_lineItems;
-                m_lineItems = new ComponentCollection<LineItem> { CurrentUser = CurrentUser };
-                m_lineItems.LoadWhere("BillKey = @p0 ORDER BY LineItemKey", BillKey);
-                return m_lineItems;
-            }
+            get { return m_lineItems ?? (m_lineItems = ComponentCollection<LineItem>.Where(CurrentUser, "BillKey = @p0 ORDER BY LineItemKey", BillKey)); }
         }
     }
 
@@ -67,13 +61,7 @@ namespace Welririx.Billing
         /// <summary>The transactions that make the line item's amount.</summary>
         public IComponentCollection AccountTransactions
         {
-            get
-            {
-                if (m_transactions != null) return m_transactions;
-                m_transactions = new ComponentCollection<AccountTransaction> { CurrentUser = CurrentUser };
-                m_transactions.LoadWhere("LineItemKey = @p0 ORDER BY AccountTransactionKey", LineItemKey);
-                return m_transactions;
-            }
+            get { return m_transactions ?? (m_transactions = ComponentCollection<AccountTransaction>.Where(CurrentUser, "LineItemKey = @p0 ORDER BY AccountTransactionKey", LineItemKey)); }
         }
 
         /// <summary>A deposit line item's transactions are its account transactions, as deposit transactions.</summary>

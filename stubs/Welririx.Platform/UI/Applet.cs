@@ -327,8 +327,7 @@ namespace Welririx.UI.Web
         public static Result CallEventProc(VisualContext p_Context, string procName, object sender, params object[] args)
         {
             Applet target = AppletSession.Current.Find(p_Context.AppletID);
-            if (target == null) return new Result(sender, 1, ResultSeverity.Error, "No applet for " + procName);
-            return (p_Context.Page ?? target.Page).InvokeHandler(target, procName, new object[] { args ?? new object[0] });
+            return target == null ? new Result(sender, 1, ResultSeverity.Error, "No applet for " + procName) : target.CallEventProc(target, procName, sender, args);
         }
     }
 

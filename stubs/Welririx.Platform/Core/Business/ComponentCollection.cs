@@ -30,6 +30,14 @@ namespace Welririx.Core.Business
         public int Count { get { return m_items.Count; } }
         public IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
 
+        /// <summary>A collection of the components whose rows the condition selects (see LoadWhere).</summary>
+        public static ComponentCollection<T> Where(object user, string condition, params object[] args)
+        {
+            var collection = new ComponentCollection<T> { CurrentUser = user };
+            collection.LoadWhere(condition, args);
+            return collection;
+        }
+
         /// <summary>Loads the components whose rows the condition (and order) selects; its values are @p0, @p1, ...</summary>
         public Result LoadWhere(string condition, params object[] args)
         {

@@ -34,6 +34,18 @@ namespace Welririx.UI.Web.Controls
         public string DecoratedName { get { return ClientID; } }
         public bool IsBound { get { return !string.IsNullOrEmpty(CommonID); } }
 
+        /// <summary>The control's value object (a grid's or a tree's state), kept among the applet's control values.</summary>
+        protected T KeptValue<T>() where T : class, new()
+        {
+            T state = Value as T;
+            Page page = base.Page as Page;
+            if (state == null && page != null && page.Applet != null) state = page.Applet.VContext.ControlValues[DecoratedName] as T;
+            if (state == null) state = new T();
+            Value = state;
+            if (page != null && page.Applet != null) page.Applet.VContext.ControlValues[DecoratedName] = state;
+            return state;
+        }
+
         /// <summary>The value the browser posted for the control, or null when the form had none.</summary>
         public virtual object ReadPosted(HttpRequest request)
         {
@@ -417,13 +429,8 @@ namespace Welririx.UI.Web.Controls
         {
             get
             {
-                GridState state = Value as GridState;
-                Page page = base.Page as Page;
-                if (state == null && page != null && page.Applet != null) state = page.Applet.VContext.ControlValues[DecoratedName] as GridState;
-                if (state == null) state = new GridState();
+                GridState state = KeptValue<GridState>();
                 state.Attach(this);
-                Value = state;
-                if (page != null && page.Applet != null) page.Applet.VContext.ControlValues[DecoratedName] = state;
                 return state;
             }
         }

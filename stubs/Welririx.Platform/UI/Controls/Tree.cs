@@ -149,13 +149,8 @@ namespace Welririx.UI.Web.Controls
         {
             get
             {
-                TreeSelectionState state = Value as TreeSelectionState;
-                Page page = base.Page as Page;
-                if (state == null && page != null && page.Applet != null) state = page.Applet.VContext.ControlValues[DecoratedName] as TreeSelectionState;
-                if (state == null) state = new TreeSelectionState();
+                TreeSelectionState state = KeptValue<TreeSelectionState>();
                 state.CascadeChecks |= CascadeChecks;
-                Value = state;
-                if (page != null && page.Applet != null) page.Applet.VContext.ControlValues[DecoratedName] = state;
                 return state;
             }
         }
@@ -209,9 +204,11 @@ namespace Welririx.UI.Web.Controls
     /// <summary>A change to the nodes of a tree, applied by the page before it renders (parents are checked from their children then).</summary>
     public abstract class TreeCommand : Command
     {
-        protected TreeCommand(string treeId, string nodeId) { TreeID = treeId; NodeID = nodeId; }
+        protected TreeCommand(string treeId, string nodeId, TreeNodeWeb node) { TreeID = treeId; NodeID = nodeId; Node = node; }
         public string TreeID { get; private set; }
         public string NodeID { get; private set; }
+        /// <summary>The node that the command adds or puts in place, if any.</summary>
+        protected TreeNodeWeb Node { get; private set; }
 
         internal void Apply(Page page)
         {
@@ -226,29 +223,27 @@ namespace Welririx.UI.Web.Controls
     /// <summary>Adds a node under a parent ("Root" for the top level).</summary>
     public class CmdAddTreeNode : TreeCommand
     {
-        private readonly TreeNodeWeb m_node;
-        public CmdAddTreeNode(string treeId, string parentId, TreeNodeWeb node) : base(treeId, parentId) { m_node = node; }
-        internal override void Apply(TreeSelectionState state) { state.Add(NodeID, m_node); }
+        public CmdAddTreeNode(string treeId, string parentId, TreeNodeWeb node) : base(treeId, parentId, node) { }
+        internal override void Apply(TreeSelectionState state) { state.Add(NodeID, Node); }
     }
 
     public class CmdTreeDeleteNode : TreeCommand
     {
-        public CmdTreeDeleteNode(string treeId, string nodeId) : base(treeId, nodeId) { }
+        public CmdTreeDeleteNode(string treeId, string nodeId) : base(treeId, nodeId, null) { }
         internal override void Apply(TreeSelectionState state) { state.Delete(NodeID); }
     }
 
     /// <summary>Puts a node in the place of another one.</summary>
     public class CmdTreeReplaceNode : TreeCommand
     {
-        private readonly TreeNodeWeb m_node;
-        public CmdTreeReplaceNode(string treeId, string nodeId, TreeNodeWeb node) : base(treeId, nodeId) { m_node = node; }
-        internal override void Apply(TreeSelectionState state) { state.Replace(NodeID, m_node); }
+        public CmdTreeReplaceNode(string treeId, string nodeId, TreeNodeWeb node) : base(treeId, nodeId, node) { }
+        internal override void Apply(TreeSelectionState state) { state.Replace(NodeID, Node); }
     }
 
     /// <summary>Removes the children of a node, to be loaded again.</summary>
     public class CmdResetNode : TreeCommand
     {
-        public CmdResetNode(string treeId, string nodeId) : base(treeId, nodeId) { }
+        public CmdResetNode(string treeId, string nodeId) : base(treeId, nodeId, null) { }
         internal override void Apply(TreeSelectionState state) { state.Reset(NodeID); }
     }
 }
