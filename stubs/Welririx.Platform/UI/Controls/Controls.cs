@@ -36,6 +36,18 @@ namespace Welririx.UI.Web.Controls
         public string DecoratedName { get { return ClientID; } }
         public bool IsBound { get { return !string.IsNullOrEmpty(CommonID); } }
 
+        /// <summary>The control's value object (a grid's or a tree's state), kept among the applet's control values.</summary>
+        protected T KeptValue<T>() where T : class, new()
+        {
+            T state = Value as T;
+            Page page = base.Page as Page;
+            if (state == null && page != null && page.Applet != null) state = page.Applet.VContext.ControlValues[DecoratedName] as T;
+            if (state == null) state = new T();
+            Value = state;
+            if (page != null && page.Applet != null) page.Applet.VContext.ControlValues[DecoratedName] = state;
+            return state;
+        }
+
         /// <summary>The value the browser posted for the control, or null when the form had none.</summary>
         public virtual object ReadPosted(HttpRequest request)
         {
@@ -116,13 +128,17 @@ namespace Welririx.UI.Web.Controls
     public class Label : FieldControl
     {
         public string Text { get { return Converter.CastToString(Value); } set { Value = value; } }
+        /// <summary>Applet method that a click on the label runs (the label shows as a link).</summary>
+        public string InfoViewer { get; set; }
 
         public override object ReadPosted(HttpRequest request) { return null; }
 
         protected override void RenderContents(HtmlTextWriter w)
         {
             RenderLabel(w);
-            w.Write("<span id=\"" + DecoratedName + "\">" + HttpUtility.HtmlEncode(Display(Value)) + "</span>");
+            string text = HttpUtility.HtmlEncode(Display(Value));
+            if (string.IsNullOrEmpty(InfoViewer)) w.Write("<span id=\"" + DecoratedName + "\">" + text + "</span>");
+            else w.Write("<a href=\"#\" id=\"" + DecoratedName + "\" onclick=\"wx.raise('" + InfoViewer + "','" + ID + "');return false;\">" + text + "</a>");
         }
     }
 
@@ -425,13 +441,8 @@ namespace Welririx.UI.Web.Controls
         {
             get
             {
-                GridState state = Value as GridState;
-                Page page = base.Page as Page;
-                if (state == null && page != null && page.Applet != null) state = page.Applet.VContext.ControlValues[DecoratedName] as GridState;
-                if (state == null) state = new GridState();
+                GridState state = KeptValue<GridState>();
                 state.Attach(this);
-                Value = state;
-                if (page != null && page.Applet != null) page.Applet.VContext.ControlValues[DecoratedName] = state;
                 return state;
             }
         }

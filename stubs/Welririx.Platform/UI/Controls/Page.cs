@@ -21,6 +21,7 @@ namespace Welririx.UI.Web.Controls
         private bool m_redirected;
         private readonly LiteralControl m_chrome = new LiteralControl();
         private readonly List<string> m_messages = new List<string>();
+        private readonly Dictionary<FieldControl, object> m_shown = new Dictionary<FieldControl, object>();
 
         public Applet Applet { get { return m_applet; } }
 
@@ -57,6 +58,7 @@ namespace Welririx.UI.Web.Controls
             if (Form != null) Form.Controls.AddAt(0, m_chrome);
             foreach (var swap in m_applet.SwappedViews.ToList()) Swap(swap.Key, swap.Value);
             RestoreControls();
+            foreach (FieldControl c in Fields) m_shown[c] = c.Value;
         }
 
         private static readonly PropertyInfo s_viewState = typeof(Control).GetProperty("ViewState", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -193,6 +195,13 @@ namespace Welririx.UI.Web.Controls
             return c != null ? c.ClientID : id;
         }
 
+        /// <summary>A control's value: the one the applet set through FindControl in this request, or the applet's.</summary>
+        internal object CurrentValue(string decoratedName)
+        {
+            FieldControl c = m_shown.Keys.FirstOrDefault(f => f.DecoratedName == decoratedName);
+            return c != null && !c.IsBound && !Equals(m_shown[c], c.Value) ? c.Value : m_applet.VContext.ControlValues[decoratedName];
+        }
+
         internal void PushValue(string decoratedName, object value)
         {
             FieldControl c = Fields.FirstOrDefault(f => f.DecoratedName == decoratedName);
@@ -224,6 +233,15 @@ namespace Welririx.UI.Web.Controls
                     ok = false;
                 }
             }
+            // A money or number box must hold a number.
+            foreach (EditBox c in Fields.OfType<EditBox>().Where(f => f.Visible && f.Enabled && !f.ReadOnly && (f.TextFormat == EditBox.TextFormats.Money || f.TextFormat == EditBox.TextFormats.Number)))
+            {
+                decimal d;
+                string v = Converter.CastToString(m_applet.VContext.ControlValues[c.DecoratedName]).Trim().TrimStart('$');
+                if (v.Length == 0 || decimal.TryParse(v, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out d)) continue;
+                c.ValidationMessage = (string.IsNullOrEmpty(c.LabelText) ? "The value" : c.LabelText.TrimEnd(':', ' ')) + " must be a number.";
+                ok = false;
+            }
             return ok;
         }
 
@@ -234,7 +252,9 @@ namespace Welririx.UI.Web.Controls
             foreach (FieldControl c in Fields)
             {
                 object v;
+                object shown;
                 if (c.IsBound) v = BindingPath.Get(m_applet, c);
+                else if (m_shown.TryGetValue(c, out shown) && !Equals(shown, c.Value)) v = c.Value; // set by the applet through FindControl
                 else if (m_applet.VContext.ControlValues.Contains(c.DecoratedName)) v = m_applet.VContext.ControlValues[c.DecoratedName];
                 else continue;
                 c.Value = v;
@@ -262,6 +282,7 @@ namespace Welririx.UI.Web.Controls
                 }
                 else if (cmd is CmdSetFocus) focus = DecoratedName(((CmdSetFocus)cmd).ControlID);
                 else if (cmd is CmdShowPageMessage) m_messages.Add(((CmdShowPageMessage)cmd).Message);
+                else if (cmd is TreeCommand) ((TreeCommand)cmd).Apply(this);
             }
             m_applet.Commands.Clear();
             m_chrome.Text = Chrome(focus);
