@@ -26,3 +26,63 @@ INSERT INTO Payment (PaymentKey, BatchKey, AccountKey, AccountNumber, Amount, St
     (2, 1, 2, '100002', 80.50, 'APPL', 'T0002', 'CHECK', '2026-11-02 09:20:00', ''),
     (3, 1, NULL, '999999', 42.75, 'UNMATC', 'T0003', 'CASH', '2026-11-02 09:30:00', ''),
     (4, 2, NULL, '888888', 60.00, 'UNMATC', 'T0004', 'CHECK', '2026-11-03 10:00:00', '');
+
+-- The payment viewer: E100 may view payments; payments in every status the viewer shows, with what each one reads.
+INSERT OR IGNORE INTO UserRight (EmployeeID, RightID) VALUES ('E100', 8511);
+
+INSERT INTO Account (AccountKey, Number, Status) VALUES (100, '200100', 'ACTIVE'), (101, '200101', 'ACTIVE'), (102, '200102', 'OMITTED');
+INSERT INTO PaymentBatch (BatchKey, BatchNumber, BatchStatus, PostedDateTime) VALUES
+    (100, 'B2001', 'POSTED', '2026-11-05 16:00:00'), (101, 'B2002', 'OPEN', NULL);
+INSERT INTO BillType (BillTypeKey, BillType, Description) VALUES (100, 'RES', 'Residential'), (101, 'COM', 'Commercial');
+INSERT INTO PaymentSource (Code, Description) VALUES ('LOBBY', 'Front counter'), ('MAIL', 'Mail-in'), ('BANK', 'Bank lockbox');
+INSERT INTO PaymentReversalCode (Code, Description) VALUES ('NSF', 'Insufficient funds'), ('KEY', 'Keyed in error');
+INSERT INTO MiscellaneousType (Code, Description) VALUES ('MO', 'Money order');
+
+-- Account 200100's alerts: only NOCHK holds payments of batch B2001 (expired, not yet effective, not a payment
+-- alert, no description).
+INSERT INTO AlertDefinition (Code, Type, Description) VALUES
+    ('NOCHK', 'Payment', 'Checks not accepted'), ('BKRPT', 'Payment', 'Bankruptcy hold'), ('COLL', 'Payment', 'Collections hold'),
+    ('MAIL', 'Account', 'Mail returned'), ('BLANK', 'Payment', '');
+INSERT INTO AccountAlert (AccountAlertKey, AccountKey, AlertCode, EffectiveDate, ExpireDate) VALUES
+    (100, 100, 'NOCHK', '2026-10-01 00:00:00', NULL), (101, 100, 'BKRPT', '2026-01-01 00:00:00', '2026-06-30 00:00:00'),
+    (102, 100, 'COLL', '2026-12-01 00:00:00', NULL), (103, 100, 'MAIL', '2026-10-01 00:00:00', NULL), (104, 100, 'BLANK', '2026-10-01 00:00:00', NULL);
+
+INSERT INTO LineItemSetup (Code, Description) VALUES ('WATER', 'Water service'), ('DEP', 'Service deposit');
+INSERT INTO Bill (BillKey, BillNumber, AccountKey, BillTypeKey) VALUES (100, 'BL-5001', 101, 100), (101, 'BL-5002', 102, 101);
+INSERT INTO LineItem (LineItemKey, BillKey, LineItemSetupCode) VALUES (100, 100, 'WATER'), (101, 100, 'DEP'), (102, 101, 'WATER');
+
+-- Register transaction 150: cash shared by two accounts, a check, and a card that paid the other account only.
+INSERT INTO CashRegisterTransaction (RegisterTransactionNumber) VALUES (150);
+INSERT INTO DrawerTransaction (DrawerTransactionKey, RegisterTransaction, Tender, TransactionAmount) VALUES (150, 150, 'Cash', 60.00);
+INSERT INTO DrawerTransaction (DrawerTransactionKey, RegisterTransaction, Tender, TransactionAmount, CheckNumber, CheckAccountholderName, CheckIssuingBank, CheckwriterID) VALUES
+    (151, 150, 'Check', 100.00, '4521', 'Lee Brown', 'First Bank', 'DL-7781');
+INSERT INTO DrawerTransaction (DrawerTransactionKey, RegisterTransaction, Tender, TransactionAmount, CardType, CardNumber, CardholderName, CardAuthorization, CardExpirationDate) VALUES
+    (152, 150, 'Credit', 25.00, 'VISA', '4111111111111111', 'Lee Brown', 'A77310', '2028-04-30 00:00:00');
+INSERT INTO DrawerTransactionAccount (DrawerTransactionKey, AccountKey, Amount) VALUES (150, 102, 40.00), (150, 101, 20.00), (151, 102, 100.00), (152, 101, 25.00);
+
+INSERT INTO Payment (PaymentKey, BatchKey, AccountKey, AccountNumber, Amount, Status, UnmatchedResolution, TraceNumber, Method, ReceivedByID, ReceivedDateTime, SourceCode, Comments) VALUES
+    (100, 101, 101, '200101', 50.00, '', '', 'T0100', 'CASH', 'E100', '2026-11-06 10:05:00', 'LOBBY', 'Paid at the counter; receipt reprinted.'),
+    (105, 100, 101, '200101', 300.00, 'OVER', '', 'T0105', 'DIRECT DEBIT', 'E200', '2026-11-05 09:50:00', 'BANK', '');
+INSERT INTO Payment (PaymentKey, BatchKey, AccountKey, AccountNumber, Amount, Status, UnmatchedResolution, TraceNumber, Method, ReceivedByID, ReceivedDateTime, SourceCode, BillTypeKey, IsDisputed, CheckNumber, CheckAccountholderName, CheckIssuingBank, CheckwriterID, ReversalCode) VALUES
+    (101, 100, 101, '200101', 120.00, 'APPL', '', 'T0101', 'CHECK', 'E100', '2026-11-05 09:10:00', 'MAIL', 100, 1, '1187', 'Jo Smith', 'Second Bank', 'DL-1234', NULL),
+    (104, 100, 100, '200100', 200.00, 'ALERT', '', 'T0104', 'CHECK', 'E100', '2026-11-05 09:40:00', 'MAIL', NULL, 0, '3321', 'Ann Ray', 'Third Bank', '', NULL),
+    (108, 100, 101, '200101', 55.00, 'REVERS', '', 'T0108', 'CHECK', 'E100', '2026-11-05 10:20:00', 'MAIL', NULL, 0, '2290', 'Jo Smith', 'Second Bank', '', 'NSF');
+INSERT INTO Payment (PaymentKey, BatchKey, AccountKey, AccountNumber, Amount, Status, UnmatchedResolution, TraceNumber, Method, ReceivedByID, ReceivedDateTime, SourceCode, CardType, CardNumber, CardholderName, CardAuthorization, CardExpirationDate) VALUES
+    (102, 100, 101, '200101', 75.00, 'OAPL', '', 'T0102', 'CREDIT', 'E200', '2026-11-05 09:20:00', 'LOBBY', 'MC', '5500000000000004', 'Jo Smith', 'B10022', '2027-09-30 00:00:00'),
+    (103, 100, NULL, '299999', 30.00, 'UNMATC', '', 'T0103', 'DEBIT', 'E100', '2026-11-05 09:30:00', 'BANK', '', '6011000000000012', 'Kim Lee', 'D55012', NULL);
+INSERT INTO Payment (PaymentKey, BatchKey, AccountKey, AccountNumber, Amount, Status, UnmatchedResolution, TraceNumber, Method, ReceivedByID, ReceivedDateTime, SourceCode, ResolutionCode, ResolvedByID, ResolvedDateTime, MiscellaneousTypeCode, MiscellaneousReferenceNumber, MiscellaneousIssuedBy) VALUES
+    (106, 100, NULL, '277777', 40.00, 'RESOLV', 'RES', 'T0106', 'MISCELLANEOUS', 'E100', '2026-11-05 10:00:00', 'LOBBY', 'VO', 'E200', '2026-11-07 14:00:00', 'MO', 'MO-99812', 'Post Office'),
+    (107, 100, 100, '200100', 90.00, 'RESOLV', 'RES', 'T0107', 'CASH', 'E100', '2026-11-05 10:10:00', 'LOBBY', 'WO', 'E200', '2026-11-08 09:00:00', NULL, NULL, NULL),
+    (109, 100, 101, '255555', 65.00, 'XFER', 'XFER', 'T0109', 'CASH', 'E100', '2026-11-05 10:30:00', 'LOBBY', NULL, 'E200', '2026-11-06 11:00:00', NULL, NULL, NULL),
+    (110, 101, 100, '288888', 35.00, 'XFER', '', 'T0110', 'CASH', 'E100', '2026-11-06 10:40:00', 'LOBBY', NULL, 'E100', '2026-11-06 12:00:00', NULL, NULL, NULL);
+INSERT INTO Payment (PaymentKey, BatchKey, AccountKey, AccountNumber, Amount, Status, UnmatchedResolution, TraceNumber, Method, ReceivedByID, ReceivedDateTime, SourceCode, BillTypeKey, PendType, IsDonationIncluded, DonationAmount, CashRegisterTransNumber) VALUES
+    (111, 100, 102, '200102', 140.00, 'APPL', '', 'T0111', 'CASH', 'E100', '2026-11-05 10:50:00', 'LOBBY', 101, 'Bankruptcy', 1, 5.00, 150);
+
+INSERT INTO AccountTransaction (TransactionNumber, AccountKey, PaymentKey, LineItemKey, TransactionType, TransactionDesignator, Amount, TransactionDateTime) VALUES
+    (100, 101, 101, 100, 'PAYMENT', 'APPLIED', 100.00, '2026-11-05 16:00:00'), (101, 101, 102, 100, 'PAYMENT', 'APPLIED', 75.00, '2026-11-05 16:00:00'),
+    (102, 101, 105, 100, 'PAYMENT', 'APPLIED', 250.00, '2026-11-05 16:00:00'), (103, 101, 105, NULL, 'PAYMENT', 'CREDIT', 50.00, '2026-11-05 16:00:00'),
+    (104, 101, 109, 100, 'PAYMENT', 'APPLIED', 65.00, '2026-11-06 11:00:00'), (105, 102, 111, 102, 'PAYMENT', 'APPLIED', 140.00, '2026-11-05 16:00:00');
+INSERT INTO DepositTransaction (DepositTransactionNumber, PaymentKey, LineItemKey, TransactionType, TransactionAmount, TransactionDateTime) VALUES
+    (100, 101, 101, 'DEPOSIT', 20.00, '2026-11-05 16:00:00');
+INSERT INTO Dispute (DisputeKey, PaymentKey, DisputeCode, DisputeDateTime, AssignedToID, AssignedDateTime) VALUES
+    (100, 101, 'BILLERR', '2026-11-10 09:00:00', 'E200', '2026-11-11 10:00:00');

@@ -37,8 +37,8 @@ namespace Welririx.Billing
         [Relation("ResolvedByID", "EmployeeID")] public IEmployee ResolvedBy { get; set; }
 
         /// <summary>
-        /// An unmatched payment is resolved with a known resolution code; it takes the status RESOLV and the
-        /// unmatched resolution RES, and keeps who resolved it and when (now, when no time is given).
+        /// An unmatched payment, or one held by an alert, is resolved with a known resolution code; it takes the status
+        /// RESOLV and the unmatched resolution RES, and keeps who resolved it and when (now, when no time is given).
         /// </summary>
         public Result ResolvePayment()
         {
@@ -46,8 +46,8 @@ namespace Welririx.Billing
             Result result = stored.LoadByKey();
             if (result.IsNoDataFound)
                 return new Result(this, ResultCodes.NOTFound, ResultSeverity.Error, "Payment " + PaymentKey + " was not found.");
-            if (stored.Status != StatusUnmatched)
-                return new Result(this, ResultCodes.NOTUnmatched, ResultSeverity.Error, "Only an unmatched payment can be resolved; this one is " + stored.Status + ".");
+            if (stored.Status != StatusUnmatched && stored.Status != StatusAlert)
+                return new Result(this, ResultCodes.NOTUnmatched, ResultSeverity.Error, "Only an unmatched payment or one held by an alert can be resolved; this one is " + stored.Status + ".");
             if (Resolution.LoadByKey().IsNoDataFound)
                 return new Result(this, ResultCodes.UNKNOWNResolution, ResultSeverity.Error, "There is no resolution code \"" + Resolution.Code + "\".");
             if (ResolvedBy.LoadByKey().IsNoDataFound)

@@ -19,6 +19,9 @@ namespace Welririx.Core
             get { return s_strings ?? (s_strings = new LocalStrings(Path.Combine(Database.DataFolder, "LocalStrings.txt"))); }
         }
 
+        /// <summary>The system configuration; Config.CultureInfo holds the current culture's date patterns.</summary>
+        public static SystemConfiguration SysConfig { get { return SystemConfiguration.Current; } }
+
         /// <summary>The server's date and time.</summary>
         public static DateTime GetDateNow()
         {

@@ -7,6 +7,7 @@ namespace Welririx.Resources
     public interface IEmployee
     {
         string EmployeeID { get; set; }
+        string Name { get; }
         IContact Contact { get; }
         Result LoadByKey();
         Result CopyFrom(object other);
@@ -31,6 +32,7 @@ namespace Welririx.Resources
         [Column] public string FirstName { get; set; }
         [Column] public string LastName { get; set; }
 
+        public string Name { get { return (FirstName + " " + LastName).Trim(); } }
         public IContact Contact { get { return this; } }
         public IIdentity Identity { get { return this; } }
 

@@ -118,6 +118,7 @@ namespace Welririx.UI.Web
         internal readonly List<Command> Commands = new List<Command>();
         internal readonly Dictionary<string, Dictionary<string, object>> Attributes = new Dictionary<string, Dictionary<string, object>>();
         internal readonly Dictionary<string, string> SwappedViews = new Dictionary<string, string>();
+        internal readonly Dictionary<string, System.Web.UI.Control> SwappedControls = new Dictionary<string, System.Web.UI.Control>();
         internal CmdShowMessageBox MessageBox;
         internal AppletSession Session;
 
@@ -291,11 +292,11 @@ namespace Welririx.UI.Web
             return Result.Success;
         }
 
-        /// <summary>Loads a user control into a container of the page (and again on every later request).</summary>
+        /// <summary>Loads a fresh user control into a container of the page; it stays there, as it is, on later requests.</summary>
         public Result SwapView(string containerId, string url)
         {
             SwappedViews[containerId] = url;
-            if (Page != null) Page.Swap(containerId, url);
+            if (Page != null) Page.Swap(containerId, url, true);
             return Result.Success;
         }
 

@@ -45,7 +45,7 @@ namespace Welririx.UI.Web.Controls
             m_view = top;
             m_viewUrl = top.Url;
             m_applet.Page = this;
-            foreach (var swap in m_applet.SwappedViews) Swap(swap.Key, swap.Value);
+            foreach (var swap in m_applet.SwappedViews) Swap(swap.Key, swap.Value, false);
 
             if (!m_view.Loaded)
             {
@@ -145,12 +145,27 @@ namespace Welririx.UI.Web.Controls
             if (c != null && c.IsBound) BindingPath.Set(m_applet, c, value);
         }
 
-        internal void Swap(string containerId, string url)
+        /// <summary>Puts the applet's user control into the container: the one it showed before, or (fresh) a new one.</summary>
+        internal void Swap(string containerId, string url, bool fresh)
         {
             UserControlContainer ucc = FindDeep(containerId) as UserControlContainer;
-            if (ucc == null || ucc.Url == url) return;
+            if (ucc == null) return;
+            Control uc;
+            if (fresh || !m_applet.SwappedControls.TryGetValue(containerId, out uc))
+            {
+                // Attributes set on the controls that the new one replaces (or on none) do not carry over.
+                foreach (string key in m_applet.Attributes.Keys.ToList())
+                {
+                    Control c = FindDeep(key), up = c;
+                    while (up != null && up != ucc) up = up.Parent;
+                    if (c == null || up != null) m_applet.Attributes.Remove(key);
+                }
+                uc = LoadControl(url);
+                uc.ID = containerId + "_view";
+                m_applet.SwappedControls[containerId] = uc;
+            }
             ucc.Controls.Clear();
-            ucc.Controls.Add(LoadControl(url));
+            ucc.Controls.Add(uc);
             ucc.Url = url;
         }
 
