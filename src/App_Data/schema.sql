@@ -21,7 +21,8 @@ CREATE TABLE Account (
 CREATE TABLE PaymentBatch (
     BatchKey INTEGER PRIMARY KEY,
     BatchNumber TEXT NOT NULL UNIQUE,
-    BatchStatus TEXT NOT NULL DEFAULT 'OPEN'
+    BatchStatus TEXT NOT NULL DEFAULT 'OPEN',
+    PostedDateTime TEXT
 );
 
 CREATE TABLE ResolutionCode (
@@ -44,11 +45,44 @@ CREATE TABLE Payment (
     ResolvedByID TEXT REFERENCES Employee(EmployeeID),
     ResolvedDateTime TEXT,
     DonationAmount NUMERIC NOT NULL DEFAULT 0,
-    IsDonationIncluded INTEGER NOT NULL DEFAULT 0
+    IsDonationIncluded INTEGER NOT NULL DEFAULT 0,
+    ReceivedByID TEXT REFERENCES Employee(EmployeeID),
+    SourceCode TEXT,
+    BillTypeKey INTEGER,
+    PendType TEXT NOT NULL DEFAULT 'Null',    -- PaymentPendingState
+    IsDisputed INTEGER NOT NULL DEFAULT 0,
+    Comments TEXT NOT NULL DEFAULT '',
+    ReversalCode TEXT,
+    CashRegisterTransNumber INTEGER,
+    CardType TEXT,
+    CardNumber TEXT,
+    CardholderName TEXT,
+    CardAuthorization TEXT,
+    CardExpirationDate TEXT,
+    CheckNumber TEXT,
+    CheckAccountholderName TEXT,
+    CheckIssuingBank TEXT,
+    CheckwriterID TEXT,
+    MiscellaneousTypeCode TEXT,
+    MiscellaneousReferenceNumber TEXT,
+    MiscellaneousIssuedBy TEXT
 );
 
--- Payment to specific bills: bills and their line items, charges, the transactions that make the amounts, pending
--- states of line items, and the parts of a payment meant for specific debits.
+-- What the payment viewer reads besides: bill types, payment sources, reversal reasons, account alerts.
+CREATE TABLE BillType (BillTypeKey INTEGER PRIMARY KEY, BillType TEXT NOT NULL, Description TEXT NOT NULL DEFAULT '');
+CREATE TABLE PaymentSource (Code TEXT PRIMARY KEY, Description TEXT NOT NULL DEFAULT '');
+CREATE TABLE PaymentReversalCode (Code TEXT PRIMARY KEY, Description TEXT NOT NULL DEFAULT '');
+CREATE TABLE AlertDefinition (Code TEXT PRIMARY KEY, Type TEXT NOT NULL, Description TEXT NOT NULL DEFAULT '');
+CREATE TABLE AccountAlert (
+    AccountAlertKey INTEGER PRIMARY KEY,
+    AccountKey INTEGER NOT NULL REFERENCES Account(AccountKey),
+    AlertCode TEXT NOT NULL REFERENCES AlertDefinition(Code),
+    EffectiveDate TEXT NOT NULL,
+    ExpireDate TEXT
+);
+
+-- Bills and their line items, charges, the account and deposit transactions that make the amounts and that payments
+-- post, disputes, pending states of line items, and the parts of a payment meant for specific debits.
 CREATE TABLE LineItemSetup (
     Code TEXT PRIMARY KEY,
     Description TEXT NOT NULL DEFAULT '',
@@ -65,7 +99,9 @@ CREATE TABLE AccountService (
 
 CREATE TABLE Bill (
     BillKey INTEGER PRIMARY KEY,
+    BillNumber TEXT NOT NULL,
     AccountKey INTEGER NOT NULL REFERENCES Account(AccountKey),
+    BillTypeKey INTEGER REFERENCES BillType(BillTypeKey),
     BillAmount NUMERIC NOT NULL DEFAULT 0,
     DueDate TEXT NOT NULL,
     IsPaid INTEGER NOT NULL DEFAULT 0
@@ -90,12 +126,13 @@ CREATE TABLE Charge (
     FeeStatus TEXT NOT NULL DEFAULT 'Unpaid'
 );
 
--- TransactionType: CHG (a charge; unbilled while LineItemKey is empty), DISC (a discount), PAY (a payment).
+-- TransactionType: CHG (a charge; unbilled while LineItemKey is empty), DISC (a discount), PAYMENT (a payment:
+-- TransactionDesignator APPLIED to a line item, or CREDIT on none). The key is the transaction number.
 CREATE TABLE AccountTransaction (
     AccountTransactionKey INTEGER PRIMARY KEY,
     AccountKey INTEGER NOT NULL REFERENCES Account(AccountKey),
-    TransactionNumber TEXT NOT NULL DEFAULT '',
     TransactionType TEXT NOT NULL DEFAULT 'CHG',
+    TransactionDesignator TEXT NOT NULL DEFAULT '',
     Amount NUMERIC NOT NULL DEFAULT 0,
     TransactionDateTime TEXT,
     LineItemKey INTEGER REFERENCES LineItem(LineItemKey),
@@ -103,11 +140,32 @@ CREATE TABLE AccountTransaction (
     ChargeKey INTEGER REFERENCES Charge(ChargeKey)
 );
 
+-- Deposit charges and adjustments on deposit line items (ChargeKey), and what payments put towards them (PaymentKey).
+CREATE TABLE DepositTransaction (
+    DepositTransactionNumber INTEGER PRIMARY KEY,
+    PaymentKey INTEGER REFERENCES Payment(PaymentKey),
+    LineItemKey INTEGER REFERENCES LineItem(LineItemKey),
+    ChargeKey INTEGER REFERENCES Charge(ChargeKey),
+    TransactionType TEXT NOT NULL DEFAULT '',
+    TransactionAmount NUMERIC NOT NULL DEFAULT 0,
+    TransactionDateTime TEXT
+);
+
+-- A dispute of a payment, or of a line item (LineItemPendingState.DisputeKey).
+CREATE TABLE Dispute (
+    DisputeKey INTEGER PRIMARY KEY,
+    PaymentKey INTEGER REFERENCES Payment(PaymentKey),
+    DisputeCode TEXT NOT NULL,
+    DisputeDateTime TEXT,
+    AssignedToID TEXT REFERENCES Employee(EmployeeID),
+    AssignedDateTime TEXT
+);
+
 CREATE TABLE LineItemPendingState (
     LineItemPendingStatesKey INTEGER PRIMARY KEY,
     LineItemKey INTEGER NOT NULL REFERENCES LineItem(LineItemKey),
     StateDateTime TEXT NOT NULL,
-    DisputeKey INTEGER NOT NULL DEFAULT 0,
+    DisputeKey INTEGER REFERENCES Dispute(DisputeKey),
     Bankruptcy INTEGER NOT NULL DEFAULT 0,
     CollectionsKey INTEGER NOT NULL DEFAULT 0,
     AddressLien INTEGER NOT NULL DEFAULT 0,
@@ -131,4 +189,23 @@ CREATE TABLE PaySpecificBill (
 CREATE TABLE FeatureSwitch (
     SwitchType TEXT PRIMARY KEY,              -- BillingFeatureSwitches
     IsActivated INTEGER NOT NULL DEFAULT 0
+);
+
+-- The Cashiering stand-in: register transactions, their tenders (drawer transactions) and each tender's share per account.
+CREATE TABLE MiscellaneousType (Code TEXT PRIMARY KEY, Description TEXT NOT NULL DEFAULT '');
+CREATE TABLE CashRegisterTransaction (RegisterTransactionNumber INTEGER PRIMARY KEY);
+CREATE TABLE DrawerTransaction (
+    DrawerTransactionKey INTEGER PRIMARY KEY,
+    RegisterTransaction INTEGER NOT NULL REFERENCES CashRegisterTransaction(RegisterTransactionNumber),
+    Tender TEXT NOT NULL,
+    TransactionAmount NUMERIC NOT NULL DEFAULT 0,
+    CardType TEXT, CardNumber TEXT, CardholderName TEXT, CardAuthorization TEXT, CardExpirationDate TEXT,
+    CheckNumber TEXT, CheckAccountholderName TEXT, CheckIssuingBank TEXT, CheckwriterID TEXT,
+    MiscellaneousTypeCode TEXT REFERENCES MiscellaneousType(Code), MiscellaneousReferenceNumber TEXT, MiscellaneousIssuedBy TEXT
+);
+CREATE TABLE DrawerTransactionAccount (
+    DrawerTransactionKey INTEGER NOT NULL REFERENCES DrawerTransaction(DrawerTransactionKey),
+    AccountKey INTEGER NOT NULL REFERENCES Account(AccountKey),
+    Amount NUMERIC NOT NULL,
+    PRIMARY KEY (DrawerTransactionKey, AccountKey)
 );

@@ -6,16 +6,13 @@ namespace Welririx.Billing
     using Welririx.Core.Business;
     using Welririx.Core.Data;
 
-    public partial class AccountTransaction : IDepositTransaction
+    public partial class AccountTransaction
     {
         [Relation("ChargeKey", "ChargeKey")] public ICharge Charge { get; set; }
 
         public IOneoffCharge OneoffCharge { get { return Charge; } }
         public IAdjustment Adjustment { get { return Charge; } }
         public IApplicationFee ApplicationFee { get { return Charge; } }
-        public IDepositAdjustment DepositAdjustment { get { return Charge; } }
-        public IDepositCharge DepositCharge { get { return Charge; } }
-        public decimal TransactionAmount { get { return Amount; } }
     }
 
     public partial class AccountTransactionCollection

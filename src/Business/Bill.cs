@@ -11,15 +11,25 @@ namespace Welririx.Billing
         private ComponentCollection<LineItem> m_lineItems;
 
         [Column] public int BillKey { get; set; }
+        [Column] public string BillNumber { get; set; }
         [Column] public decimal BillAmount { get; set; }
         [Column] public DateTime DueDate { get; set; }
         [Column] public bool IsPaid { get; set; }
         [Relation("AccountKey", "AccountKey")] public IAccount Account { get; set; }
+        [Relation("BillTypeKey", "BillTypeKey")] public IBillType BillType { get; set; }
 
         public IComponentCollection LineItems
         {
             get { return m_lineItems ?? (m_lineItems = ComponentCollection<LineItem>.Where(CurrentUser, "BillKey = @p0 ORDER BY LineItemKey", BillKey)); }
         }
+    }
+
+    [Table("BillType", "BillTypeKey")]
+    public class BillTypeDefinition : BusinessComponent, IBillType
+    {
+        [Column] public int BillTypeKey { get; set; }
+        [Column] public string BillType { get; set; }
+        [Column] public string Description { get; set; }
     }
 
     public class BillCollection : ComponentCollection<Bill>, IBillCollection
@@ -51,6 +61,7 @@ namespace Welririx.Billing
     public class LineItem : BusinessComponent, ILineItem
     {
         private ComponentCollection<AccountTransaction> m_transactions;
+        private ComponentCollection<DepositTransaction> m_depositTransactions;
 
         [Column] public int LineItemKey { get; set; }
         [Column] public bool IsPaid { get; set; }
@@ -58,14 +69,15 @@ namespace Welririx.Billing
         [Relation("SetupCode", "Code")] public ILineItemSetup LineItemSetup { get; set; }
         [Relation("AccountServiceKey", "AccountServiceKey")] public IAccountService AccountService { get; set; }
 
-        /// <summary>The transactions that make the line item's amount.</summary>
         public IComponentCollection AccountTransactions
         {
-            get { return m_transactions ?? (m_transactions = ComponentCollection<AccountTransaction>.Where(CurrentUser, "LineItemKey = @p0 ORDER BY AccountTransactionKey", LineItemKey)); }
+            get { return m_transactions ?? (m_transactions = ComponentCollection<AccountTransaction>.Where(CurrentUser, "LineItemKey = @p0 AND PaymentKey IS NULL ORDER BY AccountTransactionKey", LineItemKey)); }
         }
 
-        /// <summary>A deposit line item's transactions are its account transactions, as deposit transactions.</summary>
-        public IComponentCollection DepositTransactions { get { return AccountTransactions; } }
+        public IComponentCollection DepositTransactions
+        {
+            get { return m_depositTransactions ?? (m_depositTransactions = ComponentCollection<DepositTransaction>.Where(CurrentUser, "LineItemKey = @p0 AND PaymentKey IS NULL ORDER BY DepositTransactionNumber", LineItemKey)); }
+        }
     }
 
     [Table("LineItemSetup", "Code")]

@@ -12,15 +12,6 @@ namespace Welririx.Billing
         IApplicationFee ApplicationFee { get; }
     }
 
-    /// <summary>A posting of a deposit charge or adjustment (or a CDR deposit fee).</summary>
-    public interface IDepositTransaction
-    {
-        decimal TransactionAmount { get; }
-        IDepositAdjustment DepositAdjustment { get; }
-        IDepositCharge DepositCharge { get; }
-        IApplicationFee ApplicationFee { get; }
-    }
-
     public partial interface IAccountTransactionCollection
     {
         /// <summary>

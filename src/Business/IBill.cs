@@ -8,12 +8,21 @@ namespace Welririx.Billing
     public interface IBill
     {
         int BillKey { get; set; }
+        string BillNumber { get; }
+        IBillType BillType { get; }
         decimal BillAmount { get; }
         DateTime DueDate { get; }
         bool IsPaid { get; }
         IAccount Account { get; }
         /// <summary>The bill's line items (ILineItem).</summary>
         IComponentCollection LineItems { get; }
+    }
+
+    /// <summary>A kind of bill (residential, commercial, ...).</summary>
+    public interface IBillType
+    {
+        int BillTypeKey { get; set; }
+        string BillType { get; set; }
     }
 
     /// <summary>The bills of one account, newest first.</summary>
@@ -34,7 +43,7 @@ namespace Welririx.Billing
         IBill Bill { get; }
         ILineItemSetup LineItemSetup { get; }
         IAccountService AccountService { get; }
-        /// <summary>IAccountTransaction items.</summary>
+        /// <summary>IAccountTransaction items: the charges and discounts that make the line item's amount.</summary>
         IComponentCollection AccountTransactions { get; }
         /// <summary>IDepositTransaction items.</summary>
         IComponentCollection DepositTransactions { get; }

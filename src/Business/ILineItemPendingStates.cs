@@ -15,11 +15,6 @@ namespace Welririx.Billing
         int ParcelLien { get; }
     }
 
-    public interface IDispute
-    {
-        int DisputeKey { get; }
-    }
-
     public interface ICollections
     {
         int CollectionsKey { get; }

@@ -7,16 +7,15 @@ namespace Welririx.Billing
     using Welririx.Core.Data;
 
     [Table("LineItemPendingState", "LineItemPendingStatesKey")]
-    public class LineItemPendingStates : BusinessComponent, ILineItemPendingStates, IDispute, ICollections
+    public class LineItemPendingStates : BusinessComponent, ILineItemPendingStates, ICollections
     {
         [Column] public int LineItemPendingStatesKey { get; set; }
-        [Column] public int DisputeKey { get; set; }
         [Column] public int Bankruptcy { get; set; }
         [Column] public int CollectionsKey { get; set; }
         [Column] public int AddressLien { get; set; }
         [Column] public int ParcelLien { get; set; }
+        [Relation("DisputeKey", "DisputeKey")] public IDispute Dispute { get; set; }
 
-        public IDispute Dispute { get { return this; } }
         public ICollections Collections { get { return this; } }
     }
 

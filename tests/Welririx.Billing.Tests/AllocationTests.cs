@@ -5,6 +5,7 @@ namespace Welririx.Billing.Tests
     using Welririx.Core;
     using Xunit;
 
+    [Collection(Repo.Serial)]
     public class AllocationTests
     {
         private const string Tree = "trPayToSpecificBill", State = "trPayToSpecificBill_s_";

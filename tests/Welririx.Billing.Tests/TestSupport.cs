@@ -14,6 +14,9 @@ namespace Welririx.Billing.Tests
     /// <summary>Paths of the repository the tests run in.</summary>
     public static class Repo
     {
+        /// <summary>The test collection of the classes that use FreshDatabase (one database per process) or start web hosts: they run one at a time.</summary>
+        public const string Serial = "Repo database";
+
         public static string Root
         {
             get

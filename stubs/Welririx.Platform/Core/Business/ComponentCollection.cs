@@ -28,6 +28,7 @@ namespace Welririx.Core.Business
         /// <summary>The signed-in user the components are made for.</summary>
         public object CurrentUser { get; set; }
         public int Count { get { return m_items.Count; } }
+        public T this[int index] { get { return m_items[index]; } }
         public IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
 
         /// <summary>A collection of the components whose rows the condition selects (see LoadWhere).</summary>
