@@ -141,6 +141,7 @@ namespace Welririx.Billing
         if (payment != null)
         {
           payment.PaymentKey = p_iPaymentkey;
+          payment.IsNSFReversal = true;
         }
         else
         {

@@ -42,5 +42,30 @@ CREATE TABLE Payment (
     UnmatchedResolution TEXT NOT NULL DEFAULT '',
     ResolutionCode TEXT REFERENCES ResolutionCode(Code),
     ResolvedByID TEXT REFERENCES Employee(EmployeeID),
-    ResolvedDateTime TEXT
+    ResolvedDateTime TEXT,
+    ReversalCode TEXT REFERENCES PaymentReversalCode(Code)
+);
+
+CREATE TABLE PaymentReversalCode (
+    Code TEXT PRIMARY KEY,
+    Description TEXT NOT NULL DEFAULT '',
+    IsNSFType INTEGER NOT NULL DEFAULT 0,
+    IsOverrideNSFFee INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE AccountTransaction (
+    AccountTransactionKey INTEGER PRIMARY KEY,
+    AccountKey INTEGER REFERENCES Account(AccountKey),
+    TransactionNumber INTEGER,
+    TransactionType TEXT NOT NULL DEFAULT '',
+    Amount NUMERIC NOT NULL DEFAULT 0,
+    TransactionDateTime TEXT,
+    LineItemKey INTEGER,
+    PaymentKey INTEGER REFERENCES Payment(PaymentKey)
+);
+
+-- Settings of the billing module by name (NSFFee: the fee billed for a bounced payment).
+CREATE TABLE BillingSetting (
+    Name TEXT PRIMARY KEY,
+    Value TEXT NOT NULL DEFAULT ''
 );

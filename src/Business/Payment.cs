@@ -9,7 +9,7 @@ namespace Welririx.Billing
     [Table("Payment", "PaymentKey")]
     public partial class Payment : BusinessComponent, IPayment
     {
-        public struct ResultCodes
+        public partial struct ResultCodes
         {
             public const long NOTUnmatched = 7512001;
             public const long UNKNOWNResolution = 7512002;

@@ -237,9 +237,13 @@ namespace Welririx.UI.Web
             CleanUpStateSettings();
             Session.Remove(this);
             object[] values = returnValues ?? new object[0];
+            // A message box opened just before closing shows over the opener (or on the desktop).
+            CmdShowMessageBox box = MessageBox != null && MessageBox.Callback == null ? MessageBox : null;
+            if (box != null && Parent != null && Parent.MessageBox == null) Parent.MessageBox = box;
             if (ParentDelegate != null) return ParentDelegate(values);
             if (Parent == null)
-                Session.LastClosed = Moniker + " closed" + (values.Length > 0 ? " with " + string.Join(", ", values.Select(Converter.CastToString)) : " with no values") + ".";
+                Session.LastClosed = Moniker + " closed" + (values.Length > 0 ? " with " + string.Join(", ", values.Select(Converter.CastToString)) : " with no values") + "."
+                    + (box != null ? " " + box.Text : "");
             return Result.Success;
         }
 
