@@ -3,6 +3,7 @@ namespace Welririx.Billing.Tests
     using Welririx.Core;
     using Xunit;
 
+    [Collection("Database")]
     public class ResolvePaymentTests
     {
         [Fact]
