@@ -71,7 +71,12 @@ CREATE TABLE Payment (
 -- What the payment viewer reads besides: bill types, payment sources, reversal reasons, account alerts.
 CREATE TABLE BillType (BillTypeKey INTEGER PRIMARY KEY, BillType TEXT NOT NULL, Description TEXT NOT NULL DEFAULT '');
 CREATE TABLE PaymentSource (Code TEXT PRIMARY KEY, Description TEXT NOT NULL DEFAULT '');
-CREATE TABLE PaymentReversalCode (Code TEXT PRIMARY KEY, Description TEXT NOT NULL DEFAULT '');
+CREATE TABLE PaymentReversalCode (
+    Code TEXT PRIMARY KEY,
+    Description TEXT NOT NULL DEFAULT '',
+    IsNSFType INTEGER NOT NULL DEFAULT 0,
+    IsOverrideNSFFee INTEGER NOT NULL DEFAULT 0
+);
 CREATE TABLE AlertDefinition (Code TEXT PRIMARY KEY, Type TEXT NOT NULL, Description TEXT NOT NULL DEFAULT '');
 CREATE TABLE AccountAlert (
     AccountAlertKey INTEGER PRIMARY KEY,
@@ -127,10 +132,11 @@ CREATE TABLE Charge (
 );
 
 -- TransactionType: CHG (a charge; unbilled while LineItemKey is empty), DISC (a discount), PAYMENT (a payment:
--- TransactionDesignator APPLIED to a line item, or CREDIT on none). The key is the transaction number.
+-- TransactionDesignator APPLIED to a line item, or CREDIT on none), PAYREV/NSFREV (a payment's postings negated by a
+-- reversal), NSFFEE (the fee of an NSF reversal). The key is the transaction number.
 CREATE TABLE AccountTransaction (
     AccountTransactionKey INTEGER PRIMARY KEY,
-    AccountKey INTEGER NOT NULL REFERENCES Account(AccountKey),
+    AccountKey INTEGER REFERENCES Account(AccountKey),
     TransactionType TEXT NOT NULL DEFAULT 'CHG',
     TransactionDesignator TEXT NOT NULL DEFAULT '',
     Amount NUMERIC NOT NULL DEFAULT 0,
@@ -208,4 +214,10 @@ CREATE TABLE DrawerTransactionAccount (
     AccountKey INTEGER NOT NULL REFERENCES Account(AccountKey),
     Amount NUMERIC NOT NULL,
     PRIMARY KEY (DrawerTransactionKey, AccountKey)
+);
+
+-- Settings of the billing module by name (NSFFee: the fee billed for a bounced payment).
+CREATE TABLE BillingSetting (
+    Name TEXT PRIMARY KEY,
+    Value TEXT NOT NULL DEFAULT ''
 );

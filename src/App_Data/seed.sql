@@ -102,7 +102,6 @@ INSERT INTO PaymentBatch (BatchKey, BatchNumber, BatchStatus, PostedDateTime) VA
     (100, 'B2001', 'POSTED', '2026-11-05 16:00:00'), (101, 'B2002', 'OPEN', NULL);
 INSERT INTO BillType (BillTypeKey, BillType, Description) VALUES (100, 'RES', 'Residential'), (101, 'COM', 'Commercial');
 INSERT INTO PaymentSource (Code, Description) VALUES ('LOBBY', 'Front counter'), ('MAIL', 'Mail-in'), ('BANK', 'Bank lockbox');
-INSERT INTO PaymentReversalCode (Code, Description) VALUES ('NSF', 'Insufficient funds'), ('KEY', 'Keyed in error');
 INSERT INTO MiscellaneousType (Code, Description) VALUES ('MO', 'Money order');
 
 -- Account 200100's alerts: only NOCHK holds payments of batch B2001 (expired, not yet effective, not a payment
@@ -158,3 +157,23 @@ INSERT INTO DepositTransaction (DepositTransactionNumber, PaymentKey, LineItemKe
     (100, 101, 101, 'DEPOSIT', 20.00, '2026-11-05 16:00:00');
 INSERT INTO Dispute (DisputeKey, PaymentKey, DisputeCode, DisputeDateTime, AssignedToID, AssignedDateTime) VALUES
     (100, 101, 'BILLERR', '2026-11-10 09:00:00', 'E200', '2026-11-11 10:00:00');
+
+-- Reversal reasons (NSF and NSFB bounced, NSFB waiving the fee), the NSF fee, payments to reverse (501 posted to the
+-- account, 502 over-applied) and one to transfer (503).
+INSERT INTO PaymentReversalCode (Code, Description, IsNSFType, IsOverrideNSFFee) VALUES
+    ('ACCT', 'Applied to the wrong account', 0, 0),
+    ('DUP', 'Duplicate payment', 0, 0),
+    ('KEY', 'Keyed in error', 0, 0),
+    ('NSF', 'Insufficient funds', 1, 0),
+    ('NSFB', 'Non-sufficient funds, bank error', 1, 1);
+
+INSERT INTO BillingSetting (Name, Value) VALUES ('NSFFee', '25.00');
+
+INSERT INTO Payment (PaymentKey, BatchKey, AccountKey, AccountNumber, Amount, Status, TraceNumber, Method, ReceivedDateTime, UnmatchedResolution) VALUES
+    (501, 1, 3, '100003', 90.00, 'APPL', 'T0501', 'CHECK', '2026-11-02 11:00:00', ''),
+    (502, 1, 2, '100002', 150.00, 'OAPL', 'T0502', 'CHECK', '2026-11-02 11:05:00', ''),
+    (503, 1, NULL, '100030', 35.00, 'UNMATC', 'T0503', 'CASH', '2026-11-02 11:10:00', '');
+
+INSERT INTO AccountTransaction (AccountTransactionKey, AccountKey, PaymentKey, TransactionType, TransactionDesignator, Amount, TransactionDateTime) VALUES
+    (501, 3, 501, 'PAYMENT', 'CREDIT', 60.00, '2026-11-03 08:00:00'),
+    (502, 3, 501, 'PAYMENT', 'CREDIT', 30.00, '2026-11-03 08:00:00');

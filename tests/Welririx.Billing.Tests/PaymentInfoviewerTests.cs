@@ -36,8 +36,8 @@ namespace Welririx.Billing.Tests
                 Assert.StartsWith("/PaymentInfoviewer.aspx", app.Url);
                 app.Post("OnClickNSFPaymentReversal");
                 app.Post("MessageBox", "__wxArg", "Yes");
-                Assert.StartsWith("/OtherModule.aspx", app.Url);
-                Shows(app, new[] { "Welririx.Billing.ReversePaymentApplet", ">104, True<" });
+                Assert.StartsWith("/ReversePayment.aspx", app.Url);
+                Shows(app, new[] { "Reverse NSF Payment", "T0104" });
                 app.Post("Close");
                 Shows(app, new[] { "Trace # T0104", "Despite Alert(s):" });
 
