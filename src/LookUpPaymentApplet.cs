@@ -339,7 +339,7 @@ namespace Welririx.Billing
 				// These reset values must match the no-filter values that PerformSearch checks
 				// for, or a cleared form would still filter.
 				l_Result += SetControlValueContaining("SearchCombo_ddPaymentMethod", "None");
-				l_Result += SetControlValueContaining("SearchCombo_ddBatchStatus", "None");
+				l_Result += SetControlValueContaining("SearchCombo_ddBatchStatus", "ALL");
 				l_Result += SetControlValueContaining("SearchCombo_ddPayStatus", "ALL");	
 				l_Result += SetControlValueContaining("SearchCombo_ddPendingState", Converter.CastToString(PaymentPendingState.None));
 			}

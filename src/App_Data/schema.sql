@@ -21,7 +21,10 @@ CREATE TABLE Account (
 CREATE TABLE PaymentBatch (
     BatchKey INTEGER PRIMARY KEY,
     BatchNumber TEXT NOT NULL UNIQUE,
-    BatchStatus TEXT NOT NULL DEFAULT 'OPEN'
+    BatchStatus TEXT NOT NULL DEFAULT 'OPEN',
+    PostStatus TEXT DEFAULT 'N',
+    PostedDateTime TEXT,
+    SourceCode TEXT REFERENCES PaymentSource(Code)
 );
 
 CREATE TABLE ResolutionCode (
@@ -42,5 +45,28 @@ CREATE TABLE Payment (
     UnmatchedResolution TEXT NOT NULL DEFAULT '',
     ResolutionCode TEXT REFERENCES ResolutionCode(Code),
     ResolvedByID TEXT REFERENCES Employee(EmployeeID),
-    ResolvedDateTime TEXT
+    ResolvedDateTime TEXT,
+    PendType TEXT DEFAULT 'N',
+    DonationAmount NUMERIC DEFAULT 0,
+    CheckNumber TEXT,
+    SourceCode TEXT REFERENCES PaymentSource(Code),
+    BillTypeKey INTEGER REFERENCES BillType(BillTypeKey)
+);
+
+CREATE TABLE PaymentSource (
+    Code TEXT PRIMARY KEY,
+    Description TEXT NOT NULL DEFAULT ''
+);
+
+CREATE TABLE BillType (
+    BillTypeKey INTEGER PRIMARY KEY,
+    BillType TEXT NOT NULL,
+    Description TEXT NOT NULL DEFAULT '',
+    Status TEXT NOT NULL DEFAULT 'ACTIVE'
+);
+
+-- A feature switch of the module (BillingFeatureSwitches) and whether it is on.
+CREATE TABLE FeatureSwitch (
+    SwitchType INTEGER PRIMARY KEY,
+    IsActivated INTEGER NOT NULL DEFAULT 0
 );

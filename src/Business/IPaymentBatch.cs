@@ -3,7 +3,7 @@ namespace Welririx.Billing
     using Welririx.Core;
 
     /// <summary>A batch of payments keyed in together and posted together.</summary>
-    public interface IPaymentBatch
+    public partial interface IPaymentBatch
     {
         int BatchKey { get; set; }
         string BatchNumber { get; set; }

@@ -9,7 +9,7 @@ namespace Welririx.Core
     using Welririx.Core.Business;
     using Welririx.Core.Data;
 
-    public static class ServerApplication
+    public static partial class ServerApplication
     {
         private static LocalStrings s_strings;
 

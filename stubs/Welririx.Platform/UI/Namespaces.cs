@@ -11,3 +11,4 @@ namespace Welririx.Core.StateManagement { internal static class NamespaceMarker 
 namespace Welririx.Core.Validation { internal static class NamespaceMarker { } }
 namespace Welririx.Presentation { internal static class NamespaceMarker { } }
 namespace Welririx.UI.Web.Framework { internal static class NamespaceMarker { } }
+namespace Welririx.Core.Logging { internal static class NamespaceMarker { } }

@@ -92,7 +92,7 @@ namespace Welririx.Core.Data
                 alias = nextAlias;
             }
             string last = parts[parts.Length - 1];
-            var col = map.Columns.FirstOrDefault(c => c.Property.Name == last);
+            var col = map.Columns.FirstOrDefault(c => c.Property.Name == last) ?? map.Columns.FirstOrDefault(c => c.Column == last);
             var fk = map.Relations.FirstOrDefault(r => r.Column == last || r.Property.Name == last);
             if (col == null && fk == null) throw new ArgumentException(commonId + ": " + last + " is not stored");
             return alias + "." + (col != null ? col.Column : fk.Column);

@@ -467,7 +467,9 @@ namespace Welririx.UI.Web.Controls
             {
                 System.Data.DataRowView row = state.Data[i];
                 bool selected = state.IsSelected(i);
-                w.Write("<tr" + (string.IsNullOrEmpty(OnSelect) ? "" : " ondblclick=\"wx.raise('" + OnSelect + "','" + ID + "','" + i + "')\"") + "><td>");
+                // A double click or a zoom acts on its own row, so it selects that row first.
+                string pick = "document.getElementById('" + DecoratedName + "_" + i + "').checked=true;";
+                w.Write("<tr" + (string.IsNullOrEmpty(OnSelect) ? "" : " ondblclick=\"" + pick + "wx.raise('" + OnSelect + "','" + ID + "','" + i + "')\"") + "><td>");
                 w.Write("<input type=\"" + (MultiSelect ? "checkbox" : "radio") + "\" name=\"" + DecoratedName + "\" id=\"" + DecoratedName + "_" + i + "\" value=\"" + i + "\""
                     + (selected ? " checked=\"checked\"" : "") + "/></td>");
                 foreach (GridColumn c in columns)
@@ -479,7 +481,7 @@ namespace Welririx.UI.Web.Controls
                         GridColumn valueColumn = Columns[c.ZoomValueColumn] ?? c;
                         string vcol = valueColumn.DataColumn(table);
                         string arg = vcol == null ? "" : Converter.CastToString(row[vcol]);
-                        text = "<a href=\"#\" class=\"wx-zoom\" onclick=\"wx.raise('" + c.ZoomHandler + "','" + ID + "','" + HttpUtility.JavaScriptStringEncode(arg) + "');return false;\">" + text + "</a>";
+                        text = "<a href=\"#\" class=\"wx-zoom\" onclick=\"" + pick + "wx.raise('" + c.ZoomHandler + "','" + ID + "','" + HttpUtility.JavaScriptStringEncode(arg) + "');return false;\">" + text + "</a>";
                     }
                     w.Write("<td>" + text + "</td>");
                 }

@@ -115,7 +115,8 @@ namespace Welririx.UI.Web.Controls
                     if (c.IsBound && !c.ReadOnly && c.Enabled && !(c is SearchRange))
                         BindingPath.Set(m_applet, c, posted);
                 }
-                m_applet.VContext.SourceID = Request.Form["__wxSource"];
+                string source = Request.Form["__wxSource"];
+                m_applet.VContext.SourceID = string.IsNullOrEmpty(source) ? source : DecoratedName(source);
                 RunHandler(Request.Form["__wxHandler"], Request.Form["__wxArg"]);
             }
             if (session.Top != m_view || m_view.Url != m_viewUrl) Redirect(session);

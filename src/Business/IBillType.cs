@@ -1,0 +1,23 @@
+namespace Welririx.Billing
+{
+    using Welririx.Core;
+
+    /// <summary>A kind of bill (its code is BillType), which a payment may be meant for.</summary>
+    public interface IBillType
+    {
+        int BillTypeKey { get; set; }
+        string BillType { get; set; }
+        string Description { get; set; }
+        string Status { get; set; }
+        Result Clear();
+        Result CopyFrom(object other);
+    }
+
+    public interface IBillTypeCollection
+    {
+        int Count { get; }
+        object this[int index] { get; }
+        /// <summary>Loads the bill types of that code and status.</summary>
+        Result LoadBillTypes(string p_sBillType, string p_sStatus);
+    }
+}
