@@ -21,8 +21,10 @@ CREATE TABLE Account (
 CREATE TABLE PaymentBatch (
     BatchKey INTEGER PRIMARY KEY,
     BatchNumber TEXT NOT NULL UNIQUE,
-    BatchStatus TEXT NOT NULL DEFAULT 'OPEN',
-    PostedDateTime TEXT
+    BatchStatus TEXT NOT NULL DEFAULT 'O',     -- O open, C closed, V voided
+    PostStatus TEXT DEFAULT 'N',               -- Y once posted
+    PostedDateTime TEXT,
+    SourceCode TEXT REFERENCES PaymentSource(Code)
 );
 
 CREATE TABLE ResolutionCode (
@@ -69,7 +71,7 @@ CREATE TABLE Payment (
 );
 
 -- What the payment viewer reads besides: bill types, payment sources, reversal reasons, account alerts.
-CREATE TABLE BillType (BillTypeKey INTEGER PRIMARY KEY, BillType TEXT NOT NULL, Description TEXT NOT NULL DEFAULT '');
+CREATE TABLE BillType (BillTypeKey INTEGER PRIMARY KEY, BillType TEXT NOT NULL, Description TEXT NOT NULL DEFAULT '', Status TEXT NOT NULL DEFAULT 'ACTIVE');
 CREATE TABLE PaymentSource (Code TEXT PRIMARY KEY, Description TEXT NOT NULL DEFAULT '');
 CREATE TABLE PaymentReversalCode (
     Code TEXT PRIMARY KEY,
@@ -193,7 +195,7 @@ CREATE TABLE PaySpecificBill (
 );
 
 CREATE TABLE FeatureSwitch (
-    SwitchType TEXT PRIMARY KEY,              -- BillingFeatureSwitches
+    SwitchType INTEGER PRIMARY KEY,           -- BillingFeatureSwitches
     IsActivated INTEGER NOT NULL DEFAULT 0
 );
 

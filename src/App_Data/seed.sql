@@ -12,9 +12,9 @@ INSERT INTO Account (AccountKey, Number, Status) VALUES
     (2, '100002', 'ACTIVE'),
     (3, '100003', 'ACTIVE');
 
-INSERT INTO PaymentBatch (BatchKey, BatchNumber, BatchStatus) VALUES
-    (1, 'B1001', 'POSTED'),
-    (2, 'B1002', 'OPEN');
+INSERT INTO PaymentBatch (BatchKey, BatchNumber, BatchStatus, PostStatus, PostedDateTime, SourceCode) VALUES
+    (1, 'B1001', 'C', 'Y', '2026-11-02 17:00:00', 'COUNTER'),
+    (2, 'B1002', 'O', 'N', NULL, 'COUNTER');
 
 INSERT INTO ResolutionCode (Code, Description) VALUES
     ('VO', 'Virtual Operations'),
@@ -92,16 +92,15 @@ INSERT INTO Payment (PaymentKey, BatchKey, AccountKey, AccountNumber, Amount, St
 INSERT INTO PaySpecificBill (PaySpecificBillKey, PaymentKey, BillKey, LineItemKey, OriginalPayAllocationAmount, PayOrder) VALUES
     (200, 200, 203, 206, 30.00, 1);
 
-INSERT INTO FeatureSwitch (SwitchType, IsActivated) VALUES ('ShowDonation', 1);
-
 -- The payment viewer: E100 may view payments; payments in every status the viewer shows, with what each one reads.
 INSERT OR IGNORE INTO UserRight (EmployeeID, RightID) VALUES ('E100', 8511);
 
 INSERT INTO Account (AccountKey, Number, Status) VALUES (100, '200100', 'ACTIVE'), (101, '200101', 'ACTIVE'), (102, '200102', 'OMITTED');
-INSERT INTO PaymentBatch (BatchKey, BatchNumber, BatchStatus, PostedDateTime) VALUES
-    (100, 'B2001', 'POSTED', '2026-11-05 16:00:00'), (101, 'B2002', 'OPEN', NULL);
+INSERT INTO PaymentBatch (BatchKey, BatchNumber, BatchStatus, PostStatus, PostedDateTime) VALUES
+    (100, 'B2001', 'C', 'Y', '2026-11-05 16:00:00'), (101, 'B2002', 'O', 'N', NULL);
 INSERT INTO BillType (BillTypeKey, BillType, Description) VALUES (100, 'RES', 'Residential'), (101, 'COM', 'Commercial');
-INSERT INTO PaymentSource (Code, Description) VALUES ('LOBBY', 'Front counter'), ('MAIL', 'Mail-in'), ('BANK', 'Bank lockbox');
+INSERT INTO PaymentSource (Code, Description) VALUES ('LOBBY', 'Front counter'), ('MAIL', 'Mail-in'), ('BANK', 'Bank lockbox'),
+    ('COUNTER', 'Counter'), ('LOCKBOX', 'Lockbox');
 INSERT INTO MiscellaneousType (Code, Description) VALUES ('MO', 'Money order');
 
 -- Account 200100's alerts: only NOCHK holds payments of batch B2001 (expired, not yet effective, not a payment
@@ -177,3 +176,23 @@ INSERT INTO Payment (PaymentKey, BatchKey, AccountKey, AccountNumber, Amount, St
 INSERT INTO AccountTransaction (AccountTransactionKey, AccountKey, PaymentKey, TransactionType, TransactionDesignator, Amount, TransactionDateTime) VALUES
     (501, 3, 501, 'PAYMENT', 'CREDIT', 60.00, '2026-11-03 08:00:00'),
     (502, 3, 501, 'PAYMENT', 'CREDIT', 30.00, '2026-11-03 08:00:00');
+
+-- Payment lookup: batch B300 closed and unposted and B301 voided; bill types (REFUSE inactive), the donation switch,
+-- and payments with pending states, donations, check numbers and sources to search on.
+INSERT INTO BillType (BillTypeKey, BillType, Description, Status) VALUES
+    (300, 'WATER', 'Water', 'ACTIVE'),
+    (301, 'SEWER', 'Sewer', 'ACTIVE'),
+    (302, 'REFUSE', 'Refuse', 'INACTIVE');
+
+INSERT INTO FeatureSwitch (SwitchType, IsActivated) VALUES (1, 1);
+
+INSERT INTO UserRight (EmployeeID, RightID) VALUES ('E100', 8510);
+
+INSERT INTO PaymentBatch (BatchKey, BatchNumber, BatchStatus, PostStatus, SourceCode) VALUES
+    (300, 'B300', 'C', 'N', 'LOCKBOX'),
+    (301, 'B301', 'V', 'N', 'MAIL');
+
+INSERT INTO Payment (PaymentKey, BatchKey, AccountKey, AccountNumber, Amount, Status, TraceNumber, Method, ReceivedDateTime, PendType, DonationAmount, CheckNumber, SourceCode, BillTypeKey) VALUES
+    (300, 300, 3, '100003', 310.00, 'APPL', 'T0300', 'CHECK', '2026-11-05 11:00:00', 'Batch', 10.00, '5001', 'LOCKBOX', 300),
+    (301, 301, 1, '100001', 15.00, 'REVERS', 'T0301', 'CREDIT', '2026-11-06 14:30:00', 'Clean', 0, NULL, 'MAIL', NULL),
+    (302, 2, 2, '100002', 99.99, '', 'T0302', 'DEBIT', '2026-11-07 08:45:00', 'Late', 5.00, NULL, 'COUNTER', 301);

@@ -24,14 +24,6 @@ namespace Welririx.Billing
         }
     }
 
-    [Table("BillType", "BillTypeKey")]
-    public class BillTypeDefinition : BusinessComponent, IBillType
-    {
-        [Column] public int BillTypeKey { get; set; }
-        [Column] public string BillType { get; set; }
-        [Column] public string Description { get; set; }
-    }
-
     public class BillCollection : ComponentCollection<Bill>, IBillCollection
     {
         public int Account { get; set; }

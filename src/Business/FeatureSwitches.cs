@@ -3,8 +3,18 @@ namespace Welririx.Billing
     using Welririx.Core;
     using Welririx.Core.Business;
 
-    /// <summary>The module's features that can be switched on and off (table FeatureSwitch).</summary>
-    public enum BillingFeatureSwitches { Donation, ShowDonation, DonationAmount, DonationFeature, DonationEnabled }
+    /// <summary>
+    /// The module's features that can be switched on and off (table FeatureSwitch). The screens name the one donation
+    /// switch in different words, so those names are one switch.
+    /// </summary>
+    public enum BillingFeatureSwitches
+    {
+        DonationAmount = 1,
+        ShowDonation = DonationAmount,
+        DonationFeature = DonationAmount,
+        Donation = DonationAmount,
+        DonationEnabled = DonationAmount
+    }
 
     public interface IFeatureSwitches
     {
@@ -16,12 +26,13 @@ namespace Welririx.Billing
     [Table("FeatureSwitch", "SwitchType")]
     public class FeatureSwitches : BusinessComponent, IFeatureSwitches
     {
-        [Column] public string SwitchType { get; set; }
+        [Column] public int SwitchType { get; set; }
         [Column] public bool IsActivated { get; set; }
 
         public Result LoadBySwitchType(BillingFeatureSwitches p_eSwitch)
         {
-            return LoadBy("SwitchType", p_eSwitch.ToString());
+            SwitchType = (int)p_eSwitch;
+            return LoadByKey();
         }
     }
 }

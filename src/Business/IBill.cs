@@ -18,13 +18,6 @@ namespace Welririx.Billing
         IComponentCollection LineItems { get; }
     }
 
-    /// <summary>A kind of bill (residential, commercial, ...).</summary>
-    public interface IBillType
-    {
-        int BillTypeKey { get; set; }
-        string BillType { get; set; }
-    }
-
     /// <summary>The bills of one account, newest first.</summary>
     public interface IBillCollection : IComponentCollection
     {

@@ -36,11 +36,4 @@ namespace Welririx.Billing
         /// <summary>Applies a payment that a payment alert of its account holds (status ALERT) despite the alert.</summary>
         Result ApplyAlertPayment(DateTime p_dtApplied);
     }
-
-    /// <summary>Where a payment came in: front counter, mail, ...</summary>
-    public interface IPaymentSource
-    {
-        string Code { get; set; }
-        string Description { get; set; }
-    }
 }

@@ -80,11 +80,4 @@ namespace Welririx.Billing
             return result;
         }
     }
-
-    [Table("PaymentSource", "Code")]
-    public class PaymentSource : BusinessComponent, IPaymentSource
-    {
-        [Column] public string Code { get; set; }
-        [Column] public string Description { get; set; }
-    }
 }

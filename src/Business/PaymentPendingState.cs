@@ -1,7 +1,7 @@
 namespace Welririx.Billing
 {
-    /// <summary>Why a payment (or the debits it may pay) is held; the first letter of the name is matched by rules.
-    /// A payment under no hold has Null (the stored default).</summary>
+    /// <summary>Why a payment (or the debits it may pay) is held, stored by its name; the first letter of the name is
+    /// matched by rules and by the payment lookup. A payment under no hold has Null (the stored default).</summary>
     public enum PaymentPendingState
     {
         None, Null, Batch, Clean, Late, PostedPaid, BackOfficePending, CustomerPending, LineItemPending, MultiplePending,

@@ -71,6 +71,12 @@ namespace Welririx.Core.Data
         /// <summary>The SQL column of a CommonID path, joining the tables on the way.</summary>
         public string Column(string commonId)
         {
+            Type type;
+            return Column(commonId, out type);
+        }
+
+        private string Column(string commonId, out Type type)
+        {
             string[] parts = commonId.Split('.');
             if (parts[0] != m_rootName) throw new ArgumentException(commonId + " does not start at " + m_rootName);
             ComponentMap map = m_root;
@@ -95,6 +101,7 @@ namespace Welririx.Core.Data
             var col = map.Columns.FirstOrDefault(c => c.Property.Name == last);
             var fk = map.Relations.FirstOrDefault(r => r.Column == last || r.Property.Name == last);
             if (col == null && fk == null) throw new ArgumentException(commonId + ": " + last + " is not stored");
+            type = col != null ? col.Property.PropertyType : null;
             return alias + "." + (col != null ? col.Column : fk.Column);
         }
 
@@ -122,10 +129,14 @@ namespace Welririx.Core.Data
 
         private string Condition(IDOperativeByCommonID op)
         {
-            string column = Column(op.CommonID);
+            Type type;
+            string column = Column(op.CommonID, out type);
             object v = op.Value is char ? op.Value.ToString() : op.Value;
-            m_args.Add(v);
+            // A letter equal to an enum stored by its name (a pending state) matches the names it begins.
+            bool letter = op.Value is char && type != null && type.IsEnum && op.Operator == ComparisonOperator.Equals;
+            m_args.Add(letter ? v + "%" : v);
             string p = "@p" + (m_args.Count - 1);
+            if (letter) return column + " LIKE " + p;
             switch (op.Operator)
             {
                 case ComparisonOperator.Like: return column + " LIKE " + p;
