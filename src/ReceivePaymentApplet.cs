@@ -5,13 +5,12 @@ using System.Linq;
 using System.Configuration;
 using System.Globalization;
 using Welririx.Core;
-using Welririx.UI.Web.Applet;
+using static Welririx.UI.Web.Applet;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
 using Welririx.Core.Business;
 using Welririx.Core.AccessControl;
 using Welririx.Core.Reporting;
-using Welririx.Core.ServerApplication.Library.ReportManager.StandardReportHelper;
 using Welririx.Core.Storage;
 using Welririx.Core.Transaction;
 using Welririx.Core.ConfigurationNew.Derived.Billing;
@@ -449,7 +448,7 @@ namespace Welririx.Billing
 		{
 			Result result = Result.Success;
 			if (objButtonClick != null
-				&& Welririx.Core.Converter.CastToString(objButtonClick[0]).ToUpper().Equals("OK"))
+				&& Welririx.Core.Converter.CastToString(objButtonClick[0]).ToUpper().Equals("YES"))
 			{
 				// Save Payment if user confirms Yes
 				result += this.SavePayment();

@@ -21,7 +21,9 @@ CREATE TABLE Account (
 CREATE TABLE PaymentBatch (
     BatchKey INTEGER PRIMARY KEY,
     BatchNumber TEXT NOT NULL UNIQUE,
-    BatchStatus TEXT NOT NULL DEFAULT 'OPEN'
+    BatchStatus TEXT NOT NULL DEFAULT 'OPEN',
+    BackOffice INTEGER NOT NULL DEFAULT 0,    -- the batch that payments received at the back office go into
+    AutoPost INTEGER NOT NULL DEFAULT 0       -- a payment saved into the batch is posted at once
 );
 
 CREATE TABLE ResolutionCode (
@@ -68,7 +70,8 @@ CREATE TABLE Bill (
     AccountKey INTEGER NOT NULL REFERENCES Account(AccountKey),
     BillAmount NUMERIC NOT NULL DEFAULT 0,
     DueDate TEXT NOT NULL,
-    IsPaid INTEGER NOT NULL DEFAULT 0
+    IsPaid INTEGER NOT NULL DEFAULT 0,
+    BillTypeKey INTEGER
 );
 
 CREATE TABLE LineItem (
@@ -131,4 +134,14 @@ CREATE TABLE PaySpecificBill (
 CREATE TABLE FeatureSwitch (
     SwitchType TEXT PRIMARY KEY,              -- BillingFeatureSwitches
     IsActivated INTEGER NOT NULL DEFAULT 0
+);
+
+-- Alerts on accounts, as the payment viewer has them; a payment alert (Type Payment) of code APAY refuses payments.
+CREATE TABLE AlertDefinition (Code TEXT PRIMARY KEY, Type TEXT NOT NULL, Description TEXT NOT NULL DEFAULT '');
+CREATE TABLE AccountAlert (
+    AccountAlertKey INTEGER PRIMARY KEY,
+    AccountKey INTEGER NOT NULL REFERENCES Account(AccountKey),
+    AlertCode TEXT NOT NULL REFERENCES AlertDefinition(Code),
+    EffectiveDate TEXT NOT NULL,
+    ExpireDate TEXT
 );

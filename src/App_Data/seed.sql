@@ -91,3 +91,23 @@ INSERT INTO PaySpecificBill (PaySpecificBillKey, PaymentKey, BillKey, LineItemKe
     (200, 200, 203, 206, 30.00, 1);
 
 INSERT INTO FeatureSwitch (SwitchType, IsActivated) VALUES ('ShowDonation', 1);
+
+-- Receive payment: the right to open it, the donation switch, the back-office batch B9000 and the batch B9001 that
+-- posts each payment at once; account 100900 with a bankruptcy hold on a bill line item (and a payment alert long
+-- expired), 100901 with a payment alert to confirm and 100902 with the alert that refuses payments.
+INSERT INTO UserRight (EmployeeID, RightID) VALUES ('E100', 8480);
+INSERT INTO FeatureSwitch (SwitchType, IsActivated) VALUES ('DonationEnabled', 1);
+INSERT INTO PaymentBatch (BatchKey, BatchNumber, BatchStatus, BackOffice, AutoPost) VALUES
+    (900, 'B9000', 'OPEN', 1, 0),
+    (901, 'B9001', 'OPEN', 0, 1);
+INSERT INTO Account (AccountKey, Number, Status) VALUES (900, '100900', 'ACTIVE'), (901, '100901', 'ACTIVE'), (902, '100902', 'ACTIVE');
+INSERT INTO Bill (BillKey, AccountKey, BillAmount, DueDate, IsPaid) VALUES (900, 900, 50.00, '2026-11-15', 0);
+INSERT INTO LineItem (LineItemKey, BillKey, SetupCode, IsPaid) VALUES (900, 900, 'WATER', 0);
+INSERT INTO AccountTransaction (AccountTransactionKey, AccountKey, TransactionNumber, TransactionType, Amount, TransactionDateTime, LineItemKey) VALUES
+    (900, 900, 'AT900', 'CHG', 50.00, '2026-10-31 00:00:00', 900);
+INSERT INTO LineItemPendingState (LineItemPendingStatesKey, LineItemKey, StateDateTime, Bankruptcy) VALUES (900, 900, '2026-11-01 00:00:00', 900);
+INSERT INTO AlertDefinition (Code, Type, Description) VALUES
+    ('APAY', 'Payment', 'Payments not accepted'), ('OWNER', 'Payment', 'Ownership in dispute'), ('TAMPER', 'Payment', 'Meter tampering reported');
+INSERT INTO AccountAlert (AccountAlertKey, AccountKey, AlertCode, EffectiveDate, ExpireDate) VALUES
+    (900, 900, 'TAMPER', '2020-01-01 00:00:00', '2021-01-01 00:00:00'), (901, 901, 'OWNER', '2020-01-01 00:00:00', NULL),
+    (902, 902, 'APAY', '2020-01-01 00:00:00', NULL);

@@ -60,7 +60,8 @@ namespace Welririx.Core
                 else if (x.Sender != null || x.Severity != ResultSeverity.Information) r.m_parts.Add(x);
                 r.m_noData |= x.m_noData;
             }
-            Result firstError = r.m_parts.FirstOrDefault(p => !p.IsSuccess);
+            // The first error gives the code and the description; without one, the first part that has a code does.
+            Result firstError = r.m_parts.FirstOrDefault(p => !p.IsSuccess) ?? r.m_parts.FirstOrDefault(p => p.Code != 0);
             if (firstError != null)
             {
                 r.Severity = r.m_parts.Max(p => p.Severity);
@@ -90,7 +91,7 @@ namespace Welririx.Core
     }
 
     /// <summary>Null-safe conversions between control values, cells and component properties.</summary>
-    public static class Converter
+    public static partial class Converter
     {
         public static string CastToString(object value)
         {

@@ -86,7 +86,7 @@ namespace Welririx.Core
     /// Local strings by id. Each line of the file is "Id=text" or "OwnerClass.Id=text"; the owner's own
     /// line wins over the plain one.
     /// </summary>
-    public class LocalStrings
+    public partial class LocalStrings
     {
         private readonly Dictionary<string, string> m_texts = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 

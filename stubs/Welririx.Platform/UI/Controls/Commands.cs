@@ -79,7 +79,7 @@ namespace Welririx.UI.Web.Controls
     /// The state of a grid: its rows (Data) and the rows selected. A lookup popup hands one back to its opener. A row's
     /// cells are found by data column name, and by the id and the CommonID of the grid's columns.
     /// </summary>
-    public class GridState
+    public partial class GridState
     {
         public class GridCell
         {

@@ -28,6 +28,8 @@ namespace Welririx.UI.Web.Controls
         /// <summary>Queues a command for the applet's page.</summary>
         public Result AddCommand(Command command)
         {
+            CmdSetControlAttribute attribute = command as CmdSetControlAttribute;
+            if (attribute != null) return m_applet.SetControlAttribute(attribute.ControlID, attribute.Attribute, attribute.Value);
             m_applet.Commands.Add(command);
             return Result.Success;
         }
@@ -266,7 +268,7 @@ namespace Welririx.UI.Web.Controls
                 if (c == null) continue;
                 foreach (var attr in a.Value)
                 {
-                    PropertyInfo p = c.GetType().GetProperty(attr.Key);
+                    PropertyInfo p = c.GetType().GetProperty(attr.Key, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
                     if (p != null && p.CanWrite) p.SetValue(c, Converter.ChangeType(attr.Value, p.PropertyType), null);
                 }
             }
