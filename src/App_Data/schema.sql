@@ -15,13 +15,25 @@ CREATE TABLE UserRight (
 CREATE TABLE Account (
     AccountKey INTEGER PRIMARY KEY,
     Number TEXT NOT NULL UNIQUE,
-    Status TEXT NOT NULL DEFAULT 'ACTIVE'
+    Status TEXT NOT NULL DEFAULT 'ACTIVE',
+    LegacyAccountNumber TEXT NOT NULL DEFAULT '',
+    IsAcceptChecks INTEGER NOT NULL DEFAULT 1,
+    IsAllowCheckOverrides INTEGER NOT NULL DEFAULT 0,
+    IsPaymentAlert INTEGER NOT NULL DEFAULT 0
 );
 
 CREATE TABLE PaymentBatch (
     BatchKey INTEGER PRIMARY KEY,
     BatchNumber TEXT NOT NULL UNIQUE,
-    BatchStatus TEXT NOT NULL DEFAULT 'OPEN'
+    BatchStatus TEXT NOT NULL DEFAULT 'OPEN',
+    Description TEXT NOT NULL DEFAULT '',
+    ControlCount INTEGER NOT NULL DEFAULT 0,
+    ControlAmount NUMERIC NOT NULL DEFAULT 0,
+    IsWaivePenalty INTEGER NOT NULL DEFAULT 0,
+    FromDateTime TEXT,
+    ToDateTime TEXT,
+    IsReadyToPost INTEGER NOT NULL DEFAULT 0,
+    PostedDateTime TEXT
 );
 
 CREATE TABLE ResolutionCode (

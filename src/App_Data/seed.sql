@@ -91,3 +91,13 @@ INSERT INTO PaySpecificBill (PaySpecificBillKey, PaymentKey, BillKey, LineItemKe
     (200, 200, 203, 206, 30.00, 1);
 
 INSERT INTO FeatureSwitch (SwitchType, IsActivated) VALUES ('ShowDonation', 1);
+
+-- Keying in a payment batch: an account with a legacy number, one that takes no checks (a supervisor may override),
+-- an omitted one that takes no payments, and one whose payments are held for an alert.
+INSERT INTO Account (AccountKey, Number, Status, LegacyAccountNumber, IsAcceptChecks, IsAllowCheckOverrides, IsPaymentAlert) VALUES
+    (801, '100801', 'ACTIVE', 'L-5501', 1, 0, 0),
+    (802, '100802', 'ACTIVE', '', 0, 1, 0),
+    (803, '100803', 'OMITTED', '', 1, 0, 0),
+    (804, '100804', 'ACTIVE', '', 1, 0, 1);
+
+INSERT INTO FeatureSwitch (SwitchType, IsActivated) VALUES ('Donation', 1);

@@ -7,7 +7,7 @@ namespace Welririx.Billing
     {
         int BatchKey { get; set; }
         string BatchNumber { get; set; }
-        string BatchStatus { get; set; }
+        PaymentBatchStatus BatchStatus { get; set; }
         Result LoadByKey();
     }
 }

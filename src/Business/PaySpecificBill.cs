@@ -24,7 +24,7 @@ namespace Welririx.Billing
     {
         public int Payment { get; set; }
 
-        public Result Load()
+        public override Result Load()
         {
             return LoadWhere("PaymentKey = @p0 ORDER BY PayOrder, PaySpecificBillKey", Payment);
         }

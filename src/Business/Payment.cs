@@ -31,7 +31,11 @@ namespace Welririx.Billing
         [Column] public DateTime ReceivedDateTime { get; set; }
         [Column] public DateTime ResolvedDateTime { get; set; }
 
-        [Relation("AccountKey", "AccountKey")] public IAccount Account { get; set; }
+        private IAccount m_account;
+
+        /// <summary>The account; an empty one again after it is set to null.</summary>
+        [Relation("AccountKey", "AccountKey")]
+        public IAccount Account { get { return m_account ?? (m_account = (IAccount)NewPart(typeof(IAccount))); } set { m_account = value; } }
         [Relation("BatchKey", "BatchKey")] public IPaymentBatch PaymentBatch { get; set; }
         [Relation("ResolutionCode", "Code")] public IResolutionCode Resolution { get; set; }
         [Relation("ResolvedByID", "EmployeeID")] public IEmployee ResolvedBy { get; set; }

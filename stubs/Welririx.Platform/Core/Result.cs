@@ -60,16 +60,20 @@ namespace Welririx.Core
                 else if (x.Sender != null || x.Severity != ResultSeverity.Information) r.m_parts.Add(x);
                 r.m_noData |= x.m_noData;
             }
-            Result firstError = r.m_parts.FirstOrDefault(p => !p.IsSuccess);
-            if (firstError != null)
+            // The first error speaks for the whole; with none, the first part that carries a code (a warning) does.
+            Result first = r.m_parts.FirstOrDefault(p => !p.IsSuccess) ?? r.m_parts.FirstOrDefault(p => p.Code != 0);
+            if (first != null)
             {
                 r.Severity = r.m_parts.Max(p => p.Severity);
-                r.Code = firstError.Code;
-                r.Sender = firstError.Sender;
-                r.Description = firstError.Description;
+                r.Code = first.Code;
+                r.Sender = first.Sender;
+                r.Description = first.Description;
             }
             return r;
         }
+
+        /// <summary>Codes that the platform's components give.</summary>
+        public enum DefaultResultCode : long { UpdateFailureRecordModified = 6006 }
 
         public override string ToString()
         {
@@ -131,6 +135,8 @@ namespace Welririx.Core
             if (value is IConvertible && !(value is string)) return Convert.ToDecimal(value, CultureInfo.InvariantCulture);
             return decimal.TryParse(value.ToString().Trim().TrimStart('$'), NumberStyles.Any, CultureInfo.InvariantCulture, out d) ? d : NullDefault.DecimalDefault;
         }
+
+        public static decimal ConvertToDecimal(object value) { return CastToDecimal(value); }
 
         public static DateTime CastToDateTime(object value)
         {

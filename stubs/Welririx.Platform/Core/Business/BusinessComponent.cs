@@ -76,6 +76,9 @@ namespace Welririx.Core.Business
             return r;
         }
 
+        /// <summary>Loads the component; unless it says otherwise, by its key.</summary>
+        public virtual Result Load() { return LoadByKey(); }
+
         /// <summary>Loads the first row whose column holds the value; an empty component and NoDataFound when none.</summary>
         protected Result LoadBy(string column, object value)
         {
@@ -125,7 +128,7 @@ namespace Welririx.Core.Business
             foreach (var col in Map.Columns.Where(c => c.Column != Map.KeyColumn))
             {
                 columns.Add(col.Column);
-                values.Add(col.Property.GetValue(this, null));
+                values.Add(col.Property.GetValue(this, null) ?? (col.Property.PropertyType == typeof(string) ? NullDefault.StringDefault : null));
             }
             foreach (var rel in Map.Relations)
             {

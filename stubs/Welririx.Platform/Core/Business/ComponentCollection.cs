@@ -10,6 +10,7 @@ namespace Welririx.Core.Business
     /// <summary>A business component as the platform handles it.</summary>
     public interface IComponent
     {
+        Result Load();
         Result Add();
         Result Update();
         Result Delete();
@@ -21,7 +22,7 @@ namespace Welririx.Core.Business
         int Count { get; }
     }
 
-    public class ComponentCollection<T> : IComponentCollection where T : BusinessComponent, new()
+    public class ComponentCollection<T> : IComponentCollection, IComponent where T : BusinessComponent, new()
     {
         private readonly List<T> m_items = new List<T>();
 
@@ -51,11 +52,24 @@ namespace Welririx.Core.Business
             return m_items.Count == 0 ? Result.NoDataFound : Result.Success;
         }
 
+        /// <summary>Loads every component of the kind; a collection with a filter of its own loads by it.</summary>
+        public virtual Result Load() { return LoadWhere("1 = 1"); }
+
+        /// <summary>Adds, or writes over their rows, every loaded component.</summary>
+        public virtual Result Add() { return Each(item => item.Add()); }
+        public virtual Result Update() { return Each(item => item.Update()); }
+
+        private Result Each(System.Func<T, Result> action)
+        {
+            Result result = Result.Success;
+            foreach (T item in m_items) result += action(item);
+            return result;
+        }
+
         /// <summary>Deletes every loaded component.</summary>
         public virtual Result Delete()
         {
-            Result result = Result.Success;
-            foreach (T item in m_items) result += item.Delete();
+            Result result = Each(item => item.Delete());
             m_items.Clear();
             return result;
         }

@@ -9,7 +9,7 @@ namespace Welririx.Core.Data
     using System.Text;
     using Welririx.Core.Business;
 
-    public enum ComparisonOperator { Equals, NotEquals, Like, GreaterThan, GreaterThanOrEquals, LessThan, LessThanOrEquals }
+    public enum ComparisonOperator { Equals, Equal = Equals, NotEquals, Like, GreaterThan, GreaterThanOrEquals, LessThan, LessThanOrEquals }
 
     public enum Concatinator { And, Or }
 

@@ -1,0 +1,25 @@
+namespace Welririx.Billing
+{
+    using System;
+    using Welririx.Core;
+
+    /// <summary>Where a batch is: keyed in (out of balance until its totals agree), batched (ready to post) or posted.</summary>
+    public enum PaymentBatchStatus { Open, OutOfBalance, Batched, Posted }
+
+    public partial interface IPaymentBatch
+    {
+        string Description { get; set; }
+        /// <summary>The count and total of payments the batch is expected to hold (its control totals).</summary>
+        int ControlCount { get; set; }
+        decimal ControlAmount { get; set; }
+        bool IsWaivePenalty { get; set; }
+        /// <summary>When keying in began and ended.</summary>
+        DateTime FromDateTime { get; set; }
+        DateTime ToDateTime { get; set; }
+        bool IsReadyToPost { get; set; }
+        DateTime PostedDateTime { get; }
+
+        /// <summary>Applies the batch's pending payments to their accounts on that date (now, when none is given).</summary>
+        Result Post(DateTime p_dtPostingDate);
+    }
+}
