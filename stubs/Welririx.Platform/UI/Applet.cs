@@ -248,6 +248,12 @@ namespace Welririx.UI.Web
 
         public Result CloseModalView(params object[] returnValues) { return CloseView(returnValues); }
 
+        /// <summary>Closes the modal view, then calls the applet's own method of that name with the values.</summary>
+        public Result CloseModalView(string eventProcName, params object[] args)
+        {
+            return CloseView() + Page.InvokeHandler(this, eventProcName, new object[] { args });
+        }
+
         /// <summary>Opens a child applet; its InitView gets the arguments, and onClose gets what it hands back.</summary>
         public Result CallChildApplet(string moniker, EventDelegate onClose, params object[] args)
         {
@@ -289,6 +295,8 @@ namespace Welririx.UI.Web
             return key == null ? null : VContext.ControlValues[key];
         }
 
+        public object GetControlValContaining(string part) { return GetControlValueContaining(part); }
+
         public Result SetControlValueContaining(string part, object value)
         {
             string key = KeyContaining(part);
@@ -299,9 +307,15 @@ namespace Welririx.UI.Web
         public Result SetControlAttribute(string decoratedName, string attribute, object value)
         {
             Dictionary<string, object> attrs;
-            if (!Attributes.TryGetValue(decoratedName, out attrs)) Attributes[decoratedName] = attrs = new Dictionary<string, object>();
+            if (!Attributes.TryGetValue(decoratedName, out attrs)) Attributes[decoratedName] = attrs = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
             attrs[attribute] = value;
             return Result.Success;
+        }
+
+        /// <summary>The same, for a property that has a name of its own in the browser.</summary>
+        public Result SetControlAttribute(string decoratedName, string attribute, string clientAttribute, object value)
+        {
+            return SetControlAttribute(decoratedName, attribute, value);
         }
 
         /// <summary>Loads a user control into a container of the page (and again on every later request).</summary>
@@ -327,6 +341,20 @@ namespace Welririx.UI.Web
         {
             MessageBox = new CmdShowMessageBox(text, type, buttons) { Callback = callback };
             return Result.Success;
+        }
+
+        /// <summary>A box with a title before its text.</summary>
+        public Result OpenMessageBox(string title, CmdShowMessageBox.MessageBoxType type, string text, string helpTopic, EventDelegate callback, CmdShowMessageBox.MessageBoxButton buttons)
+        {
+            return OpenMessageBox(string.IsNullOrEmpty(title) ? text : title + ": " + text, type, callback, buttons);
+        }
+
+        /// <summary>The applet's local string, its {0}, {1}, ... filled with the values.</summary>
+        public string LoadLocalString(string id, params object[] args)
+        {
+            string text = null;
+            ServerApplication.Strings.LoadLocalString(ref text, this, id);
+            return args.Length > 0 ? string.Format(text, args) : text;
         }
     }
 

@@ -65,12 +65,12 @@ namespace Welririx.UI.Web.Controls
         {
             get
             {
-                MessageBoxButton b = Buttons;
-                // A yes/no box always has both buttons (the button given is then only the default one).
-                if (Type == MessageBoxType.YesNo || Type == MessageBoxType.MsgYesNo || Type == MessageBoxType.Question) b = MessageBoxButton.Yes | MessageBoxButton.No;
-                else if (b == 0) b = MessageBoxButton.OK;
-                foreach (MessageBoxButton x in new[] { MessageBoxButton.Yes, MessageBoxButton.No, MessageBoxButton.OK, MessageBoxButton.Cancel })
-                    if ((b & x) != 0) yield return x.ToString();
+                // A yes/no box always has both buttons, and a box that asks nothing only its "Ok" (the button given is
+                // then only the default one).
+                bool question = Type == MessageBoxType.YesNo || Type == MessageBoxType.MsgYesNo || Type == MessageBoxType.Question;
+                MessageBoxButton b = question ? MessageBoxButton.Yes | MessageBoxButton.No : MessageBoxButton.OK;
+                foreach (MessageBoxButton x in new[] { MessageBoxButton.Yes, MessageBoxButton.No, MessageBoxButton.OK })
+                    if ((b & x) != 0) yield return x == MessageBoxButton.OK ? "Ok" : x.ToString();
             }
         }
     }
@@ -97,12 +97,15 @@ namespace Welririx.UI.Web.Controls
         }
 
         private readonly List<GridRow> m_selected = new List<GridRow>();
+        private readonly List<object> m_deleted = new List<object>();
         private readonly List<int> m_selectedIndexes = new List<int>();
         private readonly Dictionary<string, string> m_aliases = new Dictionary<string, string>();
         private System.Data.DataView m_data = new System.Data.DataView(new System.Data.DataTable());
         private string m_keyColumn;
 
         public List<GridRow> SelectedRows { get { return m_selected; } }
+        /// <summary>The key of the row whose delete link the user clicked, for the grid's OnDelete handler.</summary>
+        public List<object> DeletedKeys { get { return m_deleted; } }
         public object SelectedKey { get { return m_selected.Count > 0 ? m_selected[0].Key : null; } }
 
         /// <summary>The rows of the grid.</summary>
@@ -128,6 +131,14 @@ namespace Welririx.UI.Web.Controls
         }
 
         public Result AddData(System.Data.DataTable data) { return AddData(data, false); }
+
+        /// <summary>Removes the rows (the columns stay).</summary>
+        public Result ClearData()
+        {
+            m_data.Table.Clear();
+            Select(new int[0]);
+            return Result.Success;
+        }
 
         /// <summary>Takes the rows again from Data (after its table changed).</summary>
         public Result Refresh(bool keepSelection)

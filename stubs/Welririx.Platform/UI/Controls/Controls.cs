@@ -322,25 +322,34 @@ namespace Welririx.UI.Web.Controls
     {
         public string Text { get; set; }
         public string GroupName { get; set; }
+        /// <summary>What the button posts when it is chosen; its id when not given.</summary>
+        public string ItemValue { get; set; }
         public bool Checked { get { return Converter.CastToBool(Value); } set { Value = value; } }
 
         public override object ReadPosted(HttpRequest request)
         {
-            return request.Form[GroupName ?? DecoratedName] == ID;
+            return request.Form[GroupName ?? DecoratedName] == (ItemValue ?? ID);
         }
 
         protected override void RenderContents(HtmlTextWriter w)
         {
-            w.Write("<input type=\"radio\" name=\"" + (GroupName ?? DecoratedName) + "\" id=\"" + DecoratedName + "\" value=\"" + ID + "\""
+            w.Write("<input type=\"radio\" name=\"" + (GroupName ?? DecoratedName) + "\" id=\"" + DecoratedName + "\" value=\"" + HttpUtility.HtmlAttributeEncode(ItemValue ?? ID) + "\""
                 + (Checked ? " checked=\"checked\"" : "") + ChangeScript + "/> <label for=\"" + DecoratedName + "\">" + HttpUtility.HtmlEncode(Text) + "</label>");
         }
     }
 
-    /// <summary>A set of radio buttons that posts the value of the chosen one.</summary>
+    /// <summary>A set of radio buttons (its items, and the RadioButtons inside it) that posts the value of the chosen one.</summary>
+    [ParseChildren(false), PersistChildren(true)]
     public class RadioButtonArray : FieldControl
     {
         private readonly List<DropDownItem> m_items = new List<DropDownItem>();
         public List<DropDownItem> Items { get { return m_items; } }
+
+        protected override void OnInit(EventArgs e)
+        {
+            base.OnInit(e);
+            foreach (RadioButton b in Controls.OfType<RadioButton>()) b.GroupName = DecoratedName;
+        }
 
         protected override void RenderContents(HtmlTextWriter w)
         {
@@ -349,6 +358,7 @@ namespace Welririx.UI.Web.Controls
             foreach (DropDownItem item in m_items)
                 w.Write("<label><input type=\"radio\" name=\"" + DecoratedName + "\" value=\"" + HttpUtility.HtmlAttributeEncode(item.Value) + "\""
                     + (item.Value == selected ? " checked=\"checked\"" : "") + ChangeScript + "/> " + HttpUtility.HtmlEncode(item.Text) + "</label> ");
+            base.RenderContents(w);
         }
     }
 
@@ -433,6 +443,8 @@ namespace Welririx.UI.Web.Controls
         public bool FollowsBottomEdge { get; set; }
         /// <summary>Applet method that a double click on a row runs.</summary>
         public string OnSelect { get; set; }
+        /// <summary>Applet method that a row's delete link runs (CanDelete), with the row's key in GridState.DeletedKeys.</summary>
+        public string OnDelete { get; set; }
 
         public GridColumnCollection Columns { get { return new GridColumnCollection(this); } }
 
@@ -462,17 +474,48 @@ namespace Welririx.UI.Web.Controls
             string[] picked = request.Form.GetValues(DecoratedName) ?? new string[0];
             GridState state = State;
             state.Select(picked.Select(Converter.CastToInt));
+            state.DeletedKeys.Clear();
+            if (CanDelete && request.Form["__wxHandler"] == OnDelete && request.Form["__wxSource"] == ID) state.DeletedKeys.Add(request.Form["__wxArg"]);
             return state;
+        }
+
+        /// <summary>
+        /// A grid that names a collection of its applet (Bind, with no CommonID of its own) shows its components: a
+        /// row each, a cell each for the columns, by the path of the column's CommonID after its first part.
+        /// </summary>
+        private void TakeRowsFromCollection(GridState state)
+        {
+            Page page = base.Page as Page;
+            var items = page == null || IsBound || string.IsNullOrEmpty(Bind) ? null : page.Applet.CompList.GetByID(Bind) as System.Collections.IEnumerable;
+            if (items == null) return;
+            var columns = Columns.Where(c => c.ID != null && c.CommonID != null).ToList();
+            var table = new System.Data.DataTable();
+            foreach (GridColumn c in columns) table.Columns.Add(c.ID, typeof(object));
+            foreach (object item in items)
+                table.Rows.Add(columns.Select(c => PathValue(item, c.CommonID)).ToArray());
+            state.AddData(table);
+        }
+
+        private static object PathValue(object o, string commonId)
+        {
+            foreach (string name in commonId.Split('.').Skip(1))
+            {
+                System.Reflection.PropertyInfo p = o == null ? null : o.GetType().GetProperty(name);
+                o = p == null ? null : p.GetValue(o, null);
+            }
+            return o;
         }
 
         protected override void RenderContents(HtmlTextWriter w)
         {
             GridState state = State;
+            TakeRowsFromCollection(state);
+            bool deletable = CanDelete && !string.IsNullOrEmpty(OnDelete);
             var columns = Columns.Where(c => !c.HideAlways && c.Visible).ToList();
             if (!string.IsNullOrEmpty(Title)) w.Write("<div class=\"wx-grid-title\">" + HttpUtility.HtmlEncode(Title) + "</div>");
             w.Write("<table class=\"wx-grid\" id=\"" + DecoratedName + "\" border=\"1\" cellspacing=\"0\"><tr><th></th>");
             foreach (GridColumn c in columns) w.Write("<th>" + HttpUtility.HtmlEncode(c.Header) + "</th>");
-            w.Write("</tr>");
+            w.Write(deletable ? "<th></th></tr>" : "</tr>");
             System.Data.DataTable table = state.Data.Table;
             for (int i = 0; i < state.Data.Count; i++)
             {
@@ -494,6 +537,9 @@ namespace Welririx.UI.Web.Controls
                     }
                     w.Write("<td>" + text + "</td>");
                 }
+                if (deletable)
+                    w.Write("<td><a href=\"#\" class=\"wx-delete\" onclick=\"wx.raise('" + OnDelete + "','" + ID + "','"
+                        + HttpUtility.JavaScriptStringEncode(Converter.CastToString(state.Row(i).Key)) + "');return false;\">Delete</a></td>");
                 w.Write("</tr>");
             }
             w.Write("</table>");

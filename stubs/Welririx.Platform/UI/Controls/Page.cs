@@ -261,15 +261,7 @@ namespace Welririx.UI.Web.Controls
                 m_applet.VContext.ControlValues[c.DecoratedName] = v;
             }
             foreach (var a in m_applet.Attributes)
-            {
-                Control c = FindDeep(a.Key);
-                if (c == null) continue;
-                foreach (var attr in a.Value)
-                {
-                    PropertyInfo p = c.GetType().GetProperty(attr.Key);
-                    if (p != null && p.CanWrite) p.SetValue(c, Converter.ChangeType(attr.Value, p.PropertyType), null);
-                }
-            }
+                foreach (var attr in a.Value) SetProperty(FindDeep(a.Key), attr.Key, attr.Value);
             string focus = null;
             foreach (Command cmd in m_applet.Commands)
             {
@@ -283,10 +275,22 @@ namespace Welririx.UI.Web.Controls
                 else if (cmd is CmdSetFocus) focus = DecoratedName(((CmdSetFocus)cmd).ControlID);
                 else if (cmd is CmdShowPageMessage) m_messages.Add(((CmdShowPageMessage)cmd).Message);
                 else if (cmd is TreeCommand) ((TreeCommand)cmd).Apply(this);
+                else if (cmd is CmdSetControlAttribute)
+                {
+                    var a = (CmdSetControlAttribute)cmd;
+                    SetProperty(FindDeep(a.ControlID), a.Attribute, a.Value);
+                }
             }
             m_applet.Commands.Clear();
             m_chrome.Text = Chrome(focus);
             if (m_view.Url == m_viewUrl && AppletSession.Current.Top == m_view) KeepControls();
+        }
+
+        /// <summary>Sets a property of a control by its name in any case (Visible, visible).</summary>
+        private static void SetProperty(Control c, string name, object value)
+        {
+            PropertyInfo p = c == null ? null : c.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+            if (p != null && p.CanWrite) p.SetValue(c, Converter.ChangeType(value, p.PropertyType), null);
         }
 
         /// <summary>The title, the page messages, the message box, the hidden event fields and the script.</summary>
