@@ -36,6 +36,7 @@ namespace Welririx.Core
         public string Description { get; private set; }
 
         public bool IsSuccess { get { return Severity < ResultSeverity.Error; } }
+        public bool HasFailed { get { return !IsSuccess; } }
         public bool IsNoDataFound { get { return m_noData; } }
 
         /// <summary>The error parts, first one first.</summary>

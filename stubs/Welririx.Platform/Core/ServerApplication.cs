@@ -19,6 +19,8 @@ namespace Welririx.Core
             get { return s_strings ?? (s_strings = new LocalStrings(Path.Combine(Database.DataFolder, "LocalStrings.txt"))); }
         }
 
+        public static ConfigContext ConfigContext { get; } = new ConfigContext();
+
         /// <summary>The server's date and time.</summary>
         public static DateTime GetDateNow()
         {
@@ -111,6 +113,12 @@ namespace Welririx.Core
             }
             text = id;
             return new Result(this, 1, ResultSeverity.Warning, "No local string " + id);
+        }
+
+        /// <summary>The look-up of the plain id, for callers that name no owner.</summary>
+        public Result LoadLocalString(ref string text, string id)
+        {
+            return LoadLocalString(ref text, null, id);
         }
 
         /// <summary>The same look-up for callers that pass the text as out; the owner is an applet.</summary>

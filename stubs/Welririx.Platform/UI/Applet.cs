@@ -112,7 +112,7 @@ namespace Welririx.UI.Web
         }
     }
 
-    public abstract class Applet
+    public abstract partial class Applet
     {
         private readonly ComponentList m_compList = new ComponentList();
         private readonly ViewContext m_vcontext = new ViewContext();
@@ -301,12 +301,13 @@ namespace Welririx.UI.Web
             return Result.Success;
         }
 
-        /// <summary>Loads a user control into a container of the page (and again on every later request).</summary>
+        /// <summary>Loads a user control into a container of the page (and again on every later request), then runs InitialLoad(containerId).</summary>
         public Result SwapView(string containerId, string url)
         {
             SwappedViews[containerId] = url;
-            if (Page != null) Page.Swap(containerId, url);
-            return Result.Success;
+            if (Page == null) return Result.Success;
+            Page.Swap(containerId, url);
+            return InitialLoad(containerId);
         }
 
         // ---------------------------------------------------------------- message boxes

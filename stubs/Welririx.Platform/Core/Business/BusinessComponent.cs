@@ -265,6 +265,13 @@ namespace Welririx.Core.Business
             return m_type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
         }
 
+        /// <summary>Whether the property shows the component itself through another of its interfaces (Employee.Contact).</summary>
+        public bool IsFacet(string property)
+        {
+            PropertyInfo p = Property(property);
+            return p != null && p.PropertyType.IsAssignableFrom(m_type);
+        }
+
         public string ColumnOf(string property)
         {
             var col = Columns.FirstOrDefault(c => c.Property.Name == property);

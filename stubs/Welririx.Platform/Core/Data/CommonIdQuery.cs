@@ -78,6 +78,7 @@ namespace Welririx.Core.Data
             for (int i = 1; i < parts.Length - 1; i++)
             {
                 var rel = map.Relations.FirstOrDefault(r => r.Property.Name == parts[i]);
+                if (rel == null && map.IsFacet(parts[i])) continue;
                 if (rel == null) throw new ArgumentException(commonId + ": " + parts[i] + " is no related component");
                 ComponentMap next = ComponentMap.Of(ComponentMap.ClassOf(rel.Property.PropertyType));
                 path += "." + parts[i];

@@ -66,8 +66,9 @@ namespace Welririx.UI.Web.Controls
             get
             {
                 MessageBoxButton b = Buttons;
-                if (b == 0) b = Type == MessageBoxType.YesNo || Type == MessageBoxType.MsgYesNo || Type == MessageBoxType.Question
-                    ? MessageBoxButton.Yes | MessageBoxButton.No : MessageBoxButton.OK;
+                // A yes/no box always has both buttons (the button given is then only the default one).
+                if (Type == MessageBoxType.YesNo || Type == MessageBoxType.MsgYesNo || Type == MessageBoxType.Question) b = MessageBoxButton.Yes | MessageBoxButton.No;
+                else if (b == 0) b = MessageBoxButton.OK;
                 foreach (MessageBoxButton x in new[] { MessageBoxButton.Yes, MessageBoxButton.No, MessageBoxButton.OK, MessageBoxButton.Cancel })
                     if ((b & x) != 0) yield return x.ToString();
             }

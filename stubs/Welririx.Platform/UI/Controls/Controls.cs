@@ -27,6 +27,8 @@ namespace Welririx.UI.Web.Controls
         public bool LabelAboveEditArea { get; set; }
         public bool Required { get { return ViewState["Required"] is bool ? (bool)ViewState["Required"] : false; } set { ViewState["Required"] = value; } }
         public bool ReadOnly { get { return ViewState["ReadOnly"] is bool ? (bool)ViewState["ReadOnly"] : false; } set { ViewState["ReadOnly"] = value; } }
+        /// <summary>Kept in the view state, so that what the applet sets stays for the view's later requests.</summary>
+        public override bool Enabled { get { return ViewState["Enabled"] is bool ? (bool)ViewState["Enabled"] : true; } set { ViewState["Enabled"] = value; } }
         /// <summary>Applet method run when the value changes.</summary>
         public string OnChange { get; set; }
         public string ValidationMessage { get; set; }

@@ -21,12 +21,15 @@ namespace Welririx.UI.Web.Controls
         private bool m_redirected;
         private readonly LiteralControl m_chrome = new LiteralControl();
         private readonly List<string> m_messages = new List<string>();
+        private readonly Dictionary<FieldControl, object> m_shown = new Dictionary<FieldControl, object>();
 
         public Applet Applet { get { return m_applet; } }
 
-        /// <summary>Queues a command for the applet's page.</summary>
+        /// <summary>Queues a command for the applet's page; an attribute command sets the attribute until it is set again.</summary>
         public Result AddCommand(Command command)
         {
+            var attribute = command as CmdSetControlAttribute;
+            if (attribute != null) return m_applet.SetControlAttribute(attribute.ControlID, attribute.Attribute, attribute.Value);
             m_applet.Commands.Add(command);
             return Result.Success;
         }
@@ -57,6 +60,7 @@ namespace Welririx.UI.Web.Controls
             if (Form != null) Form.Controls.AddAt(0, m_chrome);
             foreach (var swap in m_applet.SwappedViews.ToList()) Swap(swap.Key, swap.Value);
             RestoreControls();
+            foreach (FieldControl c in Fields) m_shown[c] = c.Value;
         }
 
         private static readonly PropertyInfo s_viewState = typeof(Control).GetProperty("ViewState", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -234,7 +238,9 @@ namespace Welririx.UI.Web.Controls
             foreach (FieldControl c in Fields)
             {
                 object v;
+                object shown;
                 if (c.IsBound) v = BindingPath.Get(m_applet, c);
+                else if (m_shown.TryGetValue(c, out shown) && !Equals(shown, c.Value)) v = c.Value; // set by the applet through FindControl
                 else if (m_applet.VContext.ControlValues.Contains(c.DecoratedName)) v = m_applet.VContext.ControlValues[c.DecoratedName];
                 else continue;
                 c.Value = v;
@@ -246,7 +252,7 @@ namespace Welririx.UI.Web.Controls
                 if (c == null) continue;
                 foreach (var attr in a.Value)
                 {
-                    PropertyInfo p = c.GetType().GetProperty(attr.Key);
+                    PropertyInfo p = c.GetType().GetProperty(attr.Key, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
                     if (p != null && p.CanWrite) p.SetValue(c, Converter.ChangeType(attr.Value, p.PropertyType), null);
                 }
             }
