@@ -1140,6 +1140,8 @@ namespace Welririx.Billing
 					case m_CREDITPaymentMode:
 					{
 						result += SwapView(m_PaymentMode, PagePath + "/" + m_CreditCardASCX);
+						if (objPayment.CardExpirationDate != NullDefault.DateTimeDefault)
+							result += SetControlValue(GetDecoratedName(m_EditBoxExpireDate), ConvertDateToMMYY(objPayment.CardExpirationDate));
 						break;
 					}
 					case m_CHECKPaymentMode:
@@ -1375,7 +1377,7 @@ namespace Welririx.Billing
 							// Only the first allocated bill is compared, on the rule that all
 							// allocations of one payment share the account of the payment they
 							// were made under.
-							if (p_objPayment.Account.AccountKey != objPaySpecificBill.Payment.Account.AccountKey)
+							if (p_objPayment.Account.Number != objPaySpecificBill.Payment.Account.Number)
 							{
 								result += DisplayMessage("INVALIDAccountNumber", CmdShowMessageBox.MessageBoxType.MsgYesNo);
 								// This severe result makes OnClickSave skip UpdatePayment. The

@@ -3,7 +3,7 @@ namespace Welririx.Billing
     using Welririx.Core;
 
     /// <summary>A customer account that bills and payments belong to.</summary>
-    public interface IAccount
+    public partial interface IAccount
     {
         int AccountKey { get; set; }
         string Number { get; set; }

@@ -5,7 +5,7 @@ namespace Welririx.Billing
     using Welririx.Resources;
 
     /// <summary>A payment received for an account, within a payment batch.</summary>
-    public interface IPayment
+    public partial interface IPayment
     {
         int PaymentKey { get; set; }
         decimal Amount { get; set; }
