@@ -1,8 +1,7 @@
-// Stand-in for the platform's client command that changes a control's property (Welririx.UI.Web.Controls), written
-// for this project: the page sets the property when it renders.
+// Stand-in for the platform's attribute command (Welririx.UI.Web.Controls), written for this project: the page sets
+// the named property of the control (Enabled, Visible, Required ..., in any case) until the applet sets it again.
 namespace Welririx.UI.Web.Controls
 {
-    /// <summary>Sets a property of a control (by its id or decorated name): enabled, visible, required ...</summary>
     public class CmdSetControlAttribute : Command
     {
         public CmdSetControlAttribute(string controlId, string attribute, object value)
