@@ -15,13 +15,26 @@ CREATE TABLE UserRight (
 CREATE TABLE Account (
     AccountKey INTEGER PRIMARY KEY,
     Number TEXT NOT NULL UNIQUE,
-    Status TEXT NOT NULL DEFAULT 'ACTIVE'
+    Status TEXT NOT NULL DEFAULT 'ACTIVE',
+    LegacyAccountNumber TEXT NOT NULL DEFAULT '',
+    IsAcceptChecks INTEGER NOT NULL DEFAULT 1,
+    IsAllowCheckOverrides INTEGER NOT NULL DEFAULT 0,
+    IsPaymentAlert INTEGER NOT NULL DEFAULT 0
 );
 
 CREATE TABLE PaymentBatch (
     BatchKey INTEGER PRIMARY KEY,
     BatchNumber TEXT NOT NULL UNIQUE,
     BatchStatus TEXT NOT NULL DEFAULT 'OPEN',
+    Description TEXT NOT NULL DEFAULT '',
+    ControlCount INTEGER NOT NULL DEFAULT 0,
+    ControlAmount NUMERIC NOT NULL DEFAULT 0,
+    IsWaivePenalty INTEGER NOT NULL DEFAULT 0,
+    FromDateTime TEXT,
+    ToDateTime TEXT,
+    IsReadyToPost INTEGER NOT NULL DEFAULT 0,
+    PostedDateTime TEXT,
+    SourceCode TEXT REFERENCES PaymentSource(Code),
     BackOffice INTEGER NOT NULL DEFAULT 0,    -- the batch that payments received at the back office go into
     AutoPost INTEGER NOT NULL DEFAULT 0       -- a payment saved into the batch is posted at once
 );
@@ -46,7 +59,49 @@ CREATE TABLE Payment (
     ResolvedByID TEXT REFERENCES Employee(EmployeeID),
     ResolvedDateTime TEXT,
     DonationAmount NUMERIC NOT NULL DEFAULT 0,
-    IsDonationIncluded INTEGER NOT NULL DEFAULT 0
+    IsDonationIncluded INTEGER NOT NULL DEFAULT 0,
+    PendType TEXT NOT NULL DEFAULT '',
+    BillTypeKey INTEGER REFERENCES BillType(BillTypeKey),
+    SourceCode TEXT REFERENCES PaymentSource(Code),
+    ReceivedByID TEXT REFERENCES Employee(EmployeeID),
+    Comments TEXT NOT NULL DEFAULT '',
+    CardNumber TEXT NOT NULL DEFAULT '',
+    CardType TEXT NOT NULL DEFAULT '',
+    CardExpirationDate TEXT,
+    CardholderName TEXT NOT NULL DEFAULT '',
+    CardAuthorization TEXT NOT NULL DEFAULT '',
+    CardBank TEXT NOT NULL DEFAULT '',
+    CheckNumber TEXT NOT NULL DEFAULT '',
+    CheckIssuingBank TEXT NOT NULL DEFAULT '',
+    CheckAccountholderName TEXT NOT NULL DEFAULT '',
+    CheckwriterID TEXT NOT NULL DEFAULT '',
+    MiscellaneousTypeCode TEXT REFERENCES MiscellaneousType(Code),
+    MiscellaneousReferenceNumber TEXT NOT NULL DEFAULT '',
+    MiscellaneousIssuedBy TEXT NOT NULL DEFAULT ''
+);
+
+-- Modify a payment: where payments come from, kinds of miscellaneous payments, the donation offered, bill types.
+CREATE TABLE PaymentSource (
+    Code TEXT PRIMARY KEY,
+    Description TEXT NOT NULL DEFAULT ''
+);
+
+CREATE TABLE MiscellaneousType (
+    Code TEXT PRIMARY KEY,
+    Description TEXT NOT NULL DEFAULT ''
+);
+
+CREATE TABLE DonationSetup (
+    DonationSetupKey INTEGER PRIMARY KEY,
+    DonationAmount NUMERIC NOT NULL DEFAULT 0,
+    IsActive INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE BillType (
+    BillTypeKey INTEGER PRIMARY KEY,
+    BillType TEXT NOT NULL,
+    Description TEXT NOT NULL DEFAULT '',
+    Status TEXT NOT NULL DEFAULT 'ACTIVE'
 );
 
 -- Payment to specific bills: bills and their line items, charges, the transactions that make the amounts, pending
@@ -68,10 +123,10 @@ CREATE TABLE AccountService (
 CREATE TABLE Bill (
     BillKey INTEGER PRIMARY KEY,
     AccountKey INTEGER NOT NULL REFERENCES Account(AccountKey),
+    BillTypeKey INTEGER REFERENCES BillType(BillTypeKey),
     BillAmount NUMERIC NOT NULL DEFAULT 0,
     DueDate TEXT NOT NULL,
-    IsPaid INTEGER NOT NULL DEFAULT 0,
-    BillTypeKey INTEGER
+    IsPaid INTEGER NOT NULL DEFAULT 0
 );
 
 CREATE TABLE LineItem (

@@ -92,15 +92,15 @@ INSERT INTO PaySpecificBill (PaySpecificBillKey, PaymentKey, BillKey, LineItemKe
 
 INSERT INTO FeatureSwitch (SwitchType, IsActivated) VALUES ('ShowDonation', 1);
 
--- Receive payment: the right to open it, the donation switch, the back-office batch B9000 and the batch B9001 that
+-- Receive payment: the right to open it, the donation switch, the back-office batch B0900 and the batch B0901 that
 -- posts each payment at once; account 100900 with a bankruptcy hold on a bill line item (and a payment alert long
 -- expired), 100901 with a payment alert to confirm and 100902 with the alert that refuses payments.
 INSERT INTO UserRight (EmployeeID, RightID) VALUES ('E100', 8480);
 INSERT INTO FeatureSwitch (SwitchType, IsActivated) VALUES ('DonationEnabled', 1);
-INSERT INTO PaymentBatch (BatchKey, BatchNumber, BatchStatus, BackOffice, AutoPost) VALUES
-    (900, 'B9000', 'OPEN', 1, 0),
-    (901, 'B9001', 'OPEN', 0, 1);
-INSERT INTO Account (AccountKey, Number, Status) VALUES (900, '100900', 'ACTIVE'), (901, '100901', 'ACTIVE'), (902, '100902', 'ACTIVE');
+INSERT INTO PaymentBatch (BatchKey, BatchNumber, BatchStatus, SourceCode, BackOffice, AutoPost) VALUES
+    (900, 'B0900', 'OPEN', 'MAIL', 1, 0),
+    (901, 'B0901', 'OPEN', 'COUNTER', 0, 1);
+INSERT INTO Account (AccountKey, Number, Status, IsPaymentAlert) VALUES (900, '100900', 'ACTIVE', 0), (901, '100901', 'ACTIVE', 1), (902, '100902', 'ACTIVE', 1);
 INSERT INTO Bill (BillKey, AccountKey, BillAmount, DueDate, IsPaid) VALUES (900, 900, 50.00, '2026-11-15', 0);
 INSERT INTO LineItem (LineItemKey, BillKey, SetupCode, IsPaid) VALUES (900, 900, 'WATER', 0);
 INSERT INTO AccountTransaction (AccountTransactionKey, AccountKey, TransactionNumber, TransactionType, Amount, TransactionDateTime, LineItemKey) VALUES
@@ -111,3 +111,42 @@ INSERT INTO AlertDefinition (Code, Type, Description) VALUES
 INSERT INTO AccountAlert (AccountAlertKey, AccountKey, AlertCode, EffectiveDate, ExpireDate) VALUES
     (900, 900, 'TAMPER', '2020-01-01 00:00:00', '2021-01-01 00:00:00'), (901, 901, 'OWNER', '2020-01-01 00:00:00', NULL),
     (902, 902, 'APAY', '2020-01-01 00:00:00', NULL);
+
+-- Keying in a payment batch: an account with a legacy number, one that takes no checks (a supervisor may override),
+-- an omitted one that takes no payments, and one whose payments are held for an alert.
+INSERT INTO Account (AccountKey, Number, Status, LegacyAccountNumber, IsAcceptChecks, IsAllowCheckOverrides, IsPaymentAlert) VALUES
+    (801, '100801', 'ACTIVE', 'L-5501', 1, 0, 0),
+    (802, '100802', 'ACTIVE', '', 0, 1, 0),
+    (803, '100803', 'OMITTED', '', 1, 0, 0),
+    (804, '100804', 'ACTIVE', '', 1, 0, 1);
+
+INSERT INTO FeatureSwitch (SwitchType, IsActivated) VALUES ('Donation', 1);
+
+-- Modify a payment.
+INSERT INTO Employee (EmployeeID, FirstName, LastName) VALUES ('E600', 'Lee', 'Cashier');
+
+INSERT INTO PaymentSource (Code, Description) VALUES
+    ('MAIL', 'Mail'), ('LOCKBOX', 'Bank lockbox'), ('COUNTER', 'Front counter'), ('WEB', 'Web payment');
+
+INSERT INTO MiscellaneousType (Code, Description) VALUES ('MO', 'Money order'), ('GC', 'Gift certificate');
+
+INSERT INTO DonationSetup (DonationSetupKey, DonationAmount, IsActive) VALUES (601, 5.00, 1);
+
+INSERT INTO BillType (BillTypeKey, BillType, Description, Status) VALUES
+    (601, 'WATER', 'Water service', 'ACTIVE'), (602, 'SEWER', 'Sewer service', 'ACTIVE'), (603, 'REFUSE', 'Refuse collection', 'INACTIVE');
+
+INSERT INTO FeatureSwitch (SwitchType, IsActivated) VALUES ('DonationFeature', 1);
+
+-- A water bill of account 100001 whose line item is in collections.
+INSERT INTO Bill (BillKey, AccountKey, BillTypeKey, DueDate) VALUES (601, 1, 601, '2026-10-15');
+INSERT INTO LineItem (LineItemKey, BillKey, SetupCode) VALUES (601, 601, 'WATER');
+INSERT INTO LineItemPendingState (LineItemPendingStatesKey, LineItemKey, StateDateTime, CollectionsKey) VALUES (601, 601, '2026-10-01 00:00:00', 7);
+
+-- A cash payment, and a card payment of which 50.00 is allocated to bills.
+INSERT INTO Payment (PaymentKey, BatchKey, AccountKey, AccountNumber, Amount, Status, TraceNumber, Method, ReceivedDateTime, PendType,
+    SourceCode, ReceivedByID, CardNumber, CardType, CardExpirationDate, CardholderName, CardAuthorization) VALUES
+    (601, 2, 1, '100001', 50.00, 'APPL', 'T0601', 'CASH', '2026-11-03 11:00:00', 'PostedPaid', 'COUNTER', 'E100', '', '', NULL, '', ''),
+    (602, 2, 2, '100002', 75.00, 'APPL', 'T0602', 'CREDIT', '2026-11-03 11:30:00', 'PostedPaid', 'MAIL', 'E100',
+     '4111111111111111', 'VISA', '2029-12-31 00:00:00', 'Ann Payer', 'A1234');
+
+INSERT INTO PaySpecificBill (PaySpecificBillKey, PaymentKey, OriginalPayAllocationAmount, PayOrder) VALUES (601, 602, 30.00, 1), (602, 602, 20.00, 2);

@@ -1,6 +1,5 @@
 namespace Welririx.Billing
 {
-    using System.Collections;
     using System.Data;
     using System.Linq;
     using Welririx.Core;
@@ -25,19 +24,6 @@ namespace Welririx.Billing
             return rows.Any(r => Converter.CastToString(r["Code"]) == "APAY")
                 ? new Result(this, AlertCodes.PAYMENTRefused, ResultSeverity.Error, "Account " + Number + " takes no payments: " + names + ".")
                 : new Result(this, AlertCodes.PAYMENTToConfirm, ResultSeverity.Error, "Account " + Number + " has payment alerts: " + names + ". Receive the payment anyway?");
-        }
-
-        public Result GetLineItemPendingStates(int p_iBillTypeKey, ref ArrayList p_alPendingStates)
-        {
-            DataTable dt = Database.Query("SELECT MAX(s.Bankruptcy > 1), MAX(s.CollectionsKey > 1), MAX(s.AddressLien > 1 OR s.ParcelLien > 1)"
-                + " FROM LineItemPendingState s JOIN LineItem li ON li.LineItemKey = s.LineItemKey JOIN Bill b ON b.BillKey = li.BillKey"
-                + " WHERE b.AccountKey = @p0 AND li.IsPaid = 0 AND (@p1 <= 1 OR b.BillTypeKey = @p1) AND s.DisputeKey <= 1"
-                + " AND s.LineItemPendingStatesKey = (SELECT x.LineItemPendingStatesKey FROM LineItemPendingState x WHERE x.LineItemKey = s.LineItemKey"
-                + " ORDER BY x.StateDateTime DESC, x.LineItemPendingStatesKey DESC LIMIT 1)", AccountKey, p_iBillTypeKey);
-            PaymentPendingState[] states = { PaymentPendingState.Bankruptcy, PaymentPendingState.Collection, PaymentPendingState.Lien };
-            for (int i = 0; i < states.Length; i++)
-                if (Converter.CastToBool(dt.Rows[0][i])) p_alPendingStates.Add(states[i]);
-            return Result.Success;
         }
     }
 }

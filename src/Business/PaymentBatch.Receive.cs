@@ -2,17 +2,32 @@ namespace Welririx.Billing
 {
     using System.Data;
     using Welririx.Core;
+    using Welririx.Core.Business;
     using Welririx.Core.Data;
 
     public partial class PaymentBatch
     {
+        [Relation("SourceCode", "Code")] public IPaymentSource Source { get; set; }
+
         /// <summary>Read by key from the batch's row (column AutoPost), so it holds after the component was cleared.</summary>
         public bool IsAutoPost
         {
             get { return Converter.CastToBool(Database.Scalar("SELECT AutoPost FROM PaymentBatch WHERE BatchKey = @p0", BatchKey)); }
         }
 
-        public bool IsPaymentBatchOpen { get { return BatchStatus == "OPEN"; } }
+        /// <summary>A batch still being keyed in (open, or out of balance) takes payments.</summary>
+        public bool IsPaymentBatchOpen { get { return BatchStatus == PaymentBatchStatus.Open || BatchStatus == PaymentBatchStatus.OutOfBalance; } }
+
+        /// <summary>Posts the batch's pending payments now when the batch posts automatically; it stays open for the payments that follow.</summary>
+        public Result PostWhenAutoPost()
+        {
+            if (!IsAutoPost) return Result.Success;
+            Result result = LoadByKey();
+            if (result.IsSuccess) result += Post(NullDefault.DateTimeDefault);
+            if (!result.IsSuccess) return result;
+            BatchStatus = PaymentBatchStatus.Open;
+            return result + Update();
+        }
 
         public Result LoadByID()
         {
@@ -23,7 +38,8 @@ namespace Welririx.Billing
         {
             PaymentBatch batch = new PaymentBatch { CurrentUser = CurrentUser };
             p_objPaymentBatch = batch;
-            DataTable dt = Database.Query("SELECT * FROM PaymentBatch WHERE BackOffice = 1 AND BatchStatus = @p0 ORDER BY BatchKey DESC LIMIT 1", "OPEN");
+            DataTable dt = Database.Query("SELECT * FROM PaymentBatch WHERE BackOffice = 1 AND BatchStatus COLLATE NOCASE IN (@p0, @p1) ORDER BY BatchKey DESC LIMIT 1",
+                PaymentBatchStatus.Open, PaymentBatchStatus.OutOfBalance);
             if (dt.Rows.Count == 0) return Result.NoDataFound;
             batch.Fill(dt.Rows[0], 0);
             return Result.Success;

@@ -1,5 +1,4 @@
-// Stand-in for more of the platform's local strings and conversions (Welririx.Core): the forms with arguments, and
-// decimal conversion under its other name; written for this project.
+// Stand-in for more of the platform's local strings (Welririx.Core): the forms with arguments; written for this project.
 namespace Welririx.Core
 {
     public partial class LocalStrings
@@ -18,10 +17,5 @@ namespace Welririx.Core
             text = string.Format(text, args);
             return result;
         }
-    }
-
-    public static partial class Converter
-    {
-        public static decimal ConvertToDecimal(object value) { return CastToDecimal(value); }
     }
 }

@@ -25,10 +25,10 @@ namespace Welririx.UI.Web.Controls
 
         public Applet Applet { get { return m_applet; } }
 
-        /// <summary>Queues a command for the applet's page.</summary>
+        /// <summary>Queues a command for the applet's page; an attribute command sets the attribute until it is set again.</summary>
         public Result AddCommand(Command command)
         {
-            CmdSetControlAttribute attribute = command as CmdSetControlAttribute;
+            var attribute = command as CmdSetControlAttribute;
             if (attribute != null) return m_applet.SetControlAttribute(attribute.ControlID, attribute.Attribute, attribute.Value);
             m_applet.Commands.Add(command);
             return Result.Success;
