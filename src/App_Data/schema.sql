@@ -33,7 +33,9 @@ CREATE TABLE PaymentBatch (
     FromDateTime TEXT,
     ToDateTime TEXT,
     IsReadyToPost INTEGER NOT NULL DEFAULT 0,
-    PostedDateTime TEXT
+    PostStatus TEXT DEFAULT 'N',
+    PostedDateTime TEXT,
+    SourceCode TEXT REFERENCES PaymentSource(Code)
 );
 
 CREATE TABLE ResolutionCode (

@@ -3,11 +3,15 @@ namespace Welririx.Billing
     using System;
     using Welririx.Core;
 
-    /// <summary>Where a batch is: keyed in (out of balance until its totals agree), batched (ready to post) or posted.</summary>
-    public enum PaymentBatchStatus { Open, OutOfBalance, Batched, Posted }
+    /// <summary>
+    /// Where a batch is, stored as its letter: open while it is keyed in (out of balance until its totals agree),
+    /// closed once batched (ready to post).
+    /// </summary>
+    public enum PaymentBatchStatus { OutOfBalance = 'O', Batched = 'C' }
 
     public partial interface IPaymentBatch
     {
+        IPaymentSource Source { get; set; }
         string Description { get; set; }
         /// <summary>The count and total of payments the batch is expected to hold (its control totals).</summary>
         int ControlCount { get; set; }
@@ -17,6 +21,8 @@ namespace Welririx.Billing
         DateTime FromDateTime { get; set; }
         DateTime ToDateTime { get; set; }
         bool IsReadyToPost { get; set; }
+        /// <summary>Y once the batch is posted (on PostedDateTime), N before.</summary>
+        string PostStatus { get; }
         DateTime PostedDateTime { get; }
 
         /// <summary>Applies the batch's pending payments to their accounts on that date (now, when none is given).</summary>

@@ -13,6 +13,17 @@ namespace Welririx.Billing
             public const long ALREADYPosted = 7512802;
         }
 
+        public const string Posted = "Y";
+
+        /// <summary>The letter of BatchStatus (O when there is none).</summary>
+        [Column("BatchStatus")] public string BatchStatusCode { get; set; }
+        public PaymentBatchStatus BatchStatus
+        {
+            get { return (PaymentBatchStatus)(string.IsNullOrEmpty(BatchStatusCode) ? 'O' : BatchStatusCode[0]); }
+            set { BatchStatusCode = ((char)value).ToString(); }
+        }
+
+        [Relation("SourceCode", "Code")] public IPaymentSource Source { get; set; }
         [Column] public string Description { get; set; }
         [Column] public int ControlCount { get; set; }
         [Column] public decimal ControlAmount { get; set; }
@@ -20,25 +31,27 @@ namespace Welririx.Billing
         [Column] public DateTime FromDateTime { get; set; }
         [Column] public DateTime ToDateTime { get; set; }
         [Column] public bool IsReadyToPost { get; set; }
+        [Column] public string PostStatus { get; set; }
         [Column] public DateTime PostedDateTime { get; set; }
 
-        /// <summary>A new batch takes the next batch number (B1003 after B1002) unless it has one.</summary>
+        /// <summary>A new batch is not posted and takes the next batch number (B1003 after B1002) unless it has one.</summary>
         public override Result Add()
         {
             if (string.IsNullOrEmpty(BatchNumber)) BatchNumber = NextNumber("B", "PaymentBatch", "BatchNumber");
+            if (string.IsNullOrEmpty(PostStatus)) PostStatus = "N";
             return base.Add();
         }
 
         /// <summary>
         /// Posting applies each pending payment (no status yet) of the batch to its account with a payment transaction
         /// and the status APPL; a payment to an account with a payment alert is held as ALERT instead, and an unmatched
-        /// one stays UNMATC. The batch is then POSTED on that date.
+        /// one stays UNMATC. The batch is then closed and posted (Y) on that date.
         /// </summary>
         public Result Post(DateTime p_dtPostingDate)
         {
             if (BatchKey <= 1 || Converter.CastToInt(Database.Scalar("SELECT COUNT(*) FROM PaymentBatch WHERE BatchKey = @p0", BatchKey)) == 0)
                 return new Result(this, ResultCodes.NOTSaved, ResultSeverity.Error, "Only a saved batch can be posted.");
-            if (BatchStatus == PaymentBatchStatus.Posted)
+            if (PostStatus == Posted)
                 return new Result(this, ResultCodes.ALREADYPosted, ResultSeverity.Error, "Batch " + BatchNumber + " is already posted.");
             DateTime posted = p_dtPostingDate == NullDefault.DateTimeDefault ? ServerApplication.GetDateNow() : p_dtPostingDate;
             Database.Execute("INSERT INTO AccountTransaction (AccountKey, TransactionType, Amount, TransactionDateTime, PaymentKey) SELECT p.AccountKey, 'PAY',"
@@ -46,7 +59,8 @@ namespace Welririx.Billing
                 BatchKey, posted);
             Database.Execute("UPDATE Payment SET Status = CASE WHEN (SELECT IsPaymentAlert FROM Account a WHERE a.AccountKey = Payment.AccountKey) = 1"
                 + " THEN 'ALERT' ELSE 'APPL' END WHERE BatchKey = @p0 AND Status = '' AND AccountKey IS NOT NULL", BatchKey);
-            BatchStatus = PaymentBatchStatus.Posted;
+            BatchStatus = PaymentBatchStatus.Batched;
+            PostStatus = Posted;
             PostedDateTime = posted;
             return Update();
         }

@@ -7,7 +7,6 @@ namespace Welririx.Billing
     {
         [Column] public int BatchKey { get; set; }
         [Column] public string BatchNumber { get; set; }
-        [Column] public PaymentBatchStatus BatchStatus { get; set; }
 
         public override string ToString() { return BatchNumber; }
     }

@@ -47,7 +47,7 @@ namespace Welririx.Billing.Tests
             Assert.Equal("801:-10", Database.Query("SELECT AccountKey || ':' || Amount FROM AccountTransaction WHERE TransactionType = 'PAY'").Rows[0][0]);
             var stored = new PaymentBatch { BatchKey = batch.BatchKey };
             stored.LoadByKey();
-            Assert.Equal(PaymentBatchStatus.Posted, stored.BatchStatus);
+            Assert.Equal("C|Y|2026-12-01", stored.BatchStatusCode + "|" + stored.PostStatus + "|" + stored.PostedDateTime.ToString("yyyy-MM-dd"));
             Assert.Equal(PaymentBatch.ResultCodes.ALREADYPosted, stored.Post(NullDefault.DateTimeDefault).Code);
         }
 
