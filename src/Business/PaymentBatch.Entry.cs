@@ -44,8 +44,8 @@ namespace Welririx.Billing
 
         /// <summary>
         /// Posting applies each pending payment (no status yet) of the batch to its account with a payment transaction
-        /// and the status APPL; a payment to an account with a payment alert is held as ALERT instead, and an unmatched
-        /// one stays UNMATC. The batch is then closed and posted (Y) on that date.
+        /// (its amount less the donation) and the status APPL; a payment to an account with a payment alert is held as
+        /// ALERT instead, and an unmatched one stays UNMATC. The batch is then closed and posted (Y) on that date.
         /// </summary>
         public Result Post(DateTime p_dtPostingDate)
         {
@@ -55,7 +55,7 @@ namespace Welririx.Billing
                 return new Result(this, ResultCodes.ALREADYPosted, ResultSeverity.Error, "Batch " + BatchNumber + " is already posted.");
             DateTime posted = p_dtPostingDate == NullDefault.DateTimeDefault ? ServerApplication.GetDateNow() : p_dtPostingDate;
             Database.Execute("INSERT INTO AccountTransaction (AccountKey, TransactionType, Amount, TransactionDateTime, PaymentKey) SELECT p.AccountKey, 'PAY',"
-                + " -p.Amount, @p1, p.PaymentKey FROM Payment p JOIN Account a ON a.AccountKey = p.AccountKey WHERE p.BatchKey = @p0 AND p.Status = '' AND a.IsPaymentAlert = 0",
+                + " p.DonationAmount - p.Amount, @p1, p.PaymentKey FROM Payment p JOIN Account a ON a.AccountKey = p.AccountKey WHERE p.BatchKey = @p0 AND p.Status = '' AND a.IsPaymentAlert = 0",
                 BatchKey, posted);
             Database.Execute("UPDATE Payment SET Status = CASE WHEN (SELECT IsPaymentAlert FROM Account a WHERE a.AccountKey = Payment.AccountKey) = 1"
                 + " THEN 'ALERT' ELSE 'APPL' END WHERE BatchKey = @p0 AND Status = '' AND AccountKey IS NOT NULL", BatchKey);

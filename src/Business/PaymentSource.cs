@@ -3,14 +3,14 @@ namespace Welririx.Billing
     using Welririx.Core.Business;
 
     /// <summary>Where payments come from (mail, lockbox, counter ...).</summary>
-    public interface IPaymentSource
+    public partial interface IPaymentSource
     {
         string Code { get; set; }
         string Description { get; set; }
     }
 
     [Table("PaymentSource", "Code")]
-    public class PaymentSource : BusinessComponent, IPaymentSource
+    public partial class PaymentSource : BusinessComponent, IPaymentSource
     {
         [Column] public string Code { get; set; }
         [Column] public string Description { get; set; }

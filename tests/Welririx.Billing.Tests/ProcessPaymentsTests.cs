@@ -19,7 +19,7 @@ namespace Welririx.Billing.Tests
 
             Func<string, decimal, Result> add = (number, amount) =>
             {
-                var p = new Payment { Amount = amount, Method = "CASH" };
+                var p = new Payment { Amount = amount, DonationAmount = 1m, Method = "CASH" };
                 p.PaymentBatch.BatchKey = batch.BatchKey;
                 p.Account.Number = number;
                 if (p.Account.LoadByID().IsNoDataFound) { p.AccountNumber = number; p.Account.AccountKey = 1; }
@@ -44,7 +44,7 @@ namespace Welririx.Billing.Tests
             Assert.Equal(PaymentBatch.ResultCodes.NOTSaved, new PaymentBatch().Post(NullDefault.DateTimeDefault).Code);
             Assert.True(batch.Post(new DateTime(2026, 12, 1)).IsSuccess);
             Assert.Equal("APPL,UNMATC,ALERT", string.Join(",", Database.Query("SELECT Status FROM Payment WHERE BatchKey = @p0 ORDER BY PaymentKey", batch.BatchKey).Rows.Cast<System.Data.DataRow>().Select(r => r[0])));
-            Assert.Equal("801:-10", Database.Query("SELECT AccountKey || ':' || Amount FROM AccountTransaction WHERE TransactionType = 'PAY'").Rows[0][0]);
+            Assert.Equal("801:-9", Database.Query("SELECT AccountKey || ':' || Amount FROM AccountTransaction WHERE TransactionType = 'PAY'").Rows[0][0]);
             var stored = new PaymentBatch { BatchKey = batch.BatchKey };
             stored.LoadByKey();
             Assert.Equal("C|Y|2026-12-01", stored.BatchStatusCode + "|" + stored.PostStatus + "|" + stored.PostedDateTime.ToString("yyyy-MM-dd"));

@@ -45,7 +45,9 @@ namespace Welririx.Core.Business
 
         protected BusinessComponent()
         {
-            // Related components are always there, empty until loaded.
+            // Text starts empty, not null; related components are always there, empty until loaded.
+            foreach (var col in Map.Columns.Where(c => c.Property.PropertyType == typeof(string) && c.Property.CanWrite))
+                if (col.Property.GetValue(this, null) == null) col.Property.SetValue(this, NullDefault.StringDefault, null);
             if (t_depth > 3) return;
             t_depth++;
             try
@@ -128,7 +130,7 @@ namespace Welririx.Core.Business
             foreach (var col in Map.Columns.Where(c => c.Column != Map.KeyColumn))
             {
                 columns.Add(col.Column);
-                values.Add(col.Property.GetValue(this, null) ?? (col.Property.PropertyType == typeof(string) ? NullDefault.StringDefault : null));
+                values.Add(col.Property.GetValue(this, null));
             }
             foreach (var rel in Map.Relations)
             {
