@@ -33,6 +33,7 @@ CREATE TABLE PaymentBatch (
     FromDateTime TEXT,
     ToDateTime TEXT,
     IsReadyToPost INTEGER NOT NULL DEFAULT 0,
+    PostStatus TEXT DEFAULT 'N',
     PostedDateTime TEXT,
     SourceCode TEXT REFERENCES PaymentSource(Code),
     BackOffice INTEGER NOT NULL DEFAULT 0,    -- the batch that payments received at the back office go into

@@ -98,8 +98,8 @@ INSERT INTO FeatureSwitch (SwitchType, IsActivated) VALUES ('ShowDonation', 1);
 INSERT INTO UserRight (EmployeeID, RightID) VALUES ('E100', 8480);
 INSERT INTO FeatureSwitch (SwitchType, IsActivated) VALUES ('DonationEnabled', 1);
 INSERT INTO PaymentBatch (BatchKey, BatchNumber, BatchStatus, SourceCode, BackOffice, AutoPost) VALUES
-    (900, 'B0900', 'OPEN', 'MAIL', 1, 0),
-    (901, 'B0901', 'OPEN', 'COUNTER', 0, 1);
+    (900, 'B0900', 'O', 'MAIL', 1, 0),
+    (901, 'B0901', 'O', 'COUNTER', 0, 1);
 INSERT INTO Account (AccountKey, Number, Status, IsPaymentAlert) VALUES (900, '100900', 'ACTIVE', 0), (901, '100901', 'ACTIVE', 1), (902, '100902', 'ACTIVE', 1);
 INSERT INTO Bill (BillKey, AccountKey, BillAmount, DueDate, IsPaid) VALUES (900, 900, 50.00, '2026-11-15', 0);
 INSERT INTO LineItem (LineItemKey, BillKey, SetupCode, IsPaid) VALUES (900, 900, 'WATER', 0);

@@ -4,8 +4,6 @@ namespace Welririx.Billing
 
     public partial interface IPaymentBatch
     {
-        /// <summary>Where the batch's payments come from; a payment received into the batch takes it.</summary>
-        IPaymentSource Source { get; }
         /// <summary>Whether a payment saved into the batch is posted at once.</summary>
         bool IsAutoPost { get; }
         bool IsPaymentBatchOpen { get; }

@@ -10,7 +10,7 @@ namespace Welririx.Billing
     }
 
     [Table("PaymentSource", "Code")]
-    public class PaymentSource : BusinessComponent, IPaymentSource
+    public partial class PaymentSource : BusinessComponent, IPaymentSource
     {
         [Column] public string Code { get; set; }
         [Column] public string Description { get; set; }
