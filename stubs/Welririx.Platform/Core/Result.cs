@@ -95,7 +95,7 @@ namespace Welririx.Core
     }
 
     /// <summary>Null-safe conversions between control values, cells and component properties.</summary>
-    public static partial class Converter
+    public static class Converter
     {
         public static string CastToString(object value)
         {
