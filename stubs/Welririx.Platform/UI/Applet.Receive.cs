@@ -23,11 +23,11 @@ namespace Welririx.UI.Web
             return value == null ? default(T) : (T)Converter.ChangeType(value, typeof(T));
         }
 
-        /// <summary>A message box with a caption and a size; the stand-in shows the text and the buttons.</summary>
+        /// <summary>A message box with a caption and a size; the stand-in shows the caption before the text.</summary>
         public Result OpenMessageBox(string text, CmdShowMessageBox.MessageBoxType type, string caption, string helpTopic, int width, int height,
             bool resizable, EventDelegate callback, CmdShowMessageBox.MessageBoxButton buttons)
         {
-            return OpenMessageBox(text, type, callback, buttons);
+            return OpenMessageBox(caption, type, text, helpTopic, callback, buttons);
         }
     }
 }
