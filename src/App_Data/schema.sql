@@ -15,16 +15,29 @@ CREATE TABLE UserRight (
 CREATE TABLE Account (
     AccountKey INTEGER PRIMARY KEY,
     Number TEXT NOT NULL UNIQUE,
-    Status TEXT NOT NULL DEFAULT 'ACTIVE'
+    Status TEXT NOT NULL DEFAULT 'ACTIVE',
+    LegacyAccountNumber TEXT NOT NULL DEFAULT '',
+    IsAcceptChecks INTEGER NOT NULL DEFAULT 1,
+    IsAllowCheckOverrides INTEGER NOT NULL DEFAULT 0,
+    IsPaymentAlert INTEGER NOT NULL DEFAULT 0
 );
 
 CREATE TABLE PaymentBatch (
     BatchKey INTEGER PRIMARY KEY,
     BatchNumber TEXT NOT NULL UNIQUE,
-    BatchStatus TEXT NOT NULL DEFAULT 'O',     -- O open, C closed, V voided
+    BatchStatus TEXT NOT NULL DEFAULT 'O',     -- O open (out of balance while keyed in), C closed (batched), V voided
+    Description TEXT NOT NULL DEFAULT '',
+    ControlCount INTEGER NOT NULL DEFAULT 0,
+    ControlAmount NUMERIC NOT NULL DEFAULT 0,
+    IsWaivePenalty INTEGER NOT NULL DEFAULT 0,
+    FromDateTime TEXT,
+    ToDateTime TEXT,
+    IsReadyToPost INTEGER NOT NULL DEFAULT 0,
     PostStatus TEXT DEFAULT 'N',               -- Y once posted
     PostedDateTime TEXT,
-    SourceCode TEXT REFERENCES PaymentSource(Code)
+    SourceCode TEXT REFERENCES PaymentSource(Code),
+    BackOffice INTEGER NOT NULL DEFAULT 0,    -- the batch that payments received at the back office go into
+    AutoPost INTEGER NOT NULL DEFAULT 0       -- a payment saved into the batch is posted at once
 );
 
 CREATE TABLE ResolutionCode (
@@ -61,6 +74,7 @@ CREATE TABLE Payment (
     CardholderName TEXT,
     CardAuthorization TEXT,
     CardExpirationDate TEXT,
+    CardBank TEXT,
     CheckNumber TEXT,
     CheckAccountholderName TEXT,
     CheckIssuingBank TEXT,
@@ -222,4 +236,11 @@ CREATE TABLE DrawerTransactionAccount (
 CREATE TABLE BillingSetting (
     Name TEXT PRIMARY KEY,
     Value TEXT NOT NULL DEFAULT ''
+);
+
+-- The donation offered with a payment.
+CREATE TABLE DonationSetup (
+    DonationSetupKey INTEGER PRIMARY KEY,
+    DonationAmount NUMERIC NOT NULL DEFAULT 0,
+    IsActive INTEGER NOT NULL DEFAULT 0
 );

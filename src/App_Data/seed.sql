@@ -100,8 +100,8 @@ INSERT INTO PaymentBatch (BatchKey, BatchNumber, BatchStatus, PostStatus, Posted
     (100, 'B2001', 'C', 'Y', '2026-11-05 16:00:00'), (101, 'B2002', 'O', 'N', NULL);
 INSERT INTO BillType (BillTypeKey, BillType, Description) VALUES (100, 'RES', 'Residential'), (101, 'COM', 'Commercial');
 INSERT INTO PaymentSource (Code, Description) VALUES ('LOBBY', 'Front counter'), ('MAIL', 'Mail-in'), ('BANK', 'Bank lockbox'),
-    ('COUNTER', 'Counter'), ('LOCKBOX', 'Lockbox');
-INSERT INTO MiscellaneousType (Code, Description) VALUES ('MO', 'Money order');
+    ('COUNTER', 'Counter'), ('LOCKBOX', 'Lockbox'), ('WEB', 'Web payment');
+INSERT INTO MiscellaneousType (Code, Description) VALUES ('MO', 'Money order'), ('GC', 'Gift certificate');
 
 -- Account 200100's alerts: only NOCHK holds payments of batch B2001 (expired, not yet effective, not a payment
 -- alert, no description).
@@ -196,3 +196,49 @@ INSERT INTO Payment (PaymentKey, BatchKey, AccountKey, AccountNumber, Amount, St
     (300, 300, 3, '100003', 310.00, 'APPL', 'T0300', 'CHECK', '2026-11-05 11:00:00', 'Batch', 10.00, '5001', 'LOCKBOX', 300),
     (301, 301, 1, '100001', 15.00, 'REVERS', 'T0301', 'CREDIT', '2026-11-06 14:30:00', 'Clean', 0, NULL, 'MAIL', NULL),
     (302, 2, 2, '100002', 99.99, '', 'T0302', 'DEBIT', '2026-11-07 08:45:00', 'Late', 5.00, NULL, 'COUNTER', 301);
+
+-- Receive payment: the right to open it, the back-office batch B0900 and the batch B0901 that
+-- posts each payment at once; account 100900 with a bankruptcy hold on a bill line item (and a payment alert long
+-- expired), 100901 with a payment alert to confirm and 100902 with the alert that refuses payments.
+INSERT INTO UserRight (EmployeeID, RightID) VALUES ('E100', 8480);
+INSERT INTO PaymentBatch (BatchKey, BatchNumber, BatchStatus, SourceCode, BackOffice, AutoPost) VALUES
+    (900, 'B0900', 'O', 'MAIL', 1, 0),
+    (901, 'B0901', 'O', 'COUNTER', 0, 1);
+INSERT INTO Account (AccountKey, Number, Status, IsPaymentAlert) VALUES (900, '100900', 'ACTIVE', 0), (901, '100901', 'ACTIVE', 1), (902, '100902', 'ACTIVE', 1);
+INSERT INTO Bill (BillKey, BillNumber, AccountKey, BillAmount, DueDate, IsPaid) VALUES (900, 'BL-0900', 900, 50.00, '2026-11-15', 0);
+INSERT INTO LineItem (LineItemKey, BillKey, SetupCode, IsPaid) VALUES (900, 900, 'WATER', 0);
+INSERT INTO AccountTransaction (AccountTransactionKey, AccountKey, TransactionType, Amount, TransactionDateTime, LineItemKey) VALUES
+    (900, 900, 'CHG', 50.00, '2026-10-31 00:00:00', 900);
+INSERT INTO LineItemPendingState (LineItemPendingStatesKey, LineItemKey, StateDateTime, Bankruptcy) VALUES (900, 900, '2026-11-01 00:00:00', 900);
+INSERT INTO AlertDefinition (Code, Type, Description) VALUES
+    ('APAY', 'Payment', 'Payments not accepted'), ('OWNER', 'Payment', 'Ownership in dispute'), ('TAMPER', 'Payment', 'Meter tampering reported');
+INSERT INTO AccountAlert (AccountAlertKey, AccountKey, AlertCode, EffectiveDate, ExpireDate) VALUES
+    (900, 900, 'TAMPER', '2020-01-01 00:00:00', '2021-01-01 00:00:00'), (901, 901, 'OWNER', '2020-01-01 00:00:00', NULL),
+    (902, 902, 'APAY', '2020-01-01 00:00:00', NULL);
+
+-- Keying in a payment batch: an account with a legacy number, one that takes no checks (a supervisor may override),
+-- an omitted one that takes no payments, and one whose payments are held for an alert.
+INSERT INTO Account (AccountKey, Number, Status, LegacyAccountNumber, IsAcceptChecks, IsAllowCheckOverrides, IsPaymentAlert) VALUES
+    (801, '100801', 'ACTIVE', 'L-5501', 1, 0, 0),
+    (802, '100802', 'ACTIVE', '', 0, 1, 0),
+    (803, '100803', 'OMITTED', '', 1, 0, 0),
+    (804, '100804', 'ACTIVE', '', 1, 0, 1);
+
+-- Modify a payment (its sources, miscellaneous types and bill types are the ones above).
+INSERT INTO Employee (EmployeeID, FirstName, LastName) VALUES ('E600', 'Lee', 'Cashier');
+
+INSERT INTO DonationSetup (DonationSetupKey, DonationAmount, IsActive) VALUES (601, 5.00, 1);
+
+-- A water bill of account 100001 whose line item is in collections.
+INSERT INTO Bill (BillKey, BillNumber, AccountKey, BillTypeKey, DueDate) VALUES (601, 'BL-0601', 1, 300, '2026-10-15');
+INSERT INTO LineItem (LineItemKey, BillKey, SetupCode) VALUES (601, 601, 'WATER');
+INSERT INTO LineItemPendingState (LineItemPendingStatesKey, LineItemKey, StateDateTime, CollectionsKey) VALUES (601, 601, '2026-10-01 00:00:00', 7);
+
+-- A cash payment, and a card payment of which 50.00 is allocated to bills.
+INSERT INTO Payment (PaymentKey, BatchKey, AccountKey, AccountNumber, Amount, Status, TraceNumber, Method, ReceivedDateTime, PendType,
+    SourceCode, ReceivedByID, CardNumber, CardType, CardExpirationDate, CardholderName, CardAuthorization) VALUES
+    (601, 2, 1, '100001', 50.00, 'APPL', 'T0601', 'CASH', '2026-11-03 11:00:00', 'PostedPaid', 'COUNTER', 'E100', '', '', NULL, '', ''),
+    (602, 2, 2, '100002', 75.00, 'APPL', 'T0602', 'CREDIT', '2026-11-03 11:30:00', 'PostedPaid', 'MAIL', 'E100',
+     '4111111111111111', 'VISA', '2029-12-31 00:00:00', 'Ann Payer', 'A1234');
+
+INSERT INTO PaySpecificBill (PaySpecificBillKey, PaymentKey, OriginalPayAllocationAmount, PayOrder) VALUES (601, 602, 30.00, 1), (602, 602, 20.00, 2);

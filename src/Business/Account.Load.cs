@@ -14,7 +14,7 @@ namespace Welririx.Billing
         /// Loads the account whose number is Number (trimmed). When none is, but some begin with it, the account must
         /// be picked (PICKAccount); otherwise NoDataFound, keeping the number.
         /// </summary>
-        public Result Load()
+        public override Result Load()
         {
             string number = Converter.CastToString(Number).Trim();
             Result result = LoadBy("Number", number);

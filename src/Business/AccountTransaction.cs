@@ -31,6 +31,6 @@ namespace Welririx.Billing
     {
         public int Payment { get; set; }
 
-        public Result Load() { return LoadWhere("PaymentKey = @p0 ORDER BY AccountTransactionKey", Payment); }
+        public override Result Load() { return LoadWhere("PaymentKey = @p0 ORDER BY AccountTransactionKey", Payment); }
     }
 }

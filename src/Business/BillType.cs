@@ -17,8 +17,6 @@ namespace Welririx.Billing
 
     public class BillTypeCollection : ComponentCollection<BillTypeSetup>, IBillTypeCollection
     {
-        object IBillTypeCollection.this[int index] { get { return this[index]; } }
-
         public Result LoadBillTypes(string p_sBillType, string p_sStatus)
         {
             return LoadWhere("BillType = @p0 AND Status = @p1 ORDER BY BillTypeKey", p_sBillType, p_sStatus);

@@ -48,6 +48,6 @@ namespace Welririx.Billing
     {
         public int Payment { get; set; }
 
-        public Result Load() { return LoadWhere("PaymentKey = @p0 ORDER BY DepositTransactionNumber", Payment); }
+        public override Result Load() { return LoadWhere("PaymentKey = @p0 ORDER BY DepositTransactionNumber", Payment); }
     }
 }

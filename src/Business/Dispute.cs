@@ -40,6 +40,6 @@ namespace Welririx.Billing
     {
         public Result LoadDisputedPayment(int p_nPaymentKey) { return LoadWhere("PaymentKey = @p0 ORDER BY DisputeKey", p_nPaymentKey); }
 
-        IDispute IDisputeCollection.this[int p_nIndex] { get { return this[p_nIndex]; } }
+        IDispute IDisputeCollection.this[int p_nIndex] { get { return (IDispute)this[p_nIndex]; } }
     }
 }

@@ -30,6 +30,7 @@ namespace Welririx.Billing
     {
         /// <summary>The key of the payment.</summary>
         int Payment { get; set; }
+        object this[int index] { get; }
         Result Load();
         Result Delete();
     }

@@ -33,7 +33,7 @@ namespace Welririx.Billing
             else if (ResolvedDateTime == NullDefault.DateTimeDefault) ResolvedDateTime = ServerApplication.GetDateNow();
             Status = StatusTransferred;
             UnmatchedResolution = StatusTransferred;
-            return Update();
+            return base.Update(); // the payment keeps the number it was keyed in with
         }
     }
 }

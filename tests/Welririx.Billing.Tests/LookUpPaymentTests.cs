@@ -8,7 +8,7 @@ namespace Welririx.Billing.Tests
     public class LookUpPaymentTests
     {
         private const string V = "uccSearch_view_";
-        private const string All = "T0001 T0002 T0003 T0004 T0100 T0101 T0102 T0103 T0104 T0105 T0106 T0107 T0108 T0109 T0110 T0111 T0200 T0300 T0301 T0302 T0501 T0502 T0503";
+        private const string All = "T0001 T0002 T0003 T0004 T0100 T0101 T0102 T0103 T0104 T0105 T0106 T0107 T0108 T0109 T0110 T0111 T0200 T0300 T0301 T0302 T0501 T0502 T0503 T0601 T0602";
 
         private static readonly string[] Blank = { "SearchCombo_ddBatchStatus", "ALL", "SearchCombo_ddPaymentMethod", "None", "SearchCombo_ddPayStatus", "ALL",
             "SearchCombo_ddPendingState", "Null", "ebPayAmountFrom", "", "ebPayAmountTo", "", "donationAmountFrom", "", "donationAmountTo", "" };
@@ -62,13 +62,13 @@ namespace Welririx.Billing.Tests
             {
                 app.Open("Welririx.Billing.LookUpPaymentApplet", "");
                 // "None": payments in batches that are closed and unposted, or open; the group is ANDed with the rest.
-                Assert.Equal("T0004 T0100 T0110 T0300 T0302", Search(app, "SearchCombo_ddBatchStatus", "None"));
-                Assert.Equal("T0300 T0302", Search(app, "SearchCombo_ddBatchStatus", "None", "ebPayAmountFrom", "70"));
+                Assert.Equal("T0004 T0100 T0110 T0300 T0302 T0601 T0602", Search(app, "SearchCombo_ddBatchStatus", "None"));
+                Assert.Equal("T0300 T0302 T0602", Search(app, "SearchCombo_ddBatchStatus", "None", "ebPayAmountFrom", "70"));
                 Assert.Equal("T0301", Search(app, "SearchCombo_ddBatchStatus", "V"));
                 // An amount bound alone, and both.
                 Assert.Equal("T0001 T0101 T0104 T0105 T0111 T0200 T0300 T0502", Search(app, "ebPayAmountFrom", "100"));
-                Assert.Equal("T0003 T0100 T0103 T0106 T0110 T0301 T0503", Search(app, "ebPayAmountTo", "50"));
-                Assert.Equal("T0002 T0004 T0100 T0102 T0107 T0108 T0109 T0200 T0302 T0501", Search(app, "ebPayAmountFrom", "50", "ebPayAmountTo", "100"));
+                Assert.Equal("T0003 T0100 T0103 T0106 T0110 T0301 T0503 T0601", Search(app, "ebPayAmountTo", "50"));
+                Assert.Equal("T0002 T0004 T0100 T0102 T0107 T0108 T0109 T0200 T0302 T0501 T0601 T0602", Search(app, "ebPayAmountFrom", "50", "ebPayAmountTo", "100"));
                 Assert.Equal("T0111 T0300 T0302", Search(app, "donationAmountFrom", "5"));
                 Assert.Equal("T0300", Search(app, "donationAmountFrom", "6", "donationAmountTo", "10"));
                 Assert.Equal("T0002 T0004 T0101 T0104 T0108 T0200 T0300 T0501 T0502", Search(app, "SearchCombo_ddPaymentMethod", "CHECK"));
@@ -77,10 +77,10 @@ namespace Welririx.Billing.Tests
                 Assert.Equal("T0111 T0300", Search(app, "SearchCombo_ddPendingState", "Bankruptcy"));
                 // The filters bound in the markup (each search also empties the one before).
                 Assert.Equal("T0300", Search(app, "ebBatchNo", "B300"));
-                Assert.Equal("T0002 T0302 T0502", Search(app, "ebBatchNo", "", "ebAccountNo", "100002"));
+                Assert.Equal("T0002 T0302 T0502 T0602", Search(app, "ebBatchNo", "", "ebAccountNo", "100002"));
                 Assert.Equal("T0100 T0101 T0102 T0103 T0104 T0105 T0106 T0107 T0108 T0109 T0110 T0111 T0300 T0301", Search(app, "ebAccountNo", "", "srPaymentReceivedDate_from", "11/05/2026", "srPaymentReceivedDate_to", "11/06/2026"));
                 Assert.Equal("T0001 T0002 T0003 T0101 T0102 T0103 T0104 T0105 T0106 T0107 T0108 T0109 T0111 T0200 T0501 T0502 T0503", Search(app, "srPaymentReceivedDate_from", "", "srPaymentReceivedDate_to", "", "srPostDate_from", "11/02/2026"));
-                Assert.Equal("T0101 T0104 T0108 T0301", Search(app, "srPostDate_from", "", "ebPaySource", "MAIL"));
+                Assert.Equal("T0101 T0104 T0108 T0301 T0602", Search(app, "srPostDate_from", "", "ebPaySource", "MAIL"));
                 Assert.Equal("T0300", Search(app, "ebPaySource", "", "SearchCombo_ddPaymentMethod", "CHECK", "ebCheckNumber", "5001"));
             }
         }

@@ -101,6 +101,6 @@ namespace Welririx.Cashiering
     {
         public int RegisterTransaction { get; set; }
 
-        public Result Load() { return LoadWhere("RegisterTransaction = @p0 ORDER BY DrawerTransactionKey", RegisterTransaction); }
+        public override Result Load() { return LoadWhere("RegisterTransaction = @p0 ORDER BY DrawerTransactionKey", RegisterTransaction); }
     }
 }

@@ -9,7 +9,7 @@ namespace Welririx.Core
     using Welririx.Core.Business;
     using Welririx.Core.Data;
 
-    public static partial class ServerApplication
+    public static class ServerApplication
     {
         private static LocalStrings s_strings;
 
@@ -21,6 +21,7 @@ namespace Welririx.Core
 
         /// <summary>The system configuration; Config.CultureInfo holds the current culture's date patterns.</summary>
         public static SystemConfiguration SysConfig { get { return SystemConfiguration.Current; } }
+        public static ConfigContext ConfigContext { get; } = new ConfigContext();
 
         /// <summary>The server's date and time.</summary>
         public static DateTime GetDateNow()
@@ -89,7 +90,7 @@ namespace Welririx.Core
     /// Local strings by id. Each line of the file is "Id=text" or "OwnerClass.Id=text"; the owner's own
     /// line wins over the plain one.
     /// </summary>
-    public class LocalStrings
+    public partial class LocalStrings
     {
         private readonly Dictionary<string, string> m_texts = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
@@ -114,6 +115,12 @@ namespace Welririx.Core
             }
             text = id;
             return new Result(this, 1, ResultSeverity.Warning, "No local string " + id);
+        }
+
+        /// <summary>The look-up of the plain id, for callers that name no owner.</summary>
+        public Result LoadLocalString(ref string text, string id)
+        {
+            return LoadLocalString(ref text, null, id);
         }
 
         /// <summary>The same look-up for callers that pass the text as out; the owner is an applet.</summary>

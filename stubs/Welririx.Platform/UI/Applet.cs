@@ -115,7 +115,7 @@ namespace Welririx.UI.Web
         }
     }
 
-    public abstract class Applet
+    public abstract partial class Applet
     {
         private readonly ComponentList m_compList = new ComponentList();
         private readonly ViewContext m_vcontext = new ViewContext();
@@ -253,6 +253,12 @@ namespace Welririx.UI.Web
 
         public Result CloseModalView(params object[] returnValues) { return CloseView(returnValues); }
 
+        /// <summary>Closes the modal view, then calls the applet's own method of that name with the values.</summary>
+        public Result CloseModalView(string eventProcName, params object[] args)
+        {
+            return CloseView() + Page.InvokeHandler(this, eventProcName, new object[] { args });
+        }
+
         /// <summary>Opens a child applet; its InitView gets the arguments, and onClose gets what it hands back.</summary>
         public Result CallChildApplet(string moniker, EventDelegate onClose, params object[] args)
         {
@@ -304,17 +310,27 @@ namespace Welririx.UI.Web
         public Result SetControlAttribute(string decoratedName, string attribute, object value)
         {
             Dictionary<string, object> attrs;
-            if (!Attributes.TryGetValue(decoratedName, out attrs)) Attributes[decoratedName] = attrs = new Dictionary<string, object>();
+            if (!Attributes.TryGetValue(decoratedName, out attrs)) Attributes[decoratedName] = attrs = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
             attrs[attribute] = value;
             return Result.Success;
         }
 
-        /// <summary>Loads a fresh user control into a container of the page; it stays there, as it is, on later requests.</summary>
+        /// <summary>The same, for a property that has a name of its own in the browser.</summary>
+        public Result SetControlAttribute(string decoratedName, string attribute, string clientAttribute, object value)
+        {
+            return SetControlAttribute(decoratedName, attribute, value);
+        }
+
+        /// <summary>
+        /// Loads a fresh user control into a container of the page (it stays there, as it is, on later requests), then
+        /// runs InitialLoad(containerId).
+        /// </summary>
         public Result SwapView(string containerId, string url)
         {
             SwappedViews[containerId] = url;
-            if (Page != null) Page.Swap(containerId, url, true);
-            return Result.Success;
+            if (Page == null) return Result.Success;
+            Page.Swap(containerId, url, true);
+            return InitialLoad(containerId);
         }
 
         // ---------------------------------------------------------------- message boxes
@@ -332,6 +348,20 @@ namespace Welririx.UI.Web
         {
             MessageBox = new CmdShowMessageBox(text, type, buttons) { Callback = callback };
             return Result.Success;
+        }
+
+        /// <summary>A box with a title before its text.</summary>
+        public Result OpenMessageBox(string title, CmdShowMessageBox.MessageBoxType type, string text, string helpTopic, EventDelegate callback, CmdShowMessageBox.MessageBoxButton buttons)
+        {
+            return OpenMessageBox(string.IsNullOrEmpty(title) ? text : title + ": " + text, type, callback, buttons);
+        }
+
+        /// <summary>The applet's local string, its {0}, {1}, ... filled with the values.</summary>
+        public string LoadLocalString(string id, params object[] args)
+        {
+            string text = null;
+            ServerApplication.Strings.LoadLocalString(ref text, this, id);
+            return args.Length > 0 ? string.Format(text, args) : text;
         }
     }
 

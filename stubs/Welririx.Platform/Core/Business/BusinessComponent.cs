@@ -45,7 +45,9 @@ namespace Welririx.Core.Business
 
         protected BusinessComponent()
         {
-            // Related components are always there, empty until loaded.
+            // Text starts empty, not null; related components are always there, empty until loaded.
+            foreach (var col in Map.Columns.Where(c => c.Property.PropertyType == typeof(string) && c.Property.CanWrite))
+                if (col.Property.GetValue(this, null) == null) col.Property.SetValue(this, NullDefault.StringDefault, null);
             if (t_depth > 3) return;
             t_depth++;
             try
@@ -75,6 +77,9 @@ namespace Welririx.Core.Business
             if (r.IsNoDataFound) Map.KeyProperty.SetValue(this, key, null);
             return r;
         }
+
+        /// <summary>Loads the component; unless it says otherwise, by its key.</summary>
+        public virtual Result Load() { return LoadByKey(); }
 
         /// <summary>Loads the first row whose column holds the value; an empty component and NoDataFound when none.</summary>
         protected Result LoadBy(string column, object value)
@@ -263,6 +268,13 @@ namespace Welririx.Core.Business
         public PropertyInfo Property(string name)
         {
             return m_type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
+        }
+
+        /// <summary>Whether the property shows the component itself through another of its interfaces (Employee.Contact).</summary>
+        public bool IsFacet(string property)
+        {
+            PropertyInfo p = Property(property);
+            return p != null && p.PropertyType.IsAssignableFrom(m_type);
         }
 
         public string ColumnOf(string property)

@@ -25,9 +25,11 @@ namespace Welririx.UI.Web.Controls
 
         public Applet Applet { get { return m_applet; } }
 
-        /// <summary>Queues a command for the applet's page.</summary>
+        /// <summary>Queues a command for the applet's page; an attribute command sets the attribute until it is set again.</summary>
         public Result AddCommand(Command command)
         {
+            var attribute = command as CmdSetControlAttribute;
+            if (attribute != null) return m_applet.SetControlAttribute(attribute.ControlID, attribute.Attribute, attribute.Value);
             m_applet.Commands.Add(command);
             return Result.Success;
         }
@@ -280,7 +282,7 @@ namespace Welririx.UI.Web.Controls
                 if (c == null) continue;
                 foreach (var attr in a.Value)
                 {
-                    PropertyInfo p = c.GetType().GetProperty(attr.Key);
+                    PropertyInfo p = c.GetType().GetProperty(attr.Key, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
                     if (p != null && p.CanWrite) p.SetValue(c, Converter.ChangeType(attr.Value, p.PropertyType), null);
                 }
             }
