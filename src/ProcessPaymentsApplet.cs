@@ -1008,8 +1008,8 @@ namespace Welririx.Billing
             Result result = Result.Success;
             if (base.ValidatePageControls())
             {
-                // This flag is overwritten by the card validation and then by
-                // ValidateAccountNumber, so its final value comes from the last check that ran.
+                // This flag is cleared by a failed account or card check; the later checks and
+                // the save are then skipped.
                 bool bFromUnmatcheAccountNumber = true;
                 DataTable dtPaySpecificBill = null;
                 
@@ -1047,7 +1047,7 @@ namespace Welririx.Billing
                         case _CREDITPaymentMethod:
                             ClearCheckInfo(objPayment);
                             ClearMiscInfo(objPayment);
-                            result += ValidateCreditCardDetails(out bFromUnmatcheAccountNumber);
+                            if (bFromUnmatcheAccountNumber) result += ValidateCreditCardDetails(out bFromUnmatcheAccountNumber);
                             break;
                         case _MISCPaymentMethod:
                             ClearCheckInfo(objPayment);
@@ -1055,7 +1055,7 @@ namespace Welririx.Billing
                             break;
                     }
 
-                    if (result.IsSuccess)
+                    if (result.IsSuccess && bFromUnmatcheAccountNumber)
                     {
                         result += GetManagePaySpecificBill(out dtPaySpecificBill);
                         if (result.IsSuccess)

@@ -1,3 +1,6 @@
+// The component tests share the process's database (Repo.FreshDatabase), so tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Welririx.Billing.Tests
 {
     using System;
