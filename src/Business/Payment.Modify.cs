@@ -17,6 +17,7 @@ namespace Welririx.Billing
         {
             /// <summary>Update found no payment to write over.</summary>
             public const long NODATAFound = 6007;
+            public const long UNKNOWNSource = 7512008;
         }
 
         [Column] public string CardBank { get; set; }
@@ -25,7 +26,7 @@ namespace Welririx.Billing
 
         /// <summary>
         /// Writes the payment for the account whose number it carries (a screen may change only the number); an
-        /// unknown number is refused, and a payment that is no longer there gives NODATAFound.
+        /// unknown number, source or receiving employee is refused, and a payment that is no longer there gives NODATAFound.
         /// </summary>
         public override Result Update()
         {
@@ -40,6 +41,10 @@ namespace Welririx.Billing
                 }
                 AccountNumber = sNumber;
             }
+            if (Converter.CastToString(Source.Code).Length > 0 && Source.LoadByID().IsNoDataFound)
+                return new Result(this, ResultCodes.UNKNOWNSource, ResultSeverity.Error, "There is no payment source " + Source.Code + ".");
+            if (Converter.CastToString(ReceivedBy.EmployeeID).Length > 0 && ReceivedBy.LoadByKey().IsNoDataFound)
+                return new Result(this, ResultCodes.UNKNOWNEmployee, ResultSeverity.Error, "There is no employee " + ReceivedBy.EmployeeID + ".");
             Result result = base.Update();
             return result.IsSuccess ? result : new Result(this, ResultCodes.NODATAFound, ResultSeverity.Error, result.Description);
         }

@@ -20,6 +20,7 @@ namespace Welririx.UI.Web.Controls
         private string m_viewUrl;
         private bool m_redirected;
         private readonly LiteralControl m_chrome = new LiteralControl();
+        private readonly Dictionary<FieldControl, Pair> m_typed = new Dictionary<FieldControl, Pair>();
         private readonly List<string> m_messages = new List<string>();
         private readonly Dictionary<FieldControl, object> m_shown = new Dictionary<FieldControl, object>();
 
@@ -117,7 +118,11 @@ namespace Welririx.UI.Web.Controls
                     if (posted == null) continue;
                     m_applet.VContext.ControlValues[c.DecoratedName] = posted;
                     if (c.IsBound && !c.ReadOnly && c.Enabled && !(c is SearchRange))
+                    {
                         BindingPath.Set(m_applet, c, posted);
+                        // An empty or unreadable number or date stays in the box as typed (the component takes its default).
+                        if (BindingPath.IsUnreadable(m_applet, c, posted as string)) m_typed[c] = new Pair(posted, BindingPath.Get(m_applet, c));
+                    }
                 }
                 string source = Request.Form["__wxSource"];
                 m_applet.VContext.SourceID = string.IsNullOrEmpty(source) ? source : DecoratedName(source);
@@ -267,9 +272,13 @@ namespace Welririx.UI.Web.Controls
             if (m_redirected) return;
             foreach (FieldControl c in Fields)
             {
-                object v;
-                object shown;
-                if (c.IsBound) v = BindingPath.Get(m_applet, c);
+                object v, shown;
+                Pair typed;
+                if (c.IsBound)
+                {
+                    v = BindingPath.Get(m_applet, c);
+                    if (m_typed.TryGetValue(c, out typed) && Equals(typed.Second, v)) v = typed.First;
+                }
                 else if (m_shown.TryGetValue(c, out shown) && !Equals(shown, c.Value)) v = c.Value; // set by the applet through FindControl
                 else if (m_applet.VContext.ControlValues.Contains(c.DecoratedName)) v = m_applet.VContext.ControlValues[c.DecoratedName];
                 else continue;
@@ -356,6 +365,21 @@ namespace Welririx.UI.Web.Controls
             PropertyInfo p;
             object owner = Owner(applet, c, out p);
             return owner == null ? null : p.GetValue(owner, null);
+        }
+
+        /// <summary>True when the text is empty or no value of the property's number or date type.</summary>
+        public static bool IsUnreadable(Applet applet, FieldControl c, string text)
+        {
+            PropertyInfo p;
+            if (text == null || Owner(applet, c, out p) == null) return false;
+            Type t = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
+            string s = text.Trim().TrimStart('$');
+            decimal d;
+            DateTime dt;
+            if (t == typeof(DateTime)) return !DateTime.TryParse(s, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out dt);
+            if (t == typeof(decimal) || t == typeof(double) || t == typeof(int) || t == typeof(long))
+                return !decimal.TryParse(s, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out d);
+            return false;
         }
 
         public static void Set(Applet applet, FieldControl c, object value)
