@@ -61,7 +61,11 @@ namespace Welririx.UI.Web.Controls
             if (Form != null) Form.Controls.AddAt(0, m_chrome);
             foreach (var swap in m_applet.SwappedViews.ToList()) Swap(swap.Key, swap.Value, false);
             RestoreControls();
-            foreach (FieldControl c in Fields) m_shown[c] = c.Value;
+            foreach (FieldControl c in Fields)
+            {
+                c.ValidationMessage = null; // a message is for one answer only (swapped-in controls live on between requests)
+                m_shown[c] = c.Value;
+            }
         }
 
         private static readonly PropertyInfo s_viewState = typeof(Control).GetProperty("ViewState", BindingFlags.NonPublic | BindingFlags.Instance);
