@@ -8,7 +8,7 @@ INSERT INTO UserRight (EmployeeID, RightID) VALUES
     ('E100', 8513), ('E100', 8517), ('E100', 8518), ('E100', 8519), ('E100', 8520);
 
 INSERT INTO Account (AccountKey, Number, Status) VALUES
-    (1, '100001', 'ACTIVE'),
+    (4, '100001', 'ACTIVE'),
     (2, '100002', 'ACTIVE'),
     (3, '100003', 'ACTIVE');
 
@@ -22,7 +22,7 @@ INSERT INTO ResolutionCode (Code, Description) VALUES
     ('WO', 'Written off');
 
 INSERT INTO Payment (PaymentKey, BatchKey, AccountKey, AccountNumber, Amount, Status, TraceNumber, Method, ReceivedDateTime, UnmatchedResolution) VALUES
-    (1, 1, 1, '100001', 125.00, 'APPL', 'T0001', 'CASH', '2026-11-02 09:15:00', ''),
+    (1, 1, 4, '100001', 125.00, 'APPL', 'T0001', 'CASH', '2026-11-02 09:15:00', ''),
     (2, 1, 2, '100002', 80.50, 'APPL', 'T0002', 'CHECK', '2026-11-02 09:20:00', ''),
     (3, 1, NULL, '999999', 42.75, 'UNMATC', 'T0003', 'CASH', '2026-11-02 09:30:00', ''),
     (4, 2, NULL, '888888', 60.00, 'UNMATC', 'T0004', 'CHECK', '2026-11-03 10:00:00', '');
@@ -194,7 +194,7 @@ INSERT INTO PaymentBatch (BatchKey, BatchNumber, BatchStatus, PostStatus, Source
 
 INSERT INTO Payment (PaymentKey, BatchKey, AccountKey, AccountNumber, Amount, Status, TraceNumber, Method, ReceivedDateTime, PendType, DonationAmount, CheckNumber, SourceCode, BillTypeKey) VALUES
     (300, 300, 3, '100003', 310.00, 'APPL', 'T0300', 'CHECK', '2026-11-05 11:00:00', 'Batch', 10.00, '5001', 'LOCKBOX', 300),
-    (301, 301, 1, '100001', 15.00, 'REVERS', 'T0301', 'CREDIT', '2026-11-06 14:30:00', 'Clean', 0, NULL, 'MAIL', NULL),
+    (301, 301, 4, '100001', 15.00, 'REVERS', 'T0301', 'CREDIT', '2026-11-06 14:30:00', 'Clean', 0, NULL, 'MAIL', NULL),
     (302, 2, 2, '100002', 99.99, '', 'T0302', 'DEBIT', '2026-11-07 08:45:00', 'Late', 5.00, NULL, 'COUNTER', 301);
 
 -- Receive payment: the right to open it, the back-office batch B0900 and the batch B0901 that
@@ -230,14 +230,14 @@ INSERT INTO Employee (EmployeeID, FirstName, LastName) VALUES ('E600', 'Lee', 'C
 INSERT INTO DonationSetup (DonationSetupKey, DonationAmount, IsActive) VALUES (601, 5.00, 1);
 
 -- A water bill of account 100001 whose line item is in collections.
-INSERT INTO Bill (BillKey, BillNumber, AccountKey, BillTypeKey, DueDate) VALUES (601, 'BL-0601', 1, 300, '2026-10-15');
+INSERT INTO Bill (BillKey, BillNumber, AccountKey, BillTypeKey, DueDate) VALUES (601, 'BL-0601', 4, 300, '2026-10-15');
 INSERT INTO LineItem (LineItemKey, BillKey, SetupCode) VALUES (601, 601, 'WATER');
 INSERT INTO LineItemPendingState (LineItemPendingStatesKey, LineItemKey, StateDateTime, CollectionsKey) VALUES (601, 601, '2026-10-01 00:00:00', 7);
 
 -- A cash payment, and a card payment of which 50.00 is allocated to bills.
 INSERT INTO Payment (PaymentKey, BatchKey, AccountKey, AccountNumber, Amount, Status, TraceNumber, Method, ReceivedDateTime, PendType,
     SourceCode, ReceivedByID, CardNumber, CardType, CardExpirationDate, CardholderName, CardAuthorization) VALUES
-    (601, 2, 1, '100001', 50.00, 'APPL', 'T0601', 'CASH', '2026-11-03 11:00:00', 'PostedPaid', 'COUNTER', 'E100', '', '', NULL, '', ''),
+    (601, 2, 4, '100001', 50.00, 'APPL', 'T0601', 'CASH', '2026-11-03 11:00:00', 'PostedPaid', 'COUNTER', 'E100', '', '', NULL, '', ''),
     (602, 2, 2, '100002', 75.00, 'APPL', 'T0602', 'CREDIT', '2026-11-03 11:30:00', 'PostedPaid', 'MAIL', 'E100',
      '4111111111111111', 'VISA', '2029-12-31 00:00:00', 'Ann Payer', 'A1234');
 

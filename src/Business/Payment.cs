@@ -33,9 +33,20 @@ namespace Welririx.Billing
 
         private IAccount m_account;
 
-        /// <summary>The account; an empty one again after it is set to null.</summary>
+        /// <summary>
+        /// The account; an empty one again after it is set to null. An account handed in is copied, so that what a
+        /// screen then types into the payment's account leaves the caller's component as it was.
+        /// </summary>
         [Relation("AccountKey", "AccountKey")]
-        public IAccount Account { get { return m_account ?? (m_account = (IAccount)NewPart(typeof(IAccount))); } set { m_account = value; } }
+        public IAccount Account
+        {
+            get { return m_account ?? (m_account = (IAccount)NewPart(typeof(IAccount))); }
+            set
+            {
+                m_account = null;
+                if (value != null) ((BusinessComponent)Account).CopyFrom(value);
+            }
+        }
         [Relation("BatchKey", "BatchKey")] public IPaymentBatch PaymentBatch { get; set; }
         [Relation("ResolutionCode", "Code")] public IResolutionCode Resolution { get; set; }
         [Relation("ResolvedByID", "EmployeeID")] public IEmployee ResolvedBy { get; set; }

@@ -93,7 +93,7 @@ namespace Welririx.Billing.Tests
                 app.Open("Welririx.Billing.LookUpPaymentApplet", "");
                 app.Post("OnAccountNumberCustomPopupClick", V + "ebAccountNo", "10000", "__wxSource", "ebAccountNo");
                 Assert.Equal("10000", app.Value(V + "ebAccountNumber"));
-                app.Post("OnSearchSelect", V + "grdSearch", "2");
+                app.Post("OnSearchSelect", V + "grdSearch", "1");
                 Assert.Equal("100003", app.Value(V + "ebAccountNo"));
 
                 app.Post("OnPaymentBatchNumberPopup", V + "ebBatchNo", "B30");

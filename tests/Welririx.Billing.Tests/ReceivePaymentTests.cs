@@ -29,6 +29,7 @@ namespace Welririx.Billing.Tests
                 app.Post("DefaultSaveRule", "ebAccountNumber", "100901", "ebAmount", "30.00");
                 Assert.Contains("Account 100901 has payment alerts: Ownership in dispute. Receive the payment anyway?", app.Html);
                 app.Post("MessageBox", "__wxArg", "Yes");
+                Assert.Equal("", app.Value("ebAccountNumber"));
                 app.Post("OnPaymentBatchTextChange", "ebBatchNumber", "B0901");
                 Assert.Equal("COUNTER", app.Value("ebSource"));
                 app.Post("DefaultSaveRule", "ebAccountNumber", "100900", "ebAmount", "40.00");

@@ -24,7 +24,7 @@ namespace Welririx.Billing.Tests
 
                 app.Post("OnAccountNumberChange", "ebToAccountNumber", "1000");
                 Assert.StartsWith("/Search.aspx", app.Url);
-                app.Post("OnSearchSelect", "uccSearch_view_grdSearch", "1");
+                app.Post("OnSearchSelect", "uccSearch_view_grdSearch", "0");
                 Assert.Equal("100002", app.Value("ebToAccountNumber"));
 
                 app.Post("OnClickTransferPayment");

@@ -78,7 +78,9 @@ namespace Welririx.UI.Web.Controls
         {
             var saved = m_view.SavedState as Dictionary<string, Pair>;
             if (saved == null) return;
-            foreach (Control c in All(this).Where(x => x.ID != null).ToList())
+            // A user control swapped in earlier lives on as it is, with what was done to it since; it is not set back.
+            var reused = new HashSet<Control>(m_applet.SwappedControls.Values.SelectMany(All));
+            foreach (Control c in All(this).Where(x => x.ID != null && !reused.Contains(x)).ToList())
             {
                 Pair state;
                 if (!saved.TryGetValue(c.ClientID, out state)) continue;
