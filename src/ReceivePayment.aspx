@@ -16,7 +16,7 @@
   <wx:GroupArea id="GroupArea1" runat="server" Title="Batch">
     <wx:EditBox id="ebBatchNumber" runat="server" LabelText="Batch #:" CommonID="Payment.PaymentBatch.Number" Required="true" OnPopup="OnPaymentBatchNumberPopup" OnChange="OnPaymentBatchTextChange" />
     <wx:EditBox id="ebReceived" runat="server" LabelText="Received:" CommonID="Payment.ReceivedDateTime" TextFormat="DateTime" Required="true" /><br />
-    <wx:EditBox id="ebSource" runat="server" LabelText="Source:" CommonID="Payment.Source.Code" />
+    <wx:EditBox id="ebSource" runat="server" LabelText="Source:" CommonID="Payment.Source.Code" Required="true" />
     <wx:EditBox id="ebReceiveBy" runat="server" LabelText="Received By:" CommonID="Payment.ReceivedBy.EmployeeID" Required="true" />
   </wx:GroupArea>
   <wx:GroupArea id="gaPayment" runat="server" Title="Payment Method Details">

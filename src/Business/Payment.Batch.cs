@@ -7,6 +7,8 @@ namespace Welririx.Billing
     {
         public override Result Add()
         {
+            Result known = CheckSourceAndReceiver();
+            if (!known.IsSuccess) return known;
             bool unmatched = Account.AccountKey <= 1;
             if (unmatched)
             {

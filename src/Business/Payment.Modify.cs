@@ -41,12 +41,20 @@ namespace Welririx.Billing
                 }
                 AccountNumber = sNumber;
             }
+            Result known = CheckSourceAndReceiver();
+            if (!known.IsSuccess) return known;
+            Result result = base.Update();
+            return result.IsSuccess ? result : new Result(this, ResultCodes.NODATAFound, ResultSeverity.Error, result.Description);
+        }
+
+        /// <summary>A payment source or receiving employee that is given must exist.</summary>
+        private Result CheckSourceAndReceiver()
+        {
             if (Converter.CastToString(Source.Code).Length > 0 && Source.LoadByID().IsNoDataFound)
                 return new Result(this, ResultCodes.UNKNOWNSource, ResultSeverity.Error, "There is no payment source " + Source.Code + ".");
             if (Converter.CastToString(ReceivedBy.EmployeeID).Length > 0 && ReceivedBy.LoadByKey().IsNoDataFound)
                 return new Result(this, ResultCodes.UNKNOWNEmployee, ResultSeverity.Error, "There is no employee " + ReceivedBy.EmployeeID + ".");
-            Result result = base.Update();
-            return result.IsSuccess ? result : new Result(this, ResultCodes.NODATAFound, ResultSeverity.Error, result.Description);
+            return Result.Success;
         }
 
         /// <summary>The configured list "PaymentMethod".</summary>

@@ -36,6 +36,8 @@ namespace Welririx.Billing
         {
             if (string.IsNullOrEmpty(BatchNumber)) BatchNumber = NextNumber("B", "PaymentBatch", "BatchNumber");
             if (string.IsNullOrEmpty(PostStatus)) PostStatus = "N";
+            if (Converter.CastToString(Source.Code).Length > 0 && Source.LoadByID().IsNoDataFound)
+                return new Result(this, Payment.ResultCodes.UNKNOWNSource, ResultSeverity.Error, "There is no payment source " + Source.Code + ".");
             return base.Add();
         }
 

@@ -112,6 +112,9 @@ namespace Welririx.Billing.Tests
         {
             Repo.FreshDatabase();
             var batch = new PaymentBatch { Description = "Counter", ControlCount = 3, ControlAmount = 60m };
+            batch.Source.Code = "NOPE";
+            Assert.Equal(Payment.ResultCodes.UNKNOWNSource, batch.Add().Code);
+            batch.Source.Code = "MAIL";
             Assert.True(batch.Add().IsSuccess);
             Assert.Equal("B2003", batch.Number);
 

@@ -21,7 +21,9 @@ namespace Welririx.Billing.Tests
                 app.Post("OnPaymentMethodSelectionChange", "ddPaymentMethod", "CASH");
                 app.Post("DefaultSaveRule", "ebAccountNumber", "100900", "ebAmount", "");
                 Assert.Contains("Amount is required.", app.Html);
-                app.Post("DefaultSaveRule", "ebAmount", "25.00");
+                app.Post("DefaultSaveRule", "ebAmount", "25.00", "ebSource", "NOPE");
+                Assert.Contains("There is no payment source NOPE.", app.Html);
+                app.Post("DefaultSaveRule", "ebSource", "MAIL");
                 Assert.Contains("The payment is received.", app.Html);
                 Assert.Equal("", app.Value("ebAccountNumber"));
                 Assert.Equal("B0900", app.Value("ebBatchNumber"));
