@@ -42,7 +42,7 @@ namespace Welririx.Billing.Tests
                 Shows(app, new[] { "Trace # T0104", "Despite Alert(s):" });
 
                 app.Post("OnInfoNext");
-                Shows(app, new[] { "Trace # T0105", "Overpayment $50.00" });
+                Shows(app, new[] { "Trace # T0105", "Overpayment $50.00", "<td>APPLIED</td><td>PAYMENT</td>", "<td>CREDIT</td><td>PAYMENT</td>" });
                 app.Post("OnInfoPrevious");
                 app.Post("OnClickBatchNumberLink");
                 Shows(app, new[] { "Welririx.Billing.PaymentBatchInfoViewerApplet", ">100<" });

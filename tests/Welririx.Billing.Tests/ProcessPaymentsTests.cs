@@ -82,7 +82,9 @@ namespace Welririx.Billing.Tests
                 app.Post("OnAccountNumberChange", "ebAccountNo", "100801");
                 app.Post("OnClickEditPaymentSave", "ebAmount", "35");
                 Assert.Equal("4|140", app.Value("ebTotalPayCount") + "|" + app.Value("ebTotalPayAmount"));
+                Assert.Contains("<td>777777</td>", app.Html);
                 app.Post("OnClickPaymentDelete", "__wxSource", "grdPayments", "__wxArg", unmatched);
+                Assert.DoesNotContain("<td>777777</td>", app.Html);
                 app.Post("OnClickPaymentReviewNext");
                 Assert.Contains("differs from the batch", app.Html);
                 box("Ok");

@@ -122,8 +122,12 @@ namespace Welririx.UI.Web.Controls
         }
 
         /// <summary>Sets the rows (or adds them to the rows there are, when append); the selection is cleared.</summary>
+        /// <summary>Whether the applet set the rows (AddData); a grid bound to a collection takes its rows from it only when not.</summary>
+        internal bool RowsFromApplet { get; set; }
+
         public Result AddData(System.Data.DataTable data, bool append)
         {
+            RowsFromApplet = true;
             if (append && m_data.Table.Columns.Count > 0) m_data.Table.Merge(data);
             else m_data = new System.Data.DataView(data);
             Select(new int[0]);

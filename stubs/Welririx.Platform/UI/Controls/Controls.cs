@@ -483,12 +483,13 @@ namespace Welririx.UI.Web.Controls
 
         /// <summary>
         /// A grid that names a collection of its applet (Bind, with no CommonID of its own) shows its components: a
-        /// row each, a cell each for the columns, by the path of the column's CommonID after its first part.
+        /// row each, a cell each for the columns, by the path of the column's CommonID after its first part; rows that
+        /// the applet added (AddData) are shown instead.
         /// </summary>
         private void TakeRowsFromCollection(GridState state)
         {
             Page page = base.Page as Page;
-            var items = page == null || IsBound || string.IsNullOrEmpty(Bind) ? null : page.Applet.CompList.GetByID(Bind) as System.Collections.IEnumerable;
+            var items = page == null || IsBound || string.IsNullOrEmpty(Bind) || state.RowsFromApplet ? null : page.Applet.CompList.GetByID(Bind) as System.Collections.IEnumerable;
             if (items == null) return;
             var columns = Columns.Where(c => c.ID != null && c.CommonID != null).ToList();
             var table = new System.Data.DataTable();
@@ -496,6 +497,7 @@ namespace Welririx.UI.Web.Controls
             foreach (object item in items)
                 table.Rows.Add(columns.Select(c => PathValue(item, c.CommonID)).ToArray());
             state.AddData(table);
+            state.RowsFromApplet = false;
         }
 
         private static object PathValue(object o, string commonId)
