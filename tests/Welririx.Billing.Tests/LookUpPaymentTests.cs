@@ -35,6 +35,11 @@ namespace Welririx.Billing.Tests
 
                 app.Post("OnPaymentModeClick", V + "SearchCombo_ddPaymentMethod", "CHECK");
                 Assert.Equal("", app.Value(V + "ebCheckNumber"));
+                Assert.Equal("T0101", Search(app, "SearchCombo_ddPaymentMethod", "CHECK", "ebCheckNumber", "1187"));
+                app.Post("OnPaymentModeClick", V + "SearchCombo_ddPaymentMethod", "None");
+                Assert.Equal(All, Search(app));
+                app.Post("OnPaymentModeClick", V + "SearchCombo_ddPaymentMethod", "CHECK");
+                Assert.Equal("", app.Value(V + "ebCheckNumber"));
 
                 app.Post("OnPaymentInfoViewerClick", V + "grdSearch", "17");
                 Assert.StartsWith("/PaymentInfoviewer.aspx", app.Url);
@@ -81,7 +86,6 @@ namespace Welririx.Billing.Tests
                 Assert.Equal("T0100 T0101 T0102 T0103 T0104 T0105 T0106 T0107 T0108 T0109 T0110 T0111 T0300 T0301", Search(app, "ebAccountNo", "", "srPaymentReceivedDate_from", "11/05/2026", "srPaymentReceivedDate_to", "11/06/2026"));
                 Assert.Equal("T0001 T0002 T0003 T0101 T0102 T0103 T0104 T0105 T0106 T0107 T0108 T0109 T0111 T0200 T0501 T0502 T0503", Search(app, "srPaymentReceivedDate_from", "", "srPaymentReceivedDate_to", "", "srPostDate_from", "11/02/2026"));
                 Assert.Equal("T0101 T0104 T0108 T0301 T0602", Search(app, "srPostDate_from", "", "ebPaySource", "MAIL"));
-                Assert.Equal("T0300", Search(app, "ebPaySource", "", "SearchCombo_ddPaymentMethod", "CHECK", "ebCheckNumber", "5001"));
             }
         }
 

@@ -47,7 +47,11 @@ namespace Welririx.Search
             if (grid == null) return new Result(this, 1, ResultSeverity.Error, "The search page has no grid " + SearchGrid + ".");
             var ops = new DBOperativeCollection();
             foreach (FieldControl c in Page.Fields.Where(f => !string.IsNullOrEmpty(f.SearchID)))
-                AddCriterion(ops, c, VContext.ControlValues[c.DecoratedName]);
+            {
+                // A criterion that the applet hid can be neither seen nor cleared: it does not filter, and its value goes.
+                if (!c.Visible) SetControlValue(c.DecoratedName, null);
+                else AddCriterion(ops, c, VContext.ControlValues[c.DecoratedName]);
+            }
             ops.AddRange(p_Ops);
             var ids = grid.Columns.Select(c => c.CommonID).Where(id => !string.IsNullOrEmpty(id)).ToList();
             DataTable rows = new CommonIdQuery(ids[0].Split('.')[0]).Select(ids, ops);
