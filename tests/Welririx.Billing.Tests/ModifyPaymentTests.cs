@@ -23,6 +23,9 @@ namespace Welririx.Billing.Tests
                 app.Post("OnClickSave", "ebAmount", "12.32");
                 Assert.Contains("the nearest such amount is 12.30.", app.Html);
                 Assert.Equal("50.00", app.Scalar("SELECT printf('%.2f', Amount) FROM Payment WHERE PaymentKey = 601"));
+                app.Post("OnClickSave", "ebAmount", "50.00", "ebReceivedDate", "31/31/2026");
+                Assert.Contains("Received On must be a date.", app.Html);
+                Assert.Equal("2026-11-03 11:00:00", app.Scalar("SELECT ReceivedDateTime FROM Payment WHERE PaymentKey = 601"));
 
                 app.Post("OnClickPaymentMethod", "ebAmount", "12.30", "ddPaymentMt", "CHECK");
                 app.Post("OnBillTypeChange", "ebBillType", "GAS", "uccPaymentMode_view_ebCheckNumber", "1001");
@@ -36,10 +39,10 @@ namespace Welririx.Billing.Tests
                 app.Post("OnSearchSelect", "uccSearch_view_grdSearch", "2");
                 Assert.Equal("Lee Cashier", app.Value("ebReceivedName"));
 
-                app.Post("OnClickSave");
+                app.Post("OnClickSave", "ebReceivedDate", "11/20/2026");
                 Assert.Contains("PaymentUpdateApplet closed with True, 601.", app.Html);
-                Assert.Equal("12.30|CHECK|1001|300|5.00|LOCKBOX|E600", app.Scalar("SELECT printf('%.2f', Amount) || '|' || Method || '|' || CheckNumber || '|' || BillTypeKey"
-                    + " || '|' || printf('%.2f', DonationAmount) || '|' || SourceCode || '|' || ReceivedByID FROM Payment WHERE PaymentKey = 601"));
+                Assert.Equal("12.30|CHECK|1001|300|5.00|LOCKBOX|E600|2026-11-20", app.Scalar("SELECT printf('%.2f', Amount) || '|' || Method || '|' || CheckNumber || '|' || BillTypeKey"
+                    + " || '|' || printf('%.2f', DonationAmount) || '|' || SourceCode || '|' || ReceivedByID || '|' || date(ReceivedDateTime) FROM Payment WHERE PaymentKey = 601"));
             }
         }
 

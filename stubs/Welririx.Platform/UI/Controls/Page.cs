@@ -256,7 +256,7 @@ namespace Welririx.UI.Web.Controls
                 if (c.IsBound && v == null) v = BindingPath.Get(m_applet, c);
                 if (Converter.CastToString(v).Trim().Length == 0)
                 {
-                    c.ValidationMessage = (string.IsNullOrEmpty(c.LabelText) ? "A value" : c.LabelText.TrimEnd(':', ' ')) + " is required.";
+                    c.ValidationMessage = FieldName(c, "A value") + " is required.";
                     ok = false;
                 }
             }
@@ -266,10 +266,21 @@ namespace Welririx.UI.Web.Controls
                 decimal d;
                 string v = Converter.CastToString(m_applet.VContext.ControlValues[c.DecoratedName]).Trim().TrimStart('$');
                 if (v.Length == 0 || decimal.TryParse(v, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out d)) continue;
-                c.ValidationMessage = (string.IsNullOrEmpty(c.LabelText) ? "The value" : c.LabelText.TrimEnd(':', ' ')) + " must be a number.";
+                c.ValidationMessage = FieldName(c, "The value") + " must be a number.";
+                ok = false;
+            }
+            // A date box whose text is no date (kept as typed, while the component took the default date) must hold one.
+            foreach (var typed in m_typed.Where(t => t.Key.Visible && t.Key.Enabled && t.Value.Second is DateTime && Converter.CastToString(t.Value.First).Trim().Length > 0))
+            {
+                typed.Key.ValidationMessage = FieldName(typed.Key, "The value") + " must be a date.";
                 ok = false;
             }
             return ok;
+        }
+
+        private static string FieldName(FieldControl c, string unnamed)
+        {
+            return string.IsNullOrEmpty(c.LabelText) ? unnamed : c.LabelText.TrimEnd(':', ' ');
         }
 
         protected override void OnPreRender(EventArgs e)
