@@ -81,16 +81,19 @@ namespace Welririx.Billing
         }
 
         /// <summary>
-        /// Books the reversing entries: each account transaction of the payment negated (or, when none was posted, the
-        /// payment's amount negated), then the fee as a debit; the payment is REVERS.
+        /// Books the reversing entries: each account and deposit transaction of the payment negated (or, when it has
+        /// neither, the payment's amount negated), then the fee as a debit; the payment is REVERS.
         /// </summary>
         private Result Reverse(DateTime p_dtReversal, string p_sType, decimal p_decFee)
         {
             DateTime when = p_dtReversal == NullDefault.DateTimeDefault ? ServerApplication.GetDateNow() : p_dtReversal;
             const string insert = "INSERT INTO AccountTransaction (AccountKey, TransactionType, TransactionDesignator, Amount, TransactionDateTime, LineItemKey, PaymentKey) ";
             object account = Account.AccountKey > 0 ? (object)Account.AccountKey : null;
-            if (Database.Execute(insert + "SELECT AccountKey, @p0, TransactionDesignator, -Amount, @p1, LineItemKey, PaymentKey FROM AccountTransaction"
-                + " WHERE PaymentKey = @p2 AND TransactionType = 'PAYMENT'", p_sType, when, PaymentKey) == 0)
+            int posted = Database.Execute(insert + "SELECT AccountKey, @p0, TransactionDesignator, -Amount, @p1, LineItemKey, PaymentKey FROM AccountTransaction"
+                + " WHERE PaymentKey = @p2 AND TransactionType = 'PAYMENT'", p_sType, when, PaymentKey);
+            posted += Database.Execute("INSERT INTO DepositTransaction (PaymentKey, LineItemKey, ChargeKey, TransactionType, TransactionAmount, TransactionDateTime)"
+                + " SELECT PaymentKey, LineItemKey, ChargeKey, @p0, -TransactionAmount, @p1 FROM DepositTransaction WHERE PaymentKey = @p2", p_sType, when, PaymentKey);
+            if (posted == 0)
                 Database.Execute(insert + "VALUES (@p0, @p1, '', @p2, @p3, NULL, @p4)", account, p_sType, -Amount, when, PaymentKey);
             if (p_decFee > 0m)
                 Database.Execute(insert + "VALUES (@p0, @p1, '', @p2, @p3, NULL, @p4)", account, TransactionNSFFee, p_decFee, when, PaymentKey);

@@ -90,6 +90,13 @@ namespace Welririx.Billing.Tests
             Assert.True(payment.ReverseNSFPayment(NullDefault.DateTimeDefault, true).IsSuccess);
             Assert.Equal("REVERS|NSF|NSFREV -125", Database.Scalar("SELECT Status || '|' || ReversalCode || '|' || (" + Entries + ") FROM Payment WHERE PaymentKey = @p0", 1));
             Assert.Equal(Payment.ResultCodes.NOTReversible, payment.ReverseNSFPayment(NullDefault.DateTimeDefault, true).Code);
+
+            // A payment posted partly to the account and partly as a deposit: both parts are negated, and nothing else.
+            var deposited = new Payment { PaymentKey = 101 };
+            deposited.LoadByKey();
+            Assert.True(deposited.ReversePayment(NullDefault.DateTimeDefault).IsSuccess);
+            Assert.Equal("PAYREV -100", Database.Scalar(Entries, 101));
+            Assert.Equal("DEPOSIT 20|PAYREV -20", Database.Scalar("SELECT group_concat(TransactionType || ' ' || TransactionAmount, '|') FROM DepositTransaction WHERE PaymentKey = @p0", 101));
         }
     }
 }
