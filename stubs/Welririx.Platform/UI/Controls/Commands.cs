@@ -121,10 +121,10 @@ namespace Welririx.UI.Web.Controls
             }
         }
 
-        /// <summary>Sets the rows (or adds them to the rows there are, when append); the selection is cleared.</summary>
         /// <summary>Whether the applet set the rows (AddData); a grid bound to a collection takes its rows from it only when not.</summary>
         internal bool RowsFromApplet { get; set; }
 
+        /// <summary>Sets the rows (or adds them to the rows there are, when append); the selection is cleared.</summary>
         public Result AddData(System.Data.DataTable data, bool append)
         {
             RowsFromApplet = true;
