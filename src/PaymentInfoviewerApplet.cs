@@ -166,7 +166,7 @@ namespace Welririx.Billing
 				IDepositTransaction objDepositTransaction=(NewComponent(m_DEPOSITTRANSACTIONMoniker) as IDepositTransaction);
 				if(objDepositTransaction!=null)
 				{
-					this.CompList.Add(objAccountTransaction,m_DepositTransaction);
+					this.CompList.Add(objDepositTransaction,m_DepositTransaction);
 				}
 
 				//create an deposit transaction collection

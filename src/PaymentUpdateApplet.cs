@@ -1050,9 +1050,9 @@ namespace Welririx.Billing
 					}
 					else if(result.Code == (long)Logger.ResultCode.NotFoundFile)
 					{
-						// The message result replaces the failure, leaving the not-found code for
+						// The message result replaces the failure, keeping the not-found code for
 						// InitialLoad to test.
-						result = DisplayMessage("NOTFOUNDFile", CmdShowMessageBox.MessageBoxType.MsgOk);
+						result = DisplayMessage("NOTFOUNDFile", CmdShowMessageBox.MessageBoxType.MsgOk) + new Result(this, result.Code, ResultSeverity.Warning, result.Description);
 					}
 					else
 					{

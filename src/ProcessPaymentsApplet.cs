@@ -1196,7 +1196,7 @@ namespace Welririx.Billing
                                 Result tempResult = Result.Success;
                                 tempResult += objPayment.LoadByKey();
                                 if (tempResult.IsSuccess && !tempResult.IsNoDataFound)
-                                    tempResult += objPayment.Delete();
+                                    result += objPayment.Delete();
                             }
                             else
                                 result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Payment object is NULL in OnClickPaymentDelete().");
@@ -1274,6 +1274,7 @@ namespace Welririx.Billing
                     if (objPaymentBatch.BatchKey > 1)
                     {
                         /// Batch Number exist
+                        sBatchKey = Converter.CastToString(objPaymentBatch.BatchKey);
                         result += ((IComponent)objPaymentBatch).Update();
                         if (!result.IsSuccess && result.Code == (long)Result.DefaultResultCode.UpdateFailureRecordModified)
                             result = DisplayMessage("RECORDChanged", CmdShowMessageBox.MessageBoxType.Error);

@@ -668,7 +668,9 @@ namespace Welririx.Billing
 				
 				if (Converter.CastToInt(p_objPayment.Account.AccountKey) == Converter.CastToInt(p_dtManagePaySpecificBill.Rows[0]["gcAccountKey"]))
 				{
-					result += this.SavePayment(p_objPayment, p_dtManagePaySpecificBill);
+					result += this.ValidatePaymentAmount(p_dtManagePaySpecificBill);
+					if (result.IsSuccess)
+						result += this.SavePayment(p_objPayment, p_dtManagePaySpecificBill);
 				}
 				else
 				{

@@ -205,7 +205,8 @@ namespace Welririx.Billing
           result += payment.ReverseNSFPayment(NullDefault.DateTimeDefault, isWaiveNSF);
 
           // A successful reversal's result is replaced by the message result, so a failure to show
-          // the message suppresses closing the window.
+          // the message suppresses closing the window. A failed reversal keeps its failure, so the
+          // window stays open.
           if (result.IsSuccess)
           {
             // display success message
@@ -214,7 +215,7 @@ namespace Welririx.Billing
           else if (result.Code == 7512997L)
           {
             // display failure message
-            result = DisplayMessage("MORETHANONENSFReveralReason", CmdShowMessageBox.MessageBoxType.exclamation);
+            result += DisplayMessage("MORETHANONENSFReveralReason", CmdShowMessageBox.MessageBoxType.exclamation);
           }
 
           if (result.IsSuccess)

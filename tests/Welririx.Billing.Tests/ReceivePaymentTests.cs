@@ -37,6 +37,14 @@ namespace Welririx.Billing.Tests
                 app.Post("DefaultSaveRule", "ebAccountNumber", "100900", "ebAmount", "40.00");
                 Assert.Contains("The payment is received and posted.", app.Html);
                 Assert.Equal("25::CASH:MAIL:E100|40:APPL:CASH:COUNTER:E100", app.Scalar(Saved, 900));
+                app.Post("OnAccountNumberTextChanged", "ebAccountNumber", "100200");
+                app.Post("OnClickManageToSpecificBills", "ebAmount", "60.00");
+                app.Post("OnClickStaticNodes", "__wxSource", "trPayToSpecificBill", "__wxArg", "BILLEDDEBITS");
+                app.Post("OnSavePaymentToSpecificBill", "trPayToSpecificBill_s_BILLNODE_201", "1");
+                app.Post("OnSavePaymentToSpecificBill");
+                app.Post("DefaultSaveRule", "ebAmount", "10.00");
+                Assert.Contains("The amount allocated, 45.00, is more than the payment amount, 10.00.", app.Html);
+                Assert.Equal(0L, app.Scalar("SELECT COUNT(*) FROM Payment WHERE AccountKey = 200 AND Amount = 10"));
                 app.Post("Clear");
                 Assert.Equal("", app.Value("ebBatchNumber"));
 
