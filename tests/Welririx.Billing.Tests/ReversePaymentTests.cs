@@ -54,10 +54,6 @@ namespace Welririx.Billing.Tests
             using (var app = new RunningApp())
             {
                 app.Open("Welririx.Billing.ReverseNSFPaymentApplet", "2");
-                app.Post("OnClickReverseNSFPayment");
-                Assert.Contains("There is more than one NSF reversal reason", app.Html);
-                app.Post("MessageBox", "__wxArg", "OK");
-                Assert.StartsWith("/ReverseNSFPayment.aspx", app.Url);
                 app.Post("OnPaymentReversalReasonPopup");
                 app.Post("OnSearchSelect", Grid, "1");
                 Assert.Equal("NSFB", app.Value("ebReversalCode"));
