@@ -30,3 +30,6 @@ namespace Welririx.Core.Reporting { internal static class NamespaceMarker { } }
 namespace Welririx.Core.Storage { internal static class NamespaceMarker { } }
 namespace Welririx.Core.Transaction { internal static class NamespaceMarker { } }
 namespace Welririx.Security.Cryptography { internal static class NamespaceMarker { } }
+namespace Welririx.Core.Exceptions { internal static class NamespaceMarker { } }
+namespace Welririx.Core.Serialization { internal static class NamespaceMarker { } }
+namespace Welririx.UI.Web.Commands { internal static class NamespaceMarker { } }
