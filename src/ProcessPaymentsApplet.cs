@@ -447,7 +447,7 @@ namespace Welririx.Billing
             if (objPayment != null)
             {
                 string sAccountNumber = Convert.ToString(GetControlValContaining("ebAccountNo"));
-                (objPayment.Account).Number = sAccountNumber;
+                objPayment.Account.Number = sAccountNumber;
                 result += objPayment.Account.LoadByID();
                 // The lookup runs before the empty check, so clearing the box still resets Account
                 // through LoadByID, but the legacy lookup and the status changes are skipped.
@@ -711,10 +711,10 @@ namespace Welririx.Billing
                             // allocation row is assumed to belong to the same account. When the
                             // keys differ, the UnMatchedAccountNumber result is raised, and the
                             // else branch below turns it back into success.
-                            if ((Converter.CastToInt(objPayment.Account.AccountKey)) == Converter.CastToInt(dtPaySpecificBill.Rows[0]["gcAccountKey"]))
+                            if (objPayment.Account.AccountKey == Converter.CastToInt(dtPaySpecificBill.Rows[0]["gcAccountKey"]))
                                 result += objPayment.Add(dtPaySpecificBill);
                             else
-                                result += new Result(this, (long)ResultCodesApplet.UnMatchedAccountNumber, ResultSeverity.Error, "UnMatched Account Number");
+                                result += new Result(this, ResultCodesApplet.UnMatchedAccountNumber, ResultSeverity.Error, "UnMatched Account Number");
                         }
                     }
                 }
@@ -726,7 +726,7 @@ namespace Welririx.Billing
             // becomes false only when ValidateAccountNumber rejects the account, either because
             // the account was not found or because it differs from the grid's account. In that
             // case the payment is not added and the form is not reset.
-            if (result.IsSuccess && !(bFromUnmatchedAccount == false))
+            if (result.IsSuccess && bFromUnmatchedAccount)
             {
                 string sNumber = objPayment.PaymentBatch.Number;
                 int iBatchKey = objPayment.PaymentBatch.BatchKey;
@@ -772,10 +772,10 @@ namespace Welririx.Billing
                 // Only the account-mismatch and over-allocation codes are treated as handled,
                 // because the user has already been shown a message. Any other failure still
                 // propagates.
-                if (result.Code == (long)ResultCodesApplet.UnMatchedAccountNumber)
+                if (result.Code == ResultCodesApplet.UnMatchedAccountNumber)
                     result = Result.Success;
 
-                else if (result.Code == (long)ResultCodesApplet.InValidPaymentAmount)
+                else if (result.Code == ResultCodesApplet.InValidPaymentAmount)
                     result = Result.Success;
             }
             return result;
@@ -805,7 +805,7 @@ namespace Welririx.Billing
                         if (bFromUnmatchedAccount)
                         {
                             // The account number must be valid in order to continue 
-                            if (!(Converter.CastToString(objPayment.Account.Number) == NullDefault.StringDefault) && objPayment.Account.AccountKey > 1)
+                            if (Converter.CastToString(objPayment.Account.Number) != NullDefault.StringDefault && objPayment.Account.AccountKey > 1)
                             {
                                 // Allocation needs a positive amount net of the donation, but the
                                 // full Amount is passed to the child. For example, Amount 60 with
@@ -829,10 +829,10 @@ namespace Welririx.Billing
                     }
                 }
                 else
-                    result += new Result(this, (long)ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Pay Specific Bill component is null in OnClickManageToSpecificBills.");
+                    result += new Result(this, ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Pay Specific Bill component is null in OnClickManageToSpecificBills.");
             }
             else
-                result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Payment component is null in OnClickManageToSpecificBills.");
+                result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Payment component is null in OnClickManageToSpecificBills.");
 
             return result;
         }
@@ -1088,14 +1088,14 @@ namespace Welririx.Billing
 
                 // The modal closes only on success. Handled validation failures are turned into
                 // success so that the modal stays open showing the message.
-                if (result.IsSuccess && !(bFromUnmatcheAccountNumber == false))
+                if (result.IsSuccess && bFromUnmatcheAccountNumber)
                     result += CloseModalView("OnEditPaymentOver", true);
                 // Error because unmatched account number.
                 else
                 {
-                    if (result.Code == (long)ResultCodesApplet.UnMatchedAccountNumber)
+                    if (result.Code == ResultCodesApplet.UnMatchedAccountNumber)
                         result = Result.Success;
-                    else if (result.Code == (long)ResultCodesApplet.InValidPaymentAmount)
+                    else if (result.Code == ResultCodesApplet.InValidPaymentAmount)
                         result = Result.Success;
                     else if(!bFromUnmatcheAccountNumber)
                         result = Result.Success;
@@ -1403,12 +1403,12 @@ namespace Welririx.Billing
                 IPayment objPayment = CompList.GetByID(_PAYMENT) as IPayment;
                 if (objPayment != null)
                 {
-                    GridState grdPaySpecificBill = (GridState)p_SelectedAccountInfo[0];
+                    GridState gridPopupData = (GridState)p_SelectedAccountInfo[0];
                     // Nothing changes when the popup grid returns no selection. A selection loads
                     // the account by key and clears any unmatched state.
-                    if (grdPaySpecificBill.SelectedKey != null)
+                    if (gridPopupData.SelectedKey != null)
                     {
-                        string sSelectedKey = Converter.CastToString(grdPaySpecificBill.SelectedKey);
+                        string sSelectedKey = Converter.CastToString(gridPopupData.SelectedKey);
                         objPayment.Account.AccountKey = Converter.CastToInt(sSelectedKey);
                         result += objPayment.Account.LoadByKey();
                         result += SetControlValueContaining("ebAccountNo", objPayment.Account.Number);
@@ -1417,7 +1417,7 @@ namespace Welririx.Billing
                     }
                 }
                 else
-                    result += new Result(this, 0, ResultSeverity.Error, "Payment component is null in OnAccountNumberPopupClosed().");
+                    result += new Result(this, ResultCodesApplet.NULLComponentInCompList, ResultSeverity.Error, "Payment component is null in OnAccountNumberPopupClosed().");
             }
             return result;
         }
@@ -1652,7 +1652,7 @@ namespace Welririx.Billing
             }
             catch
             {
-                result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Failed to load Account Activity object in CreatePaySpecificBillCloumns().");
+                result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Failed to load Account Activity object in CreatePaySpecificBillCloumns().");
             }
 
             return result;
@@ -1676,7 +1676,7 @@ namespace Welririx.Billing
                     ClearStateValue(_SVPAYSPECIFICBILL);
             }
             else
-                result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "PaymentSpecificBill component is null in ClearPaySpecificBills().");
+                result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "PaymentSpecificBill component is null in ClearPaySpecificBills().");
 
             return result;
         }
@@ -1701,10 +1701,10 @@ namespace Welririx.Billing
                     result += ((IComponent)objPaySpecificBill).Delete();
                 }
                 else
-                    result +=  new Result(this, (long)ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, " Failed Pay Specific Bill Component in SavePaySpecificBills().");
+                    result +=  new Result(this, ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, " Failed Pay Specific Bill Component in SavePaySpecificBills().");
             }
             else
-                result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Null Pay Specific Bills Component in SavePaySpecificBills().");
+                result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Null Pay Specific Bills Component in SavePaySpecificBills().");
 
             return result;
         }
@@ -1727,7 +1727,7 @@ namespace Welririx.Billing
                 p_dtManagePaySpecificBill = grdPaySpecificBill.Data.Table;
             }
             else
-                result += new Result(this, (long)ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Pay Specific Bill component is null in GetManagePaySpecificBill.");
+                result += new Result(this, ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Pay Specific Bill component is null in GetManagePaySpecificBill.");
 
             return result;
         }
@@ -1747,11 +1747,11 @@ namespace Welririx.Billing
                 object oGridState = this.FindControl(_PAYSPECIFICBILLGrid);
                 if (oGridState != null)
                 {
-                    Grid grdPayment = (Grid)oGridState;
-                    result += grdPayment.AddData(dtPaySpecificBills);
+                    Grid grdPaySpecificBill = (Grid)oGridState;
+                    result += grdPaySpecificBill.AddData(dtPaySpecificBills);
                 }
                 else
-                    result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "PaymentSpecificBill component is null in LoadPaySpecificBills().");
+                    result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "PaymentSpecificBill component is null in LoadPaySpecificBills().");
             }
             return result;
         }
@@ -1936,7 +1936,7 @@ namespace Welririx.Billing
                     }
                 }
                 else
-                    result += new Result(this, (long)ResultCodesApplet.NULLPaymentMethodControl, ResultSeverity.Error, "Payment Method control could not be referenced in PopulatePaymentMethodsToDropDown().");
+                    result += new Result(this, ResultCodesApplet.NULLPaymentMethodControl, ResultSeverity.Error, "Payment Method control could not be referenced in PopulatePaymentMethodsToDropDown().");
             }
             return result;
         }
@@ -2017,7 +2017,7 @@ namespace Welririx.Billing
                     result += ValidateCreditCardExpirationDate(sCardExpirationMonthYear, out bValidCardNumber);
                     // The same flag is reused for the expiry check, so bOk is true only when both
                     // the number and the expiry are valid.
-                    if (result.IsSuccess && !(bValidCardNumber == false))
+                    if (result.IsSuccess && bValidCardNumber)
                         bOk = true;
                     else
                     {
@@ -2052,7 +2052,7 @@ namespace Welririx.Billing
                 result += objPayment.IsValidExpirationMonthYear(p_sCardExpireMonthYear, ref bValid);
                 // The expiry is written back to the payment only when valid. An invalid entry
                 // leaves the previous date on the payment.
-                if (result.IsSuccess && !(bValid == false))
+                if (result.IsSuccess && bValid)
                 {
                     DateTime dtDate = NullDefault.DateTimeDefault;
                     result += objPayment.ConvertMMYYToDate(p_sCardExpireMonthYear, ref dtDate);
@@ -2062,7 +2062,7 @@ namespace Welririx.Billing
                     }
                 }
                 else
-                    result += new Result(this, (long)ResultCodesApplet.ERRORVerifyingCreditCardExpirationDate, ResultSeverity.Error, "Unable to validate expiration date :" + p_sCardExpireMonthYear + ": in ValidateCreditCardExpirationDate().");
+                    result += new Result(this, ResultCodesApplet.ERRORVerifyingCreditCardExpirationDate, ResultSeverity.Error, "Unable to validate expiration date :" + p_sCardExpireMonthYear + ": in ValidateCreditCardExpirationDate().");
             }
             else
                 result += new Result(this, ResultCodesApplet.NULLComponentInCompList, ResultSeverity.Error, "NULL Payment object in COMPLIST in ValidateCreditCardExpirationDate().");
@@ -2086,12 +2086,12 @@ namespace Welririx.Billing
                 string sOutCardType = NullDefault.StringDefault;
                 // The card type is derived only for a valid number. Otherwise the type is set to
                 // the empty default, as written below.
-                if (result.IsSuccess && !(bValid == false))
+                if (result.IsSuccess && bValid)
                 {
                     result += objPayment.GetCreditCardType(objPayment.CardNumber, ref sOutCardType);
                 }
                 else
-                    result += new Result(this, (long)ResultCodesApplet.ERRORVerifyingCreditCardNumber, ResultSeverity.Error, "Unable to validate credit card number in ValidateCreditCardNumber().");
+                    result += new Result(this, ResultCodesApplet.ERRORVerifyingCreditCardNumber, ResultSeverity.Error, "Unable to validate credit card number in ValidateCreditCardNumber().");
 
                 objPayment.CardType = sOutCardType;
             }
@@ -2171,27 +2171,27 @@ namespace Welririx.Billing
                                 oBillKey = DBNull.Value;
                                 // Keys of 1 or less are stored as DBNull, so only real links
                                 // appear in the row.
-                                if (Converter.CastToInt(objPaySB.Bill.BillKey) > 1)
+                                if (objPaySB.Bill.BillKey > 1)
                                     oBillKey = objPaySB.Bill.BillKey;
 
                                 oAdjKey = DBNull.Value;
-                                if (Converter.CastToInt(objPaySB.Adjustment.AdjustmentKey) > 1)
+                                if (objPaySB.Adjustment.AdjustmentKey > 1)
                                     oAdjKey = objPaySB.Adjustment.AdjustmentKey;
 
                                 oOneKey = DBNull.Value;
-                                if (Converter.CastToInt(objPaySB.OneoffCharge.OneoffChargeKey) > 1)
+                                if (objPaySB.OneoffCharge.OneoffChargeKey > 1)
                                     oOneKey = objPaySB.OneoffCharge.OneoffChargeKey;
 
                                 oDepKey = DBNull.Value;
-                                if (Converter.CastToInt(objPaySB.DepositCharge.DepositChargeKey) > 1)
+                                if (objPaySB.DepositCharge.DepositChargeKey > 1)
                                     oDepKey = objPaySB.DepositCharge.DepositChargeKey;
 
                                 oDepAdjKey = DBNull.Value;
-                                if (Converter.CastToInt(objPaySB.DepositAdjustment.DepositAdjustmentKey) > 1)
+                                if (objPaySB.DepositAdjustment.DepositAdjustmentKey > 1)
                                     oDepAdjKey = objPaySB.DepositAdjustment.DepositAdjustmentKey;
 
                                 oAppKey = DBNull.Value;
-                                if (Converter.CastToInt(objPaySB.CDRApplicationFee.ApplicationFeeKey) > 1)
+                                if (objPaySB.CDRApplicationFee.ApplicationFeeKey > 1)
                                     oAppKey = objPaySB.CDRApplicationFee.ApplicationFeeKey;
 
                                 oLineItemKey = DBNull.Value;
@@ -2208,15 +2208,15 @@ namespace Welririx.Billing
                         }
                         catch
                         {
-                            result += new Result(this, (long)ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Failed to load Pay Specific Bill object in LoadsPaySpecificBills().");
+                            result += new Result(this, ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Failed to load Pay Specific Bill object in LoadsPaySpecificBills().");
                         }
                     }
                     else
-                        result += new Result(this, (long)ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Failed to load Pay Specific Bill object in LoadsPaySpecificBills().");
+                        result += new Result(this, ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Failed to load Pay Specific Bill object in LoadsPaySpecificBills().");
                 }
             }
             else
-                result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Null Pay Specific Bill Component in LoadsPaySpecificBills().");
+                result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Null Pay Specific Bill Component in LoadsPaySpecificBills().");
 
             return result;
         }
@@ -2269,8 +2269,8 @@ namespace Welririx.Billing
                 if (oConPaySpecificBills != null)
                 {
                     dtPaySpecificBills = (DataTable)oConPaySpecificBills;
-                    Grid grdPayment = (Grid)oGridState;
-                    result += grdPayment.AddData(dtPaySpecificBills);
+                    Grid grdPaySpecificBill = (Grid)oGridState;
+                    result += grdPaySpecificBill.AddData(dtPaySpecificBills);
                 }
                 // Render Empty Grid
                 else
@@ -2278,13 +2278,13 @@ namespace Welririx.Billing
                     result += CreatePaySpecificBillCloumns(ref dtPaySpecificBills);
                     if (result.IsSuccess)
                     {
-                        Grid grdPayment = (Grid)oGridState;
-                        result += grdPayment.AddData(dtPaySpecificBills);
+                        Grid grdPaySpecificBill = (Grid)oGridState;
+                        result += grdPaySpecificBill.AddData(dtPaySpecificBills);
                     }
                 }
             }
             else
-                result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "PaymentSpecificBill component is null in LoadEmptyPaySpecificBills().");
+                result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "PaymentSpecificBill component is null in LoadEmptyPaySpecificBills().");
 
             return result;
         }
@@ -2345,7 +2345,7 @@ namespace Welririx.Billing
                         result += OpenMessageBox(sMessage, CmdShowMessageBox.MessageBoxType.Information);
 
                         if (result.IsSuccess)
-                            result += new Result(this, (long)ResultCodesApplet.InValidPaymentAmount, ResultSeverity.Error, "InValidPaymentAmount");
+                            result += new Result(this, ResultCodesApplet.InValidPaymentAmount, ResultSeverity.Error, "InValidPaymentAmount");
                     }
 
                 }
@@ -2388,7 +2388,7 @@ namespace Welririx.Billing
                                 // opens, and DisplayMessage routes it to
                                 // OnConfirmDeletePaySpecificBill, where Yes clears the allocations
                                 // and No reloads the grid's account.
-                                if ((Converter.CastToInt(p_dtManagePaySpecificBill.Rows[0]["gcAccountKey"])) != (Converter.CastToInt(objPayment.Account.AccountKey)))
+                                if ((Converter.CastToInt(p_dtManagePaySpecificBill.Rows[0]["gcAccountKey"])) != objPayment.Account.AccountKey)
                                 {
                                     result += DisplayMessage("INValidAccountNumber", CmdShowMessageBox.MessageBoxType.YesNo);
                                     p_bInvalidAccountNumber = false;
@@ -2414,7 +2414,7 @@ namespace Welririx.Billing
                         }
                     }
                     else
-                        result += new Result(this, (long)ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Failed Load Payment component OnAccountNumberChange.");
+                        result += new Result(this, ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Failed Load Payment component OnAccountNumberChange.");
                 }
 
                 // This is reached when the account number is empty or the load failed. The flag is
@@ -2424,7 +2424,7 @@ namespace Welririx.Billing
 
             }
             else
-                result += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Payment component is null in OnAccountNumberChange.");
+                result += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Payment component is null in OnAccountNumberChange.");
 
             return result;
         }
