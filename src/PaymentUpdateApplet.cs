@@ -1467,7 +1467,7 @@ namespace Welririx.Billing
 		private Result PopulateLIPaymentPendingStatesDropDown(IAccount account, int p_iBillTypeKey, PaymentPendingState p_ePendTypeValue)
 		{
 			Result result					 = Result.Success;
-			IAccount accountNumberKey		 = NewComponent(LPConstants.MonikerAccount, CurrentUser) as IAccount;
+			IAccount objAccount				 = NewComponent(LPConstants.MonikerAccount, CurrentUser) as IAccount;
 			// The pending-state control is swapped in before the lookup below. Without the swap,
 			// FindControl would not find the drop-down and the list would stay unfilled.
 			result							 += SwapView(LPConstants.PaymentPendingStateControl, PagePath + "/" + LPConstants.PaymentPendingStateCR);
@@ -1477,7 +1477,7 @@ namespace Welririx.Billing
 				DropDownBox ddbPendingState = (DropDownBox) FindControl(LPConstants.PendingState);
 				if (ddbPendingState != null)
 				{
-					if (accountNumberKey != null)
+					if (objAccount != null)
 					{
 						ArrayList arrPendingStates = new ArrayList();
 						// Pending states depend on both the account and the bill type key, so
@@ -1490,12 +1490,12 @@ namespace Welririx.Billing
 							// line-item pending states follow it in the order they are returned.
 							// The list is cleared first, so repeated calls (after an account or
 							// bill type change) never duplicate entries.
-							ddbPendingState.Items.Add(new DropDownItem(Converter.CastToString(PaymentPendingState.PostedPaid),Converter.CastToString(Converter.CastToString(PaymentPendingState.PostedPaid)),NullDefault.StringDefault));
+							ddbPendingState.Items.Add(new DropDownItem(Converter.CastToString(PaymentPendingState.PostedPaid),Converter.CastToString(PaymentPendingState.PostedPaid),NullDefault.StringDefault));
 							if (arrPendingStates.Count > 0)
 							{
-								foreach (Object strValue in arrPendingStates)
+								foreach (Object objPendingState in arrPendingStates)
 								{
-									ddbPendingState.Items.Add(new DropDownItem(Converter.CastToString(strValue),Converter.CastToString(Converter.CastToString(strValue)),NullDefault.StringDefault));
+									ddbPendingState.Items.Add(new DropDownItem(Converter.CastToString(objPendingState),Converter.CastToString(objPendingState),NullDefault.StringDefault));
 								}
 							}
 							// The payment's current pend type is reselected after the list is

@@ -339,7 +339,7 @@ namespace Welririx.Billing
 				decimal decDonationAmount = Converter.ConvertToDecimal(this.GetControlValContaining(this.GetDecoratedName("donationAmount")));
 				// The configured donation default is filled in only when the amount is zero or
 				// below, so a value already typed is kept.
-				if (decDonationAmount <= (Decimal)NullDefault.DecimalDefault)
+				if (decDonationAmount <= NullDefault.DecimalDefault)
 				{
 					// Updating the Conrol with default Donation Amount
 					IDonationSetup objDonationSetup = (IDonationSetup)ServerApplication.NewComponent("Welririx.Billing.DonationSetup", this.CurrentUser);
@@ -630,9 +630,7 @@ namespace Welririx.Billing
 				result += this.GetManagePaySpecificBill(out dtManagePaySpecificBill);
 				if (result.IsSuccess)
 				{
-					Result objExecutionResults = Result.Success;
-					objExecutionResults = this.ValidateAccountAndAmount(objPayment, dtManagePaySpecificBill);
-					result += objExecutionResults;
+					result += this.ValidateAccountAndAmount(objPayment, dtManagePaySpecificBill);
 				}
 				// The same two handled codes are reset here, because this method is also reached
 				// from the supervisor override callback, outside SavePayment.
@@ -947,7 +945,7 @@ namespace Welririx.Billing
 						if (dtPaySpecificBill != null)
 						{
 							//Saving the Details of the PaySpecificBill on PageState for retrival.
-							this.SaveStateValue(ReceivePaymentApplet.m_SVPAYSPECIFICBILL, (object)dtPaySpecificBill);
+							this.SaveStateValue(ReceivePaymentApplet.m_SVPAYSPECIFICBILL, dtPaySpecificBill);
 						}
 					}
 					else
@@ -1227,13 +1225,13 @@ namespace Welririx.Billing
 			{
 				if (p_GridState != null && p_GridState.Length > 0)
 				{
-					GridState gridSelectedPaymentAmount = (GridState)p_GridState[0];
+					GridState gridSelectedBillType = (GridState)p_GridState[0];
 					// The popup returns the selected bill type as a grid. Nothing is copied when
 					// no row was selected, but the pending states are still refreshed.
-					if (gridSelectedPaymentAmount.SelectedRows.Count > 0)
+					if (gridSelectedBillType.SelectedRows.Count > 0)
 					{
-						objPayment.BillType.BillType = Converter.CastToString(gridSelectedPaymentAmount.SelectedRows[0].Cells["BillType.BillType"].Value);
-						objPayment.BillType.BillTypeKey = Converter.CastToInt(gridSelectedPaymentAmount.SelectedRows[0].Cells["BillType.BillTypeKey"].Value);
+						objPayment.BillType.BillType = Converter.CastToString(gridSelectedBillType.SelectedRows[0].Cells["BillType.BillType"].Value);
+						objPayment.BillType.BillTypeKey = Converter.CastToInt(gridSelectedBillType.SelectedRows[0].Cells["BillType.BillTypeKey"].Value);
 						result += objPayment.BillType.LoadByKey();
 					}
 				}
@@ -1338,7 +1336,7 @@ namespace Welririx.Billing
 						// Only the first active match is used when several bill types match the
 						// entered text.
 						IBillType objBillType = (IBillType)colBillType[0];
-						result += p_objPayment.BillType.CopyFrom(colBillType[0] as IBillType);
+						result += p_objPayment.BillType.CopyFrom(objBillType);
 						bValidBillType = true;
 					}
 					else
