@@ -125,7 +125,7 @@ namespace Welririx.Billing
 			SaveStateValue(m_SVLINEITEMPENDINGSTATE, p_eLineItemPendingStateValue);
 
 			// Open the modal window to build the Tree.
-			result += OpenModalWindow(this.PageUrl, m_Height, m_Width, m_MODIFYPAYMENTSPECIFICBILLTitle);
+			result += OpenModalWindow(this.PageUrl, m_Width, m_Height, m_MODIFYPAYMENTSPECIFICBILLTitle);
 
 			IAccount objAccount = ServerApplication.NewComponent<IAccount>();
 			if (objAccount != null)
@@ -396,7 +396,7 @@ namespace Welririx.Billing
 				if (actionNodeId.Length > NullDefault.IntDefault)
 				{
 					string[] actionNodeIds = actionNodeId.Split('_');
-					paySpecificBillKey			= Converter.CastToInt(actionNodeIds[actionNodeId.Split('_').Length-1]);
+					paySpecificBillKey			= Converter.CastToInt(actionNodeIds[actionNodeIds.Length-1]);
 				}
 				else
 				{
@@ -424,9 +424,9 @@ namespace Welririx.Billing
                         // reads the table from state, not from this local.
                         dtAllocatedPayment.AcceptChanges();
                         SaveStateValue(m_SVALLOCATEDPAYMENTSDATATABLE, dtAllocatedPayment);
-                        string allocateNodeId			    = NullDefault.StringDefault;
-                        allocateNodeId = actionNodeId.Split('_')[1];
-                        if (Converter.CastToInt(allocateNodeId) != NullDefault.IntDefault)
+                        string sBillKey			    = NullDefault.StringDefault;
+                        sBillKey = actionNodeId.Split('_')[1];
+                        if (Converter.CastToInt(sBillKey) != NullDefault.IntDefault)
                         {
                             result += ResetBilledAllocatedAmountNode(drAllocatePaymentRow, actionNodeId);
                         }
@@ -731,8 +731,8 @@ namespace Welririx.Billing
 				}
 				else
 				{
-					sSearch			= "gcBillKey IS NULL AND gcLineItemIndicator = " + Converter.CastToString(p_sAllocatedNodeId.Split('_')[2]) +
-						" AND gcSURCHARGE = " + Converter.CastToString(p_sAllocatedNodeId.Split('_')[4]);
+					sSearch			= "gcBillKey IS NULL AND gcLineItemIndicator = " + p_sAllocatedNodeId.Split('_')[2] +
+						" AND gcSURCHARGE = " + p_sAllocatedNodeId.Split('_')[4];
 				}
 				DataRow [] drAllocatedPayment = p_dtAllocatePayment.Select(sSearch);
 				foreach (DataRow drRow in drAllocatedPayment)
@@ -748,7 +748,7 @@ namespace Welririx.Billing
 			Result result		= Result.Success;
 			if(p_sAllocatedNodeId.Split('_')[0].ToUpper().Equals(m_BILLNODE))
 			{
-				string sSearch	= "gcBillKey = " + Converter.CastToString(p_sAllocatedNodeId.Split('_')[1]);
+				string sSearch	= "gcBillKey = " + p_sAllocatedNodeId.Split('_')[1];
 				DataRow [] drAllocatedPayment = p_dtAllocatePayment.Select(sSearch);
 				foreach (DataRow drRow in drAllocatedPayment)
 				{
@@ -802,7 +802,7 @@ namespace Welririx.Billing
 			Result result						= Result.Success;
 			string sBillTypeText				= NullDefault.StringDefault;
 			string sParentNodeId				= NullDefault.StringDefault;
-			bool blPaidStatus					= NullDefault.BoolDefault;
+			bool blPartialCheckedStatus					= NullDefault.BoolDefault;
 			bool blFullyCheckedStatus			= NullDefault.BoolDefault;
 			if (p_drBill != null)
 			{
@@ -818,14 +818,14 @@ namespace Welririx.Billing
 
 				TreeNodeWeb tnwParentNode		= new TreeNodeWeb(sParentNodeId, sBillTypeText);
 				tnwParentNode.HasCheckBox		= true;
-				result							+= GetCheckedStatusforParentNode(Converter.CastToInt(p_drBill["gcBillKey"]), out blPaidStatus, out blFullyCheckedStatus);
+				result							+= GetCheckedStatusforParentNode(Converter.CastToInt(p_drBill["gcBillKey"]), out blPartialCheckedStatus, out blFullyCheckedStatus);
 				if (result.IsSuccess)
 				{
 					if (blFullyCheckedStatus)
 					{
 						tnwParentNode.CheckedState= TreeCheckedState.Checked;
 					}
-					else if (blPaidStatus)
+					else if (blPartialCheckedStatus)
 					{
 						tnwParentNode.CheckedState= TreeCheckedState.Partial;
 					}
@@ -982,7 +982,6 @@ namespace Welririx.Billing
 		private Result CreateBillLineItem(LineItemSetupTypeIndicator p_eLineItemIndicator,decimal p_dLineItemTotalAmount,decimal p_dLineItemTotalAllocatedAmount, long p_iLineItemkey,int p_iServiceType,bool p_bSurCharge,LineItemSetupSrvBasedOption p_eLineItemSetupSrvBasedOption, out string p_sBillLineItem)
 		{
 			Result result			= Result.Success;
-			string sBillLineItemNode		= NullDefault.StringDefault;
 			string sLineItemNode	= NullDefault.StringDefault;
 			switch(p_eLineItemIndicator)
 			{
@@ -1038,9 +1037,8 @@ namespace Welririx.Billing
 			}
 
 			// Create Billed Node.
-			sBillLineItemNode				= sLineItemNode + " #" + p_iLineItemkey + " ( UnPaid Amount: " + p_dLineItemTotalAmount.ToString("N2")  
+			p_sBillLineItem					= sLineItemNode + " #" + p_iLineItemkey + " ( UnPaid Amount: " + p_dLineItemTotalAmount.ToString("N2")  
 												+ "; Allocated Amount: " + p_dLineItemTotalAllocatedAmount.ToString("N2") + " )";
-			p_sBillLineItem					= sBillLineItemNode;
 			return result;
 		}
 		#endregion
@@ -1314,7 +1312,6 @@ namespace Welririx.Billing
 		{
 			Result result			= Result.Success;
 			p_sUnBilledItem			= NullDefault.StringDefault;
-			string sBillItem		= NullDefault.StringDefault;
 			string sBillItemTypeText= NullDefault.StringDefault;
 			// Enum.Parse throws if the indicator text is not a known value. Service rows fall to
 			// default and get an empty label before the amounts.
@@ -1412,9 +1409,8 @@ namespace Welririx.Billing
 				default:
 					break;
 			}
-			sBillItem							= sBillItemTypeText + " ( UnPaid Amount: " + Converter.CastToString(((decimal)p_drSubChildBillItem["gcUnPaidAmount"]).ToString("N2"))  
-												+ " ; Allocated Amount: " + Converter.CastToString(((decimal)p_drSubChildBillItem["gcAllocatedAmount"]).ToString("N2"))  + " )";
-			p_sUnBilledItem	= sBillItem;
+			p_sUnBilledItem						= sBillItemTypeText + " ( UnPaid Amount: " + ((decimal)p_drSubChildBillItem["gcUnPaidAmount"]).ToString("N2")  
+												+ " ; Allocated Amount: " + ((decimal)p_drSubChildBillItem["gcAllocatedAmount"]).ToString("N2")  + " )";
 			return result;
 		}
 		#endregion
@@ -2051,8 +2047,8 @@ namespace Welririx.Billing
 				}
 				else
 				{
-					search			= "gcBillKey IS NULL AND gcLineItemIndicator = " + Converter.CastToString(p_sAllocatedNodeId.Split('_')[2]) +
-									    " AND gcSURCHARGE = " + Converter.CastToString(p_sAllocatedNodeId.Split('_')[4]);
+					search			= "gcBillKey IS NULL AND gcLineItemIndicator = " + p_sAllocatedNodeId.Split('_')[2] +
+									    " AND gcSURCHARGE = " + p_sAllocatedNodeId.Split('_')[4];
 				}
 
                 DataRow[] drAllocatedPaymentRows = p_dtAllocatePayment.Select(search);
@@ -2075,11 +2071,11 @@ namespace Welririx.Billing
 					{
 						if (blPaidDebits)
 						{
-							search	= "gcBillKey = " + Converter.CastToString(p_sAllocatedNodeId.Split('_')[1]);
+							search	= "gcBillKey = " + p_sAllocatedNodeId.Split('_')[1];
 						}
 						else
 						{
-							search	= "gcBillKey = " + Converter.CastToString(p_sAllocatedNodeId.Split('_')[1]) + " AND gcPaidStatus = FALSE" ;
+							search	= "gcBillKey = " + p_sAllocatedNodeId.Split('_')[1] + " AND gcPaidStatus = FALSE" ;
 						}
 					}
 					else
@@ -2247,7 +2243,7 @@ namespace Welririx.Billing
 					{
 						if (p_iBillKey > 1)
 						{
-							sAllocatedPaymentFilter							= "gcBillKey = " + Converter.CastToInt(p_iBillKey);
+							sAllocatedPaymentFilter							= "gcBillKey = " + p_iBillKey;
 						}
 						else
 						{
@@ -2258,7 +2254,7 @@ namespace Welririx.Billing
 					{
 						if (p_iBillKey > 1)
 						{
-							sAllocatedPaymentFilter							= "gcBillKey = " + Converter.CastToInt(p_iBillKey) + " AND gcPaidStatus = FALSE";
+							sAllocatedPaymentFilter							= "gcBillKey = " + p_iBillKey + " AND gcPaidStatus = FALSE";
 						}
 						else
 						{
@@ -2301,7 +2297,7 @@ namespace Welririx.Billing
 			{
 				string sChildFilterExpression						= NullDefault.StringDefault;
 				bool blPaidDebitFilter								= NullDefault.BoolDefault;
-				string sAllocatedPaymentFilter						= NullDefault.StringDefault;
+				string sSortAllocatedPayment						= NullDefault.StringDefault;
 
 				#region "Add Paid Status"
 				
@@ -2330,14 +2326,14 @@ namespace Welririx.Billing
 							sChildFilterExpression						= "gcBillKey =" + p_iBillKey + " AND gcPaidStatus = FALSE AND gcLineItemIndicator = " + p_iLineItemIndicator;
 						}
 					}
-					sChildFilterExpression								+= " AND gcServiceType =" + Converter.CastToInt(p_iServiceType) + 
-						" AND gcLineItemIndicator =" + Converter.CastToInt(p_iLineItemIndicator) + 
+					sChildFilterExpression								+= " AND gcServiceType =" + p_iServiceType + 
+						" AND gcLineItemIndicator =" + p_iLineItemIndicator + 
 						" AND gcSurCharge =" + p_sSurCharge + 
 						" AND gcServiceBasedTypeIndicator =" + p_sServiceBasedTypeIndicator;
 					try
 					{
-						sAllocatedPaymentFilter							= "gcDueDate DESC";
-						p_drAllocatePayment								= dtAllocatePayment.Select(sChildFilterExpression,sAllocatedPaymentFilter);
+						sSortAllocatedPayment							= "gcDueDate DESC";
+						p_drAllocatePayment								= dtAllocatePayment.Select(sChildFilterExpression,sSortAllocatedPayment);
 					}
 					catch (Exception e)
 					{
@@ -2434,7 +2430,7 @@ namespace Welririx.Billing
 			if (oSelectedDisplayBills != null)
 			{
 				bool blChecked						= Converter.StringToBoolean(Converter.CastToString(oSelectedDisplayBills));
-				if (blChecked == true)  
+				if (blChecked)  
 				{
 					switch (p_sDisplayOptionControl)
 					{
@@ -2507,13 +2503,13 @@ namespace Welririx.Billing
 		{
 			// Rows come one per line item, so bill keys are tracked to add each bill node once.
 			Result result					= Result.Success;
-			ArrayList arrPaymentKeys		= new ArrayList();
+			ArrayList arrBillKeys		= new ArrayList();
 			foreach (DataRow drBill in p_drBillCollection)
 			{
-				if(! arrPaymentKeys.Contains(drBill["gcBillKey"]))
+				if(! arrBillKeys.Contains(drBill["gcBillKey"]))
 				{
 					// Prevents rendering same Payment objects twice.
-					arrPaymentKeys.Add(drBill["gcBillKey"]);
+					arrBillKeys.Add(drBill["gcBillKey"]);
 
 					// Call Account Node with Bill Key.
 					result			+= AddAllocatedPaymentParentNode(p_sParentNodeId,drBill);
@@ -2604,7 +2600,7 @@ namespace Welririx.Billing
 									arrOfBills.Add(Converter.CastToInt(drAllocatedPayment["gcBillKey"]));
 									// Rows are visited in table order, so "last" bills means
 									// whichever bills were added first during loading.
-									if (arrOfBills.Count == p_iSelectedBill && arrOfBills.Count < 4)
+									if (arrOfBills.Count == p_iSelectedBill && arrOfBills.Count < (int)BillSelectionType.AllBills)
 									{
 										break;
 									}
@@ -2616,7 +2612,7 @@ namespace Welririx.Billing
 								{
 									arrOfBills.Add(Converter.CastToInt(drAllocatedPayment["gcBillKey"]));
 
-									if (arrOfBills.Count == p_iSelectedBill && arrOfBills.Count < 4)
+									if (arrOfBills.Count == p_iSelectedBill && arrOfBills.Count < (int)BillSelectionType.AllBills)
 									{
 										break;
 									}
@@ -2966,8 +2962,8 @@ namespace Welririx.Billing
 				int iBillKey					= Converter.CastToInt(p_sParentNodeId.Split('_')[1]);
 				int iLineItemIndicator			= Converter.CastToInt(p_sParentNodeId.Split('_')[2]);
 				int iServiceType				= Converter.CastToInt(p_sParentNodeId.Split('_')[3]);
-				string sSurCharge				= Converter.CastToString(p_sParentNodeId.Split('_')[4]);
-				string sServiceBasedTypeIndicator= Converter.CastToString(p_sParentNodeId.Split('_')[5]);
+				string sSurCharge				= p_sParentNodeId.Split('_')[4];
+				string sServiceBasedTypeIndicator= p_sParentNodeId.Split('_')[5];
 				result							+= GetAllocatedPaymentforChildNode(iBillKey,  iLineItemIndicator,  iServiceType,  sSurCharge,  sServiceBasedTypeIndicator, out drAllocatedPayment);
 				if (result.IsSuccess)
 				{
@@ -3280,12 +3276,12 @@ namespace Welririx.Billing
 			Result result			= Result.Success;
 			if (p_dtPaySpecificBills.Rows.Count > NullDefault.IntDefault)
 			{
-				string sPayment		= NullDefault.StringDefault;
+				string sFilter		= NullDefault.StringDefault;
                 DataRow[] drPayments= null;
-				sPayment            = "gcBillKey = " + p_objLineItem.Bill.BillKey + " AND gcLineItemKey =" + p_objLineItem.LineItemKey;
+				sFilter            = "gcBillKey = " + p_objLineItem.Bill.BillKey + " AND gcLineItemKey =" + p_objLineItem.LineItemKey;
 				try
 				{
-					drPayments		= p_dtPaySpecificBills.Select(sPayment);
+					drPayments		= p_dtPaySpecificBills.Select(sFilter);
 				}
 				catch (Exception e)
 				{

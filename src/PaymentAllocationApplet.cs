@@ -110,18 +110,18 @@ namespace Welririx.Billing
 				}
 				if (res.IsSuccess)
 				{
-					object objState = this.GetStateValue(m_SVUNPAIDAMOUNT);
-					if (objState != null)
+					object objUnPaidAmount = this.GetStateValue(m_SVUNPAIDAMOUNT);
+					if (objUnPaidAmount != null)
 					{
-						decimal dState = Convert.ToDecimal(objState);
+						decimal dUnPaidAmount = Convert.ToDecimal(objUnPaidAmount);
 						// The comparison only runs when the unpaid amount is above the default;
 						// otherwise the dialog neither closes nor warns and the result stays
 						// successful.
-						if (dState > NullDefault.DecimalDefault)
+						if (dUnPaidAmount > NullDefault.DecimalDefault)
 						{
 							// An amount equal to the unpaid amount is accepted; for example,
 							// unpaid 100.00 allows 100.00 but warns on 100.01.
-							if (dAllocatedAmount > dState)
+							if (dAllocatedAmount > dUnPaidAmount)
 							{
 								res += this.DisplayMessage(m_INVALIDALLOCATEDAMOUNT);
 							}
@@ -177,8 +177,7 @@ namespace Welririx.Billing
 						lblLineItem.Text = Converter.CastToString(objLineItem);
 						// The tooltip shows only the text before the first '#', while the label
 						// shows the full value. For "Fee#12", the tooltip is "Fee".
-						string str = Converter.CastToString(objLineItem).Split('#')[0];
-						lblLineItem.ToolTip= str;
+						lblLineItem.ToolTip= Converter.CastToString(objLineItem).Split('#')[0];
 						lblUnPaidAmount.Text = Converter.CastToString(objUnPaidAmount);
 						lblAllocatedAmount.Text = Converter.CastToString(objAllocatedAmount);
 					}
