@@ -480,8 +480,7 @@ namespace Welririx.Billing
 			{
 				// The "D_" prefix tells the transaction viewer that the number is a deposit
 				// transaction. Account transaction zooms pass the plain number instead.
-				string s=Converter.CastToString("D_"+DepTranNumber[0]);			
-				result+=CallChildApplet(m_TRANSACTIONINFOVIEWERMoniker,null,s);
+				result+=CallChildApplet(m_TRANSACTIONINFOVIEWERMoniker,null,"D_"+DepTranNumber[0]);
 			}
 			else
 			{
@@ -863,7 +862,7 @@ namespace Welririx.Billing
 			}
 			else
 			{
-				result+=new Result(this,1,ResultSeverity.Error,"Payment Key not found in OnDisputeClose().");
+				result+=new Result(this,ResultCodesApplet.NULLPaymentKey,ResultSeverity.Error,"Payment Key not found in OnDisputeClose().");
 			}
 
 			return result;
@@ -986,12 +985,12 @@ namespace Welririx.Billing
 					}
 					else
 					{
-						result+=new Result(this,4,ResultSeverity.Error,"Payment record is not found in LoadAndRenderPage().");
+						result+=new Result(this,ResultCodesApplet.NOTFOUNDData,ResultSeverity.Error,"Payment record is not found in LoadAndRenderPage().");
 					}
 				}
 				else
 				{
-					result+=new Result(this,3,ResultSeverity.Error,"Unable to load Payment in LoadAndRenderPage().");
+					result+=new Result(this,ResultCodesApplet.FAILEDLoad,ResultSeverity.Error,"Unable to load Payment in LoadAndRenderPage().");
 				}
 			}
 			else
@@ -1074,7 +1073,7 @@ namespace Welririx.Billing
 			}
 			else
 			{
-			    result+=new Result(this,4,ResultSeverity.Error,"Unable to find group-area in RenderInfoviewerPage().");
+			    result+=new Result(this,ResultCodesApplet.NOTFOUNDControl,ResultSeverity.Error,"Unable to find group-area in RenderInfoviewerPage().");
 			}
 
 			return result;
@@ -1273,7 +1272,7 @@ namespace Welririx.Billing
 				}
 				else
 				{
-					result+=new Result(this,3,ResultSeverity.Error,"Unable to load disputed Payment record in RenderStatusSection().");
+					result+=new Result(this,ResultCodesApplet.FAILEDLoad,ResultSeverity.Error,"Unable to load disputed Payment record in RenderStatusSection().");
 				}
 		    }
 			else
@@ -2168,7 +2167,7 @@ namespace Welririx.Billing
 				}
 				else
 				{
-					result+=new Result(this,3,ResultSeverity.Error,"Unable to load Disputed item in LoadDisputedPayment().");
+					result+=new Result(this,ResultCodesApplet.FAILEDLoad,ResultSeverity.Error,"Unable to load Disputed item in LoadDisputedPayment().");
 				}
 			}
 			else
@@ -2245,19 +2244,19 @@ namespace Welririx.Billing
 			//Pending State
 			if(p_objPayment.PendType !=PaymentPendingState.Null)
 			{
-				string sPayperi=NullDefault.StringDefault;
+				string sPendingState=NullDefault.StringDefault;
 				// A pending type that is not matched here leaves the text empty, but the "Pending
 				// State - " line is still added.
 				switch(p_objPayment.PendType)
 				{
 					case PaymentPendingState.Bankruptcy:
-						sPayperi = "Bankruptcy";
+						sPendingState = "Bankruptcy";
 						break;
 					case PaymentPendingState.Collection:
-						sPayperi = "Collections";
+						sPendingState = "Collections";
 						break;
 					case PaymentPendingState.Lien:
-						sPayperi="Lien";
+						sPendingState="Lien";
 						break;
 				}
 				
@@ -2273,7 +2272,7 @@ namespace Welririx.Billing
 				result+=p_objDynamicGUI.AddLabel("ttPendingStateChildLabel2","&nbsp;","",true);
 
 				//label
-				result+=p_objDynamicGUI.AddLabel("ttPendingStateChildLabel3",sPayperi );
+				result+=p_objDynamicGUI.AddLabel("ttPendingStateChildLabel3",sPendingState );
 
 				//set the parent
 				p_objDynamicGUI.SetParent("gaSectionInformation");
@@ -2869,7 +2868,7 @@ namespace Welririx.Billing
 			//Check # -  			
 			if(Converter.CastToString(p_objDrawerTransaction.CheckNumber)!= NullDefault.StringDefault)
 			{
-				result+=p_objDynamicGUI.AddTextTemplateAndLabel("ttCheckNumber"+sCheckCount,"ttCheckNumberlbl"+sCheckCount, "Check # - " + Converter.CastToString(p_objDrawerTransaction.CheckNumber),300, DynamicGUI.ControlIndentation.x2);
+				result+=p_objDynamicGUI.AddTextTemplateAndLabel("ttCheckNumber"+sCheckCount,"ttCheckNumberlbl"+sCheckCount, "Check # - " + p_objDrawerTransaction.CheckNumber,300, DynamicGUI.ControlIndentation.x2);
 			}
 
 			//Name 
@@ -2918,7 +2917,7 @@ namespace Welririx.Billing
 							// When deposit transactions follow, the account grid must not stretch
 							// to the bottom edge. Otherwise it would take the space the deposit
 							// grid needs.
-							bool bDepositExists = (p_objPayment.DepositTransactions.Count>0) ? true : false;
+							bool bDepositExists = p_objPayment.DepositTransactions.Count>0;
 							//render AccountTransactionGrid
 							result+=RenderAccountTransactionGrid(p_objDynamicGUI , objAccountTransactions , bDepositExists);
 							//set to default parent
@@ -2927,7 +2926,7 @@ namespace Welririx.Billing
 					}
 					else
 					{
-						result+=new Result(this,3,ResultSeverity.Error,"FAILED Load Operation in RenderTransactionSection().");
+						result+=new Result(this,ResultCodesApplet.FAILEDLoad,ResultSeverity.Error,"FAILED Load Operation in RenderTransactionSection().");
 					}
 				}
 				else
@@ -2976,7 +2975,7 @@ namespace Welririx.Billing
 							}
 							else
 							{
-								result+=new Result(this,4,ResultSeverity.Error,"Unable to find grouparea in RenderTransactionSection().");
+								result+=new Result(this,ResultCodesApplet.NOTFOUNDControl,ResultSeverity.Error,"Unable to find grouparea in RenderTransactionSection().");
 							}
 						}
 						if (result.IsSuccess)
@@ -2993,7 +2992,7 @@ namespace Welririx.Billing
 					}
 					else
 					{
-						result+=new Result(this,3,ResultSeverity.Error,"FAILED Load Operation in RenderTransactionSection().");
+						result+=new Result(this,ResultCodesApplet.FAILEDLoad,ResultSeverity.Error,"FAILED Load Operation in RenderTransactionSection().");
 					}
 				}
 				else
@@ -3137,7 +3136,7 @@ namespace Welririx.Billing
 			objGA.ID = "gaSectionTransaction" ; 
 			objGA.Title = "TRANSACTIONS";
 			objGA.FollowsRightEdge = true;
-			objGA.FollowsBottomEdge = (haveDepositTransactions ? false : true);						
+			objGA.FollowsBottomEdge = !haveDepositTransactions;						
 			result+=p_objDynamicGUI.AddGroupArea(objGA);
 
 			// set the parent to grouparea
@@ -3149,7 +3148,7 @@ namespace Welririx.Billing
 			objGrid.Title="PRIMARY";
 			objGrid.Bind=m_AccountTransactions;
 			objGrid.FollowsRightEdge = true;
-			objGrid.FollowsBottomEdge = (haveDepositTransactions ? false : true);
+			objGrid.FollowsBottomEdge = !haveDepositTransactions;
 			objGrid.CanAdd=false;
 			objGrid.CanEdit=false;
 			objGrid.CanDelete=false;
@@ -3334,7 +3333,6 @@ namespace Welririx.Billing
 			// The output is MM/YY. For 8 October 2003 the month becomes "10" and the year "2003"
 			// gives "03", so the result is "10/03". A one-digit month such as 8 gets a leading
 			// zero and becomes "08". The year must have four digits for the Substring(2,2) call.
-			string sDateTime =NullDefault.StringDefault;
 			string sMonth=Converter.CastToString(p_dtExpirationDate.Month);
 			string sYear=Converter.CastToString(p_dtExpirationDate.Year);
 
@@ -3345,9 +3343,7 @@ namespace Welririx.Billing
 			}
 
 			// Say 10/03 for 08-Oct-03
-			sDateTime=sMonth+"/"+sYear.Substring(2,2);
-
-			return sDateTime;
+			return sMonth+"/"+sYear.Substring(2,2);
 		}
 
 		/// <summary>
@@ -3440,8 +3436,7 @@ namespace Welririx.Billing
 		#region Result Codes
 
 		/// <summary>
-		/// These are the codes passed to Result for this applet's own errors. FAILEDLoad is 3 and
-		/// NOTFOUNDControl is 4, matching the literal 3 and 4 used in several messages.
+		/// These are the codes passed to Result for this applet's own errors.
 		/// </summary>
 		public struct ResultCodesApplet
 		{
