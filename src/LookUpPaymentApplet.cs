@@ -692,10 +692,10 @@ namespace Welririx.Billing
 						{
 							if (control.ClientID.IndexOf("grdSearch") > 0)
 							{
-								Grid AccountGrid = (Grid)control;
+								Grid grdSearch = (Grid)control;
 								// The donation column is hidden whenever the switch is off, so it
 								// matches the hidden filter boxes.
-								AccountGrid.Columns["gcDonationAmount"].HideAlways = !featureSwitch.IsActivated;
+								grdSearch.Columns["gcDonationAmount"].HideAlways = !featureSwitch.IsActivated;
 							}
 						}
 					}
@@ -751,7 +751,7 @@ namespace Welririx.Billing
 						}
 						if (control.ClientID.IndexOf("ddPayStatus") > 0)
 						{
-							DropDownBox ddPendingStatus = (DropDownBox)control;
+							DropDownBox ddPayStatus = (DropDownBox)control;
 							TypesConfigElement PaymentStatusContainer = billingConfig.Config.Items.GetTypesElement("PaymentStat");
 							foreach(TypeConfigElement Type in PaymentStatusContainer.Types)
 							{
@@ -759,7 +759,7 @@ namespace Welririx.Billing
 								string sItemValue = Type.Value;
 								if (sItemValue != null)
 								{
-									ddPendingStatus.Items.Add(new DropDownItem(sItemID, sItemValue, ""));
+									ddPayStatus.Items.Add(new DropDownItem(sItemID, sItemValue, ""));
 								}
 							}
 						}
@@ -821,17 +821,17 @@ namespace Welririx.Billing
 		{
 			Result result = Result.Success;
 
-			NavigationBar nvClass = this.FindControl("SearchDefaultNavBar") as NavigationBar;
-			if (nvClass != null)
+			NavigationBar nvSearch = this.FindControl("SearchDefaultNavBar") as NavigationBar;
+			if (nvSearch != null)
 			{
 				// Every child of the bar is cast to Button. A child of any other type would throw.
-				foreach (Welririx.UI.Web.Controls.Button btnTemp in nvClass.Controls)
+				foreach (Welririx.UI.Web.Controls.Button btnTemp in nvSearch.Controls)
 				{							
-					if (btnTemp.ID.ToString().Equals("SearchSelectButton"))
+					if (btnTemp.ID.Equals("SearchSelectButton"))
 					{
 						btnTemp.Visible = false;
 					}
-					else if (btnTemp.ID.ToString().Equals("SearchSearchButton"))
+					else if (btnTemp.ID.Equals("SearchSearchButton"))
 					{
 						// The search button validates the page controls before the search runs.
 						btnTemp.ValidatesPageControls = true;

@@ -461,37 +461,37 @@ namespace Welririx.Billing
                                 // an adjustment carries an adjustment key and nulls in the bill
                                 // and other key columns.
                                 object l_iBillKey = DBNull.Value;
-                                if (Converter.CastToInt(l_oPaySpecificBill.Bill.BillKey) > 1)
+                                if (l_oPaySpecificBill.Bill.BillKey > 1)
                                 {
                                     l_iBillKey = l_oPaySpecificBill.Bill.BillKey;
                                 }
                                 object l_iAdjustmentKey = DBNull.Value;
-                                if (Converter.CastToInt(l_oPaySpecificBill.Adjustment.AdjustmentKey) > 1)
+                                if (l_oPaySpecificBill.Adjustment.AdjustmentKey > 1)
                                 {
                                     l_iAdjustmentKey = l_oPaySpecificBill.Adjustment.AdjustmentKey;
                                 }
                                 object l_iOneoffChargeKey = DBNull.Value;
-                                if (Converter.CastToInt(l_oPaySpecificBill.OneoffCharge.OneoffChargeKey) > 1)
+                                if (l_oPaySpecificBill.OneoffCharge.OneoffChargeKey > 1)
                                 {
                                     l_iOneoffChargeKey = l_oPaySpecificBill.OneoffCharge.OneoffChargeKey;
                                 }
                                 object l_iDepositChargeKey = DBNull.Value;
-                                if (Converter.CastToInt(l_oPaySpecificBill.DepositCharge.DepositChargeKey) > 1)
+                                if (l_oPaySpecificBill.DepositCharge.DepositChargeKey > 1)
                                 {
                                     l_iDepositChargeKey = l_oPaySpecificBill.DepositCharge.DepositChargeKey;
                                 }
                                 object l_iDepositAdjustmentKey = DBNull.Value;
-                                if (Converter.CastToInt(l_oPaySpecificBill.DepositAdjustment.DepositAdjustmentKey) > 1)
+                                if (l_oPaySpecificBill.DepositAdjustment.DepositAdjustmentKey > 1)
                                 {
                                     l_iDepositAdjustmentKey = l_oPaySpecificBill.DepositAdjustment.DepositAdjustmentKey;
                                 }
                                 object l_iApplicationFeeKey = DBNull.Value;
-                                if (Converter.CastToInt(l_oPaySpecificBill.CDRApplicationFee.ApplicationFeeKey) > 1)
+                                if (l_oPaySpecificBill.CDRApplicationFee.ApplicationFeeKey > 1)
                                 {
                                     l_iApplicationFeeKey = l_oPaySpecificBill.CDRApplicationFee.ApplicationFeeKey;
                                 }
                                 object l_iLineItemKey = DBNull.Value;
-                                if (Converter.CastToLong(l_oPaySpecificBill.LineItem.LineItemKey) > 1)
+                                if (l_oPaySpecificBill.LineItem.LineItemKey > 1)
                                 {
                                     l_iLineItemKey = l_oPaySpecificBill.LineItem.LineItemKey;
                                 }

@@ -130,7 +130,6 @@ namespace Welririx.Billing
         #endregion Events
 
         #region RenderPage
-        #region RenderPage
         private Result RenderPage()
         {
             Result l_oResult = Result.Success;
@@ -156,7 +155,6 @@ namespace Welririx.Billing
             }
             return l_oResult;
         }
-        #endregion RenderPage
         #endregion RenderPage
     }
 }

@@ -223,14 +223,14 @@ namespace Welririx.Billing
         }
         else
         {
-          result += new Result(this, (long)ResultCodesApplet.INVALIDReversalPaymentStatus,
+          result += new Result(this, ResultCodesApplet.INVALIDReversalPaymentStatus,
                               ResultSeverity.Error,
-                              @"Payment with status " + Converter.CastToString(payment.Status) + " cannot be reversed.");
+                              @"Payment with status " + payment.Status + " cannot be reversed.");
         }
       }
       else
       {
-        result += new Result(this, (long)ResultCodesApplet.NULLComponent,
+        result += new Result(this, ResultCodesApplet.NULLComponent,
                           ResultSeverity.Error,
                           "NULL Payment Object in OnClickReverseNSFPayment().");
       }
@@ -256,7 +256,7 @@ namespace Welririx.Billing
       }
       else
       {
-        result += new Result(this, (long)ResultCodesApplet.NULLComponent,
+        result += new Result(this, ResultCodesApplet.NULLComponent,
                           ResultSeverity.Error,
                           @"NULL Payment component in OnClickReversePayment().");
       }
@@ -294,21 +294,21 @@ namespace Welririx.Billing
                                     result += SetControlValueContaining("chkWaiveNSF", payment.PaymentReversalCode.IsOverrideNSFFee);
 							else
 							{
-								result += new Result(this, (long)ResultCodesApplet.NOTFOUNDData,
+								result += new Result(this, ResultCodesApplet.NOTFOUNDData,
 									ResultSeverity.Error,
 									"NOT FOUND PaymentReversalCode record in OnPaymentReversalReasonPopupClosed().");
 							}
 						}
 						else
 						{
-							result += new Result(this, (long)ResultCodesApplet.FAILEDLoad,
+							result += new Result(this, ResultCodesApplet.FAILEDLoad,
 								ResultSeverity.Error,
 								"FAILED to load PaymentReversalCode component in OnPaymentReversalReasonPopupClosed().");
 						}
 					}
 					else
 					{
-						result += new Result(this, (long)ResultCodesApplet.NULLComponent,
+						result += new Result(this, ResultCodesApplet.NULLComponent,
 							ResultSeverity.Error,
 							"NULL Payment component in OnPaymentReversalReasonPopupClosed().");
 					}

@@ -238,14 +238,14 @@ namespace Welririx.Billing
         }
         else
         {
-          result += new Result(this, (long)ResultCodesApplet.INVALIDReversalPaymentStatus,
+          result += new Result(this, ResultCodesApplet.INVALIDReversalPaymentStatus,
                               ResultSeverity.Error,
-                              @"Payment with status " + Converter.CastToString(payment.Status) + " cannot be reversed.");
+                              @"Payment with status " + payment.Status + " cannot be reversed.");
         }
       }
       else
       {
-        result += new Result(this, (long)ResultCodesApplet.NULLComponent,
+        result += new Result(this, ResultCodesApplet.NULLComponent,
                           ResultSeverity.Error,
                           "NULL Payment component in OnClickReversePayment().");
       }
@@ -277,14 +277,14 @@ namespace Welririx.Billing
 		  }
 		  else
 		  {
-			  result += new Result(this, (long)ResultCodesApplet.NULLComponent,
+			  result += new Result(this, ResultCodesApplet.NULLComponent,
 								ResultSeverity.Error,
 								@"NULL Payment component in OnClickReversePayment().");
 		  }
 	  }
 	  else
 	  {
-		  result += new Result(this, (long)ResultCodesApplet.NULLStateValue,
+		  result += new Result(this, ResultCodesApplet.NULLStateValue,
 							ResultSeverity.Error,
 							@"Could not retrieve the session value in OnClickReversePayment().");
 	  }
@@ -321,21 +321,21 @@ namespace Welririx.Billing
 							// is derived from the loaded reason at reversal time.
 							if (result.IsNoDataFound)
 							{
-								result += new Result(this, (long)ResultCodesApplet.NOTFOUNDData,
+								result += new Result(this, ResultCodesApplet.NOTFOUNDData,
 										ResultSeverity.Error,
 										"NOT FOUND PaymentReversalCode record in OnPaymentReversalReasonPopupClosed().");
 							}
 						}
 						else
 						{
-							result += new Result(this, (long)ResultCodesApplet.FAILEDLoad,
+							result += new Result(this, ResultCodesApplet.FAILEDLoad,
 								ResultSeverity.Error,
 								"FAILED to load PaymentReversalCode component in OnPaymentReversalReasonPopupClosed().");
 						}
 					}
 					else
 					{
-						result += new Result(this, (long)ResultCodesApplet.NULLComponent,
+						result += new Result(this, ResultCodesApplet.NULLComponent,
 							ResultSeverity.Error,
 							"NULL Payment component in OnPaymentReversalReasonPopupClosed().");
 					}

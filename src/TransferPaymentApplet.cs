@@ -137,29 +137,29 @@ namespace Welririx.Billing
                 IPayment objPayment = CompList.GetByID(m_Payment) as IPayment;
                 if (objPayment != null)
                 {
-                    Result xResult = Result.Success;//for load 
-                    xResult += objPayment.LoadByKey();
-                    if (xResult.IsSuccess)
+                    Result objLoadResult = Result.Success;//for load 
+                    objLoadResult += objPayment.LoadByKey();
+                    if (objLoadResult.IsSuccess)
                     {
                         // A load that succeeds but finds no row is still success-coded, so this is
                         // checked separately and turned into an error.
-                        if (!xResult.IsNoDataFound)
+                        if (!objLoadResult.IsNoDataFound)
                         {
                             //Set the Default values for controls
-                            xResult += SetDefaultControlValues(ref objPayment);
+                            objLoadResult += SetDefaultControlValues(ref objPayment);
                         }   
                         else
                         {
-                            xResult += new Result(this, ResultCodesApplet.NODATAFound, ResultSeverity.Error, "Payment record not found in InitialLoad().");
+                            objLoadResult += new Result(this, ResultCodesApplet.NODATAFound, ResultSeverity.Error, "Payment record not found in InitialLoad().");
                         }
                     } 
                     else // for load
                     {
-                        xResult += new Result(this, ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Unable to load Payment in InitialLoad().");
+                        objLoadResult += new Result(this, ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Unable to load Payment in InitialLoad().");
                     }
-                    // The load results are gathered in xResult and merged once, so
+                    // The load results are gathered in objLoadResult and merged once, so
                     // base.InitialLoad's result is not mixed into the no-data check.
-                    objResult += xResult;
+                    objResult += objLoadResult;
                 }
                 else //for Payment
                 {
