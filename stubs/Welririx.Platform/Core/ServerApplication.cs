@@ -90,7 +90,7 @@ namespace Welririx.Core
     /// Local strings by id. Each line of the file is "Id=text" or "OwnerClass.Id=text"; the owner's own
     /// line wins over the plain one.
     /// </summary>
-    public partial class LocalStrings
+    public class LocalStrings
     {
         private readonly Dictionary<string, string> m_texts = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
@@ -128,6 +128,21 @@ namespace Welririx.Core
         {
             text = null;
             return LoadLocalString(ref text, (object)owner, id);
+        }
+
+        /// <summary>The text, its {0}, {1}, ... filled with the arguments (the id when there is no such string).</summary>
+        public string LoadLocalString(string id, params object[] args)
+        {
+            string text = id;
+            LoadLocalString(ref text, null, id);
+            return args.Length > 0 ? string.Format(text, args) : text;
+        }
+
+        public Result LoadLocalString(out string text, Welririx.UI.Web.Applet owner, string id, params string[] args)
+        {
+            Result result = LoadLocalString(out text, owner, id);
+            text = string.Format(text, args);
+            return result;
         }
     }
 }

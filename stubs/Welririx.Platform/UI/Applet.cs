@@ -8,8 +8,10 @@ namespace Welririx.UI.Web
     using System.Linq;
     using System.Reflection;
     using System.Web;
+    using System.Web.UI.WebControls;
     using Welririx.Core;
     using Welririx.Core.Security;
+    using Welririx.Search;
     using Welririx.UI.Web.Controls;
 
     /// <summary>Components of an applet by id.</summary>
@@ -115,7 +117,10 @@ namespace Welririx.UI.Web
         }
     }
 
-    public abstract partial class Applet
+    /// <summary>When the page's controls are checked.</summary>
+    public enum PageValidationMode { Default, None }
+
+    public abstract class Applet
     {
         private readonly ComponentList m_compList = new ComponentList();
         private readonly ViewContext m_vcontext = new ViewContext();
@@ -362,6 +367,49 @@ namespace Welririx.UI.Web
             string text = null;
             ServerApplication.Strings.LoadLocalString(ref text, this, id);
             return args.Length > 0 ? string.Format(text, args) : text;
+        }
+
+        public PageValidationMode PageValidationMode { get; set; }
+        /// <summary>False while the page holds changes not saved.</summary>
+        public bool IsClean { get; set; }
+
+        /// <summary>The navigation bar's Save.</summary>
+        public virtual Result DefaultSaveRule() { return Result.Success; }
+
+        public T GetControlValContaining<T>(string part)
+        {
+            object value = GetControlValueContaining(part);
+            return value == null ? default(T) : (T)Converter.ChangeType(value, typeof(T));
+        }
+
+        /// <summary>A message box with a caption and a size; the stand-in shows the caption before the text.</summary>
+        public Result OpenMessageBox(string text, CmdShowMessageBox.MessageBoxType type, string caption, string helpTopic, int width, int height,
+            bool resizable, EventDelegate callback, CmdShowMessageBox.MessageBoxButton buttons)
+        {
+            return OpenMessageBox(caption, type, text, helpTopic, callback, buttons);
+        }
+
+        /// <summary>Whether the applet's results show in its own window; the stand-in always shows them there.</summary>
+        public bool PerformToWindow { get; set; } = true;
+
+        public object GetControlValContaining(string part) { return GetControlValueContaining(part); }
+
+        /// <summary>A message box of the given size and caption; the stand-in shows the text with an OK button.</summary>
+        public Result OpenMessageBox(string text, CmdShowMessageBox.MessageBoxType type, int width, int height, bool modal, string caption, string helpTopic)
+        {
+            return OpenMessageBox(text, type, null, CmdShowMessageBox.MessageBoxButton.OK);
+        }
+
+        /// <summary>
+        /// Opens the generic search that the raising control names (its GenericSearch attribute: a criteria .ascx);
+        /// the callback gets the GridState of the row chosen, or nothing when the window is closed.
+        /// </summary>
+        public Result OpenGenericSearchWindow(EventDelegate p_Callback, bool p_bModal, bool p_bSearchNow)
+        {
+            WebControl source = FindControl(VContext.SourceID ?? "") as WebControl;
+            string ascx = source == null ? null : source.Attributes["GenericSearch"];
+            if (string.IsNullOrEmpty(ascx)) return new Result(this, 1, ResultSeverity.Error, "The control " + VContext.SourceID + " names no generic search.");
+            return CallChildApplet(typeof(GenericSearchApplet).FullName, p_Callback, PagePath + "/" + ascx, p_bModal, p_bSearchNow);
         }
     }
 

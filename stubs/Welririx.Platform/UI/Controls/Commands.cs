@@ -36,6 +36,12 @@ namespace Welririx.UI.Web.Controls
         public string Message { get; private set; }
     }
 
+    /// <summary>A message across the top of the page (the id and the flag say where and how; here it is always on top).</summary>
+    public class CmdSetPageLevelMsg : CmdShowPageMessage
+    {
+        public CmdSetPageLevelMsg(string id, string message, bool show) : base(message) { }
+    }
+
     /// <summary>A message box over the page; its buttons hand their names to the callback.</summary>
     public class CmdShowMessageBox : Command
     {
