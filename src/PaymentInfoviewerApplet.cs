@@ -2486,19 +2486,19 @@ namespace Welririx.Billing
 			}
 
 			//Expiration
-			string dtExpirationDate = NullDefault.StringDefault;
+			string sExpirationDate = NullDefault.StringDefault;
 			// An unset expiry date is shown as an empty value after the "Expiration Date - "
 			// label. The line itself is always added.
 			if(p_objPayment.CardExpirationDate == NullDefault.DateTimeDefault)
 			{
-				dtExpirationDate =NullDefault.StringDefault;
+				sExpirationDate =NullDefault.StringDefault;
 			}
 			else
 			{
 				//Convert to MM/YY format
-				dtExpirationDate = ConvertDateToMMYY(p_objPayment.CardExpirationDate);
+				sExpirationDate = ConvertDateToMMYY(p_objPayment.CardExpirationDate);
 			}
-			result+=p_objDynamicGUI.AddTextTemplateAndLabel("ttCreditExpirationdate","ttCreditExpirationdatelbl1", "Expiration Date - " + dtExpirationDate,300, DynamicGUI.ControlIndentation.x2);
+			result+=p_objDynamicGUI.AddTextTemplateAndLabel("ttCreditExpirationdate","ttCreditExpirationdatelbl1", "Expiration Date - " + sExpirationDate,300, DynamicGUI.ControlIndentation.x2);
 
 			// Cardholder name
 			if(p_objPayment.CardholderName!= NullDefault.StringDefault)
@@ -2818,17 +2818,17 @@ namespace Welririx.Billing
 			}
 
 			//Expiration
-			string dtExpirationDate = NullDefault.StringDefault;
+			string sExpirationDate = NullDefault.StringDefault;
 			if(p_objDrawerTransaction.CardExpirationDate == NullDefault.DateTimeDefault)
 			{
-				dtExpirationDate = NullDefault.StringDefault;
+				sExpirationDate = NullDefault.StringDefault;
 			}
 			else
 			{
 				//Convert to MM/YY format
-				dtExpirationDate = ConvertDateToMMYY(p_objDrawerTransaction.CardExpirationDate);
+				sExpirationDate = ConvertDateToMMYY(p_objDrawerTransaction.CardExpirationDate);
 			}
-			result+=p_objDynamicGUI.AddTextTemplateAndLabel("ttCreditExpirationdate"+sCreditCount,"ttCreditExpirationdatelbl"+sCreditCount, "Expiration Date - " + dtExpirationDate,300, DynamicGUI.ControlIndentation.x2);
+			result+=p_objDynamicGUI.AddTextTemplateAndLabel("ttCreditExpirationdate"+sCreditCount,"ttCreditExpirationdatelbl"+sCreditCount, "Expiration Date - " + sExpirationDate,300, DynamicGUI.ControlIndentation.x2);
 
 			// Cardholder name
 			if(Converter.CastToString(p_objDrawerTransaction.CardholderName) != NullDefault.StringDefault)
@@ -3076,7 +3076,7 @@ namespace Welririx.Billing
                 dtTransactions.Columns.Add(new DataColumn("gcDAmount" , typeof(double)));
 				dtTransactions.Columns.Add(new DataColumn("gcDTranscationdate" , typeof(DateTime)));
 
-				string str ;
+				string strBillNumber ;
 				string strBillKey ;
 				foreach(IDepositTransaction objDepositTransaction in p_objDepositTransactions)
 				{
@@ -3085,17 +3085,17 @@ namespace Welririx.Billing
 					if (objDepositTransaction.LineItem.Bill.BillKey > 1)
 					{
 						strBillKey = Converter.CastToString(objDepositTransaction.LineItem.Bill.BillKey);
-						str = objDepositTransaction.LineItem.Bill.BillNumber ;
+						strBillNumber = objDepositTransaction.LineItem.Bill.BillNumber ;
 					}
 					else
 					{
 						strBillKey = NullDefault.StringDefault ;
-						str = NullDefault.StringDefault;
+						strBillNumber = NullDefault.StringDefault;
 					}
 					dtTransactions.Rows.Add(new object[]{objDepositTransaction.DepositTransactionNumber,
 														   objDepositTransaction.TransactionType,
 														   strBillKey,
-														   str,
+														   strBillNumber,
 														   objDepositTransaction.LineItem.Bill.BillType.BillType,
 														   objDepositTransaction.LineItem.LineItemSetup.Code,
 														   objDepositTransaction.TransactionAmount,
@@ -3201,25 +3201,25 @@ namespace Welririx.Billing
 				dtTransactions.Columns.Add(new DataColumn("gcAmount" , typeof(double)));
 				dtTransactions.Columns.Add(new DataColumn("gcTranscationdate" , typeof(DateTime)));
 
-				string str ;
+				string strBillNumber ;
 				string strBillKey ;
 				foreach(IAccountTransaction objAccountTransaction in p_objAccountTransactions)
 				{
 					if (objAccountTransaction.LineItem.Bill.BillKey > 1)
 					{
 						strBillKey = Converter.CastToString(objAccountTransaction.LineItem.Bill.BillKey);
-						str = objAccountTransaction.LineItem.Bill.BillNumber ;
+						strBillNumber = objAccountTransaction.LineItem.Bill.BillNumber ;
 					}
 					else
 					{
 						strBillKey = NullDefault.StringDefault ;
-						str = NullDefault.StringDefault;
+						strBillNumber = NullDefault.StringDefault;
 					}
 					dtTransactions.Rows.Add(new object[]{objAccountTransaction.TransactionNumber,
                        objAccountTransaction.TransactionType,
 						objAccountTransaction.TransactionDesignator,
 						strBillKey,
-						str,
+						strBillNumber,
 						objAccountTransaction.LineItem.Bill.BillType.BillType,
 						objAccountTransaction.LineItem.LineItemSetup.Code,
 						objAccountTransaction.Amount,
