@@ -2828,7 +2828,6 @@ namespace Welririx.Billing
 			DataRow[] drAllocatedPayment									= null;
 			string sFilter													= NullDefault.StringDefault;
 			int iBillKey													= NullDefault.IntDefault;
-			string sChildNodeId												= NullDefault.StringDefault;
 			if (!p_sParentId.Equals(m_UNBILLEDSTATICNODE))
 			{
 				iBillKey													= Converter.CastToInt(p_sParentId.Split('_')[1]);
@@ -2864,7 +2863,7 @@ namespace Welririx.Billing
 							if(! arrChildNodeId.Contains(Converter.CastToString(drBill["gcLineItemIndicator"]) + "_" + Converter.CastToString(Converter.CastToInt(drBill["gcServicetype"])) + "_" + (bool)drBill["gcSurCharge"] + "_" +  Converter.CastToInt(drBill["gcServiceBasedTypeIndicator"])))
 							{
 								arrChildNodeId.Add(Converter.CastToString(drBill["gcLineItemIndicator"]) + "_" + Converter.CastToString(Converter.CastToInt(drBill["gcServiceType"])) + "_" + (bool)drBill["gcSurCharge"] + "_" + Converter.CastToInt(drBill["gcServiceBasedTypeIndicator"]));
-								decimal dAllocatedAmount					= NullDefault.DecimalDefault;
+								decimal dUnBilledTotalAmount					= NullDefault.DecimalDefault;
 								sAllocationPaymentFilter					= sFilter + " AND gcServiceType =" + Converter.CastToInt(drBill["gcServiceType"]) + 
 									" AND gcLineItemIndicator =" + Converter.CastToInt(drBill["gcLineItemIndicator"]) + 
 									" AND gcSurCharge =" + (bool)drBill["gcSurCharge"] + 
@@ -2877,7 +2876,7 @@ namespace Welririx.Billing
 									object oAmount							= dtTempAllocatePayment.Compute("Sum( gcUnPaidAmount )", sAllocationPaymentFilter);
 									if (oAmount != null)
 									{
-										dAllocatedAmount					= (decimal)oAmount;
+										dUnBilledTotalAmount					= (decimal)oAmount;
 									}
 								}
 								string sBillLineItem						= NullDefault.StringDefault;
@@ -2885,7 +2884,7 @@ namespace Welririx.Billing
 								{
 									bool blSurCharge						= NullDefault.BoolDefault;
 									blSurCharge								= (bool)drBill["gcSurCharge"];
-									result									+= CreateUnBilledCharges((LineItemSetupTypeIndicator)Enum.Parse(typeof(LineItemSetupTypeIndicator), Converter.CastToString(drBill["gcLineItemIndicator"])), dAllocatedAmount,out sBillLineItem);
+									result									+= CreateUnBilledCharges((LineItemSetupTypeIndicator)Enum.Parse(typeof(LineItemSetupTypeIndicator), Converter.CastToString(drBill["gcLineItemIndicator"])), dUnBilledTotalAmount,out sBillLineItem);
 								}
 								if (result.IsSuccess)
 								{
@@ -2893,7 +2892,6 @@ namespace Welririx.Billing
 								}
 							}
 						}
-						string sBillLineChildItem							= NullDefault.StringDefault;
 					}
 				}
 				catch (Exception el)
@@ -2967,7 +2965,6 @@ namespace Welririx.Billing
 				result							+= GetAllocatedPaymentforChildNode(iBillKey,  iLineItemIndicator,  iServiceType,  sSurCharge,  sServiceBasedTypeIndicator, out drAllocatedPayment);
 				if (result.IsSuccess)
 				{
-					bool blCheckedState			= NullDefault.BoolDefault;
 					string sBillLineItem		= NullDefault.StringDefault;
 					string sChildNodeId			= NullDefault.StringDefault;
 					foreach (DataRow drBill in drAllocatedPayment)
@@ -3122,7 +3119,6 @@ namespace Welririx.Billing
 					TreeSelectionState treeState= (TreeSelectionState)oSelectedNodes;
 					StringCollection arrCheckedNodeIds	= new StringCollection();
 					arrCheckedNodeIds					= treeState.CheckedNodeIds;
-					bool blFirst              = NullDefault.BoolDefault;
 					string sAllocatedPayment            = NullDefault.StringDefault;
 					if (Converter.CastToInt(p_drAllocatePayment["gcBillKey"]) != NullDefault.IntDefault)
 					{
