@@ -489,7 +489,6 @@ namespace Welririx.Billing
 			Result result						= Result.Success;
 			decimal dPaymentAmount				= NullDefault.DecimalDefault;
 			DataTable dtAllocatePayment			= null;
-			ArrayList arrCheckedNodeIds			= new ArrayList();
 			
 	
 	
@@ -2109,8 +2108,7 @@ namespace Welririx.Billing
 		{
 			Result result			= Result.Success;
 
-			StringCollection sCheckedState	= new StringCollection();
-			sCheckedState						= p_tssLineItemNode.CheckedNodeIds;
+			StringCollection sCheckedState	= p_tssLineItemNode.CheckedNodeIds;
 
 			foreach (string sCheckedNode in sCheckedState)
 			{
@@ -3117,8 +3115,7 @@ namespace Welririx.Billing
 				if (oSelectedNodes != null)
 				{
 					TreeSelectionState treeState= (TreeSelectionState)oSelectedNodes;
-					StringCollection arrCheckedNodeIds	= new StringCollection();
-					arrCheckedNodeIds					= treeState.CheckedNodeIds;
+					StringCollection arrCheckedNodeIds	= treeState.CheckedNodeIds;
 					string sAllocatedPayment            = NullDefault.StringDefault;
 					if (Converter.CastToInt(p_drAllocatePayment["gcBillKey"]) != NullDefault.IntDefault)
 					{
@@ -3537,9 +3534,8 @@ namespace Welririx.Billing
 
 			object oSelectedNodes				= this.GetControlValueContaining(m_PAYSPECIFICBILLTree);
 			TreeSelectionState treeState		= (TreeSelectionState)oSelectedNodes;
-			StringCollection arrCheckedNodeId	= new StringCollection();
+			StringCollection arrCheckedNodeId	= treeState.CheckedNodeIds;
 			ArrayList arrUpdatedId = new ArrayList();
-			arrCheckedNodeId					= treeState.CheckedNodeIds;
 			foreach(string sCheckedNodes in arrCheckedNodeId)
 			{
 				if (sCheckedNodes.Split('_').Length > 2)
