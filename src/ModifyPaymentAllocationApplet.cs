@@ -424,8 +424,7 @@ namespace Welririx.Billing
                         // reads the table from state, not from this local.
                         dtAllocatedPayment.AcceptChanges();
                         SaveStateValue(m_SVALLOCATEDPAYMENTSDATATABLE, dtAllocatedPayment);
-                        string sBillKey			    = NullDefault.StringDefault;
-                        sBillKey = actionNodeId.Split('_')[1];
+                        string sBillKey			    = actionNodeId.Split('_')[1];
                         if (Converter.CastToInt(sBillKey) != NullDefault.IntDefault)
                         {
                             result += ResetBilledAllocatedAmountNode(drAllocatePaymentRow, actionNodeId);
